@@ -68,7 +68,7 @@ namespace G95Driver
         /// <summary>
         /// The private property below reads and writes this same array rather than a separate copy.
         /// </summary>
-        public byte[] MacroRelationByte = new byte[7];
+        public byte[] MacroRelationByte = new byte[9];
         private byte[] macroRelationByte
         {
             get
@@ -172,7 +172,7 @@ namespace G95Driver
         public int DPIData4 = 0;
         public int DPIData5 = 0;
         public int DPIData6 = 0;
-        public int ReportingRate = 1;
+        public int ReportingRate = 1000;
         public int DoubleClick = 0;
         public int Roller = 0;
         public int RollerPage = 0;

@@ -446,15 +446,15 @@ namespace G95Driver.Cmd
             // data further down.
             if (MainWindow.MainProfileEntity.Key_List.Count == 0)
             {
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[0].code, KeyText = FunctionClass.FunctionNameListMouse[0].Name, FunctionID = 0 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[1].code, KeyText = FunctionClass.FunctionNameListMouse[1].Name, FunctionID = 1 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[2].code, KeyText = FunctionClass.FunctionNameListMouse[2].Name, FunctionID = 2 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[8].code, KeyText = FunctionClass.FunctionNameListMouse[8].Name, FunctionID = 8 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[9].code, KeyText = FunctionClass.FunctionNameListMouse[9].Name, FunctionID = 9 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[3].code, KeyText = FunctionClass.FunctionNameListMouse[3].Name, FunctionID = 3 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[4].code, KeyText = FunctionClass.FunctionNameListMouse[4].Name, FunctionID = 4 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[41].code, KeyText = FunctionClass.FunctionNameListMouse[41].Name, FunctionID = 41 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[42].code, KeyText = FunctionClass.FunctionNameListMouse[42].Name, FunctionID = 42 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[0].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[0].Name, FunctionID = 0 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[1].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[1].Name, FunctionID = 1 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[2].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[2].Name, FunctionID = 2 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[8].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[8].Name, FunctionID = 8 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[9].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[9].Name, FunctionID = 9 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[3].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[3].Name, FunctionID = 3 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[4].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[4].Name, FunctionID = 4 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[41].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[41].Name, FunctionID = 41 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[42].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[42].Name, FunctionID = 42 });
             }
             byte[] _tMacroByte = (byte[])dt.Rows[0]["MacroRelationByte"];
             string _tMacroJson = DeSerializeDataToString(_tMacroByte);
@@ -543,15 +543,15 @@ namespace G95Driver.Cmd
             if (IsNew)
             {
                 MainWindow.MainProfileEntity.Key_List.Clear();
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[0].code, KeyText = FunctionClass.FunctionNameListMouse[0].Name, FunctionID = 0 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[1].code, KeyText = FunctionClass.FunctionNameListMouse[1].Name, FunctionID = 1 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[2].code, KeyText = FunctionClass.FunctionNameListMouse[2].Name, FunctionID = 2 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[8].code, KeyText = FunctionClass.FunctionNameListMouse[8].Name, FunctionID = 8 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[9].code, KeyText = FunctionClass.FunctionNameListMouse[9].Name, FunctionID = 9 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[3].code, KeyText = FunctionClass.FunctionNameListMouse[3].Name, FunctionID = 3 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[4].code, KeyText = FunctionClass.FunctionNameListMouse[4].Name, FunctionID = 4 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[41].code, KeyText = FunctionClass.FunctionNameListMouse[41].Name, FunctionID = 41 });
-                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = FunctionClass.FunctionNameListMouse[42].code, KeyText = FunctionClass.FunctionNameListMouse[42].Name, FunctionID = 42 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[0].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[0].Name, FunctionID = 0 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[1].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[1].Name, FunctionID = 1 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[2].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[2].Name, FunctionID = 2 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[8].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[8].Name, FunctionID = 8 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[9].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[9].Name, FunctionID = 9 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[3].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[3].Name, FunctionID = 3 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[4].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[4].Name, FunctionID = 4 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[41].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[41].Name, FunctionID = 41 });
+                MainWindow.MainProfileEntity.Key_List.Add(new KeyCommon { _commonType = KeyCommon.CommonType.鼠标功能, UsingByte = (byte[])FunctionClass.FunctionNameListMouse[42].code.Clone(), KeyText = FunctionClass.FunctionNameListMouse[42].Name, FunctionID = 42 });
             }
         }
 

@@ -11,6 +11,19 @@ namespace G95Driver.Cmd
     public class LayerItem : INotifyPropertyChanged
     {
         /// <summary>
+        /// Step types: the EventType codes that the icon switch below and
+        /// SendingDataClass.MacroItemToBuff use.
+        /// </summary>
+        public const int KeyDown = 2;
+        public const int KeyUp = 3;
+        public const int MouseDown = 4;
+        public const int MouseUp = 5;
+        public const int MouseMoveNow = 6;
+        public const int MousewheelUp = 8;
+        public const int MousewheelDown = 9;
+        public const int MouseMoveWithPoint = 10;
+
+        /// <summary>
         /// WPF pack URIs into the G95Driver assembly's resources, so the image files must be built
         /// as resources of that assembly.
         /// </summary>

@@ -60,6 +60,7 @@ namespace G95Driver.Control
             dPIButton3.DPIValue_Event += new DPIButton.DPIValue(dPIButton1_DPIValue_Event);
             dPIButton4.DPIValue_Event += new DPIButton.DPIValue(dPIButton1_DPIValue_Event);
             dPIButton5.DPIValue_Event += new DPIButton.DPIValue(dPIButton1_DPIValue_Event);
+            dPIButton6.DPIValue_Event += new DPIButton.DPIValue(dPIButton1_DPIValue_Event);
         }
 
         /// <summary>
@@ -70,33 +71,29 @@ namespace G95Driver.Control
         {
       
 
+            // The slider shows the selected level only, so it follows a typed value only when
+            // that level is the selected one; every level keeps its own value.
+            if (Convert.ToInt16(Index) == currentLv)
+                slider1.Value = DPI;
             switch (Convert.ToInt16(Index))
             {
                 case 0:
-                    // Setting the slider also runs slider1_ValueChanged, which writes the position
-                    // into the level named by currentLv.
-                    slider1.Value = DPI;
-                    DPIValue1 = slider1.Value.ToString();
+                    DPIValue1 = DPI.ToString();
                     break;
                 case 1:
-                    slider1.Value = DPI;
-                    dPIValue2 = slider1.Value.ToString();
+                    DPIValue2 = DPI.ToString();
                     break;
                 case 2:
-                    slider1.Value = DPI;
-                    dPIValue3 = slider1.Value.ToString();
+                    DPIValue3 = DPI.ToString();
                     break;
                 case 3:
-                    slider1.Value = DPI;
-                    DPIValue4 = slider1.Value.ToString();
+                    DPIValue4 = DPI.ToString();
                     break;
                 case 4:
-                    slider1.Value = DPI;
-                    DPIValue5 = slider1.Value.ToString();
+                    DPIValue5 = DPI.ToString();
                     break;
                 case 5:
-                    slider1.Value = DPI;
-                    DPIValue6 = slider1.Value.ToString();
+                    DPIValue6 = DPI.ToString();
                     break;
             }
         }
@@ -114,6 +111,7 @@ namespace G95Driver.Control
             dPIButton3.SetIck(false);
             dPIButton4.SetIck(false);
             dPIButton5.SetIck(false);
+            dPIButton6.SetIck(false);
         }
 
         private void dPIButton1_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -167,6 +165,11 @@ namespace G95Driver.Control
                     currentLv = Convert.ToInt16(dPIButton5.Tag);
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton5.LvValue));
                     dPIButton5.SetIck(true);
+                    break;
+                case 5:
+                    currentLv = Convert.ToInt16(dPIButton6.Tag);
+                    slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton6.LvValue));
+                    dPIButton6.SetIck(true);
                     break;
             }
            

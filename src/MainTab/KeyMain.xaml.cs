@@ -257,7 +257,7 @@ namespace G95Driver.MainTab
                             // they take their text from it rather than from liCurrentLan.
                             // FunctionID must be set first because both lookups index by it.
                             MainWindow.MainProfileEntity.Key_List[keyindex].FunctionID = 41;
-                            MainWindow.MainProfileEntity.Key_List[keyindex].UsingByte = FunctionClass.FunctionNameListMouse[MainWindow.MainProfileEntity.Key_List[keyindex].FunctionID].code;
+                            MainWindow.MainProfileEntity.Key_List[keyindex].UsingByte = (byte[])FunctionClass.FunctionNameListMouse[MainWindow.MainProfileEntity.Key_List[keyindex].FunctionID].code.Clone();
                             MainWindow.MainProfileEntity.Key_List[keyindex].KeyText = FunctionClass.FunctionNameListMouse[MainWindow.MainProfileEntity.Key_List[keyindex].FunctionID].Name;
                         }
                         if (MainWindow.MainProfileEntity.Key_List[keyindex]._commonType == KeyCommon.CommonType.键盘宏)
@@ -273,7 +273,7 @@ namespace G95Driver.MainTab
                         if (MainWindow.MainProfileEntity.Key_List[keyindex]._commonType == KeyCommon.CommonType.默认功能)
                         {
                             MainWindow.MainProfileEntity.Key_List[keyindex].FunctionID = 42;
-                            MainWindow.MainProfileEntity.Key_List[keyindex].UsingByte = FunctionClass.FunctionNameListMouse[MainWindow.MainProfileEntity.Key_List[keyindex].FunctionID].code;
+                            MainWindow.MainProfileEntity.Key_List[keyindex].UsingByte = (byte[])FunctionClass.FunctionNameListMouse[MainWindow.MainProfileEntity.Key_List[keyindex].FunctionID].code.Clone();
                             MainWindow.MainProfileEntity.Key_List[keyindex].KeyText = FunctionClass.FunctionNameListMouse[MainWindow.MainProfileEntity.Key_List[keyindex].FunctionID].Name;
                         }
                         if (MainWindow.MainProfileEntity.Key_List[keyindex]._commonType == KeyCommon.CommonType.键盘宏)
@@ -300,11 +300,12 @@ namespace G95Driver.MainTab
         public void ChangUsingMacroName(System.Collections.ArrayList macrnameList, string MacroName)
         {
             // Renames the label of every key that uses the renamed macro. Entries of macrnameList
-            // are 1-based key numbers; only 1 to 6 are handled, and other numbers are skipped.
+            // are 0-based key slots (MacroRelationByte indices); num is the key number 1 to 9, drawn
+            // on the same button as ShowKeyFunactionName.
             for (int i = 0; i < macrnameList.Count; i++)
             {
                 string changname;//修改的宏名称
-                int num = Convert.ToInt32(macrnameList[i]);
+                int num = Convert.ToInt32(macrnameList[i]) + 1;
                 switch (num)
                 {
                     case 1:
@@ -319,13 +320,22 @@ namespace G95Driver.MainTab
                         btnMid.Text = MainWindow.MainProfileEntity.Key_List[2].KeyText = changname = MacroName; 
                         break;
                     case 4:
-                        btnDpiIncrease.Text = MainWindow.MainProfileEntity.Key_List[3].KeyText = changname = MacroName; 
+                        btnDpi.Text = MainWindow.MainProfileEntity.Key_List[3].KeyText = changname = MacroName; 
                         break;
                     case 5:
-                        btnForward.Text = MainWindow.MainProfileEntity.Key_List[4].KeyText = changname = MacroName; 
+                        btnDpiIncrease.Text = MainWindow.MainProfileEntity.Key_List[4].KeyText = changname = MacroName; 
                         break;
                     case 6:
-                        btnBack.Text = MainWindow.MainProfileEntity.Key_List[5].KeyText = changname = MacroName; 
+                        btnForward.Text = MainWindow.MainProfileEntity.Key_List[5].KeyText = changname = MacroName; 
+                        break;
+                    case 7:
+                        btnBack.Text = MainWindow.MainProfileEntity.Key_List[6].KeyText = changname = MacroName; 
+                        break;
+                    case 8:
+                        btnLightMode.Text = MainWindow.MainProfileEntity.Key_List[7].KeyText = changname = MacroName; 
+                        break;
+                    case 9:
+                        btnDPISwitch.Text = MainWindow.MainProfileEntity.Key_List[8].KeyText = changname = MacroName; 
                         break;
 
                 }
@@ -389,7 +399,7 @@ namespace G95Driver.MainTab
                         MainWindow.MainProfileEntity.Key_List[j].IsSetting = false;
                         // UsingByte and KeyText are read from the function table only after
                         // FunctionID is set, since both lookups index by it.
-                        MainWindow.MainProfileEntity.Key_List[j].UsingByte = FunctionClass.FunctionNameListMouse[MainWindow.MainProfileEntity.Key_List[j].FunctionID].code;
+                        MainWindow.MainProfileEntity.Key_List[j].UsingByte = (byte[])FunctionClass.FunctionNameListMouse[MainWindow.MainProfileEntity.Key_List[j].FunctionID].code.Clone();
                         MainWindow.MainProfileEntity.Key_List[j].KeyText = FunctionClass.FunctionNameListMouse[MainWindow.MainProfileEntity.Key_List[j].FunctionID].Name;
                         // The type must change to 鼠标功能 before ShowKeyFunactionName. Otherwise that
                         // method takes the macro branch and looks the label up by

@@ -350,7 +350,7 @@ namespace G95Driver.子界面
             }
             else
             {
-                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte = FunctionClass.FunctionNameListMouse[FunactionID].code;
+                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte = (byte[])FunctionClass.FunctionNameListMouse[FunactionID].code.Clone();
             }
             MainWindow.MainProfileEntity.Key_List[SelectKeyindex].KeyText = FunctionClass.FunctionNameListMouse[FunactionID].Name;
             MainWindow.MainProfileEntity.Key_List[SelectKeyindex].FunctionID = FunactionID;

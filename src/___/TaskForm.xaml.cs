@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Runtime.InteropServices;
-using G95Driver.Common;
 using System.Windows.Interop;
 
 namespace G95Driver.子界面
