@@ -1686,9 +1686,9 @@ namespace G95Driver.MainTab
 
         private void MyMacroNameList_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            // Enter commits an inline rename. TempTxtEdit and TempImgbuttonEdit must already be
-            // set when this runs.
-            if (e.Key == Key.Return)
+            // Enter commits an inline rename, when one is open (TempTxtEdit and TempImgbuttonEdit
+            // set); otherwise it does nothing.
+            if (e.Key == Key.Return && TempTxtEdit != null && TempImgbuttonEdit != null)
             {
                 TempTxtEdit.Visibility = Visibility.Hidden;
                 TempImgbuttonEdit.Visibility = Visibility.Visible;
@@ -1806,7 +1806,7 @@ namespace G95Driver.MainTab
                             };                         
                            
                             MacroLayers.Insert(InsertMacroIndex + 1, LI);
-                            MacroLength += 2;
+                            MacroLength += 6;
                             CheckMacroFullAndStop();
                             CompDelay(LI);
                             MyMacroDataList.SelectedIndex = InsertMacroIndex;
@@ -1829,7 +1829,7 @@ namespace G95Driver.MainTab
                            
                           
                             MacroLayers.Add(LI);
-                            MacroLength += 2;
+                            MacroLength += 6;
                             CheckMacroFullAndStop();
                             CompDelay(LI);
                             MyMacroDataList.SelectedIndex = MacroLayers.Count - 1;
