@@ -24,7 +24,7 @@ namespace G95Driver.MainTab
         }
         private void imageButton1_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            System.Diagnostics.Process.Start("http://www.mousevendor.example/view/software.html");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("http://www.mousevendor.example/view/software.html") { UseShellExecute = true });
         }
 
         #endregion
@@ -41,7 +41,7 @@ namespace G95Driver.MainTab
         {
             string filename = GetHelpFile(HelpPdf);
             if (!string.IsNullOrEmpty(filename))
-                System.Diagnostics.Process.Start(filename);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(filename) { UseShellExecute = true });
             else
                 Cmd.OutBuffClass.ShowMsg("没有帮助文档。");
         }

@@ -249,17 +249,21 @@ namespace G95Driver.子界面
             MainWindow.MainProfileEntity.Lightentity.LightByte[3] = (byte)MainWindow.MainProfileEntity.Lightentity.LightBright;
 
             // Auto loop (index 0) and off write no slot byte, so bytes 26 to 28 keep their
-            // previous values.
+            // previous values. The slot is also kept in the mode's own index, from which a load
+            // rebuilds bytes 26 to 28 and LEDNumber.
             switch (comMode.SelectedIndex)
             {
                 case 1:
                     MainWindow.MainProfileEntity.Lightentity.LightByte[27] = (byte)MainWindow.MainProfileEntity.Lightentity.LEDNumber;
+                    MainWindow.MainProfileEntity.Lightentity.ColorBrightIndex = MainWindow.MainProfileEntity.Lightentity.LEDNumber;
                     break;
                 case 2:
                     MainWindow.MainProfileEntity.Lightentity.LightByte[28] = (byte)MainWindow.MainProfileEntity.Lightentity.LEDNumber;
+                    MainWindow.MainProfileEntity.Lightentity.ColorHuXiIndex = MainWindow.MainProfileEntity.Lightentity.LEDNumber;
                     break;
                 case 3:
                     MainWindow.MainProfileEntity.Lightentity.LightByte[26] = (byte)MainWindow.MainProfileEntity.Lightentity.LEDNumber;
+                    MainWindow.MainProfileEntity.Lightentity.ColorLoopIndex = MainWindow.MainProfileEntity.Lightentity.LEDNumber;
                     break;
             }
             // "Off" sends the same mode code as index 0, together with byte 4 set to 90. Every

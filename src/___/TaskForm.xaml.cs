@@ -184,7 +184,7 @@ namespace G95Driver.子界面
         /// <param name="e"></param>
         private void imageButton_click(object sender, EventArgs e)
         {
-            Process.Start(taskEntity.linkUrl);
+            Process.Start(new ProcessStartInfo(taskEntity.linkUrl) { UseShellExecute = true });
             Hidtimer.Start();
         }
         private void uc_MouseLeave(object sender, MouseEventArgs e)
