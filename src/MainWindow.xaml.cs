@@ -121,12 +121,17 @@ namespace G95Driver
         /// </summary>
         private void ShowProfile()
         {
+            ShowKeys();
+            lightMain.ShowData();
+            macroMain.AddMacroNameListData();
+        }
+
+        private void ShowKeys()
+        {
             for (int i = 0; i < 9; i++)
             {
                 cmdMain.keyMain.ShowKeyFunactionName(i);
             }
-            lightMain.ShowData();
-            macroMain.AddMacroNameListData();
         }
 
         private void SendProfileToMouse()
@@ -233,10 +238,7 @@ namespace G95Driver
             KBSQLManage.IsKeyListNull();
             MainProfileEntity.MacroRelationByte = new byte[9];
             KBSQLManage.SaveKeyAndMacro(MainProfileEntity.Key_List, MainProfileEntity.MacroRelationByte, IsUsingProfileName, IsUsingProfileID);
-            for (int i = 0; i < 9; i++)
-            {
-                cmdMain.keyMain.ShowKeyFunactionName(i);
-            }
+            ShowKeys();
             SetDefaultTipsFrom tips = new SetDefaultTipsFrom();
             tips.Owner = this;
             tips.Show();
