@@ -165,16 +165,28 @@ namespace G95Driver
             SendProfileToMouse();
         }
 
-        private string ProfileNameInput()
+        /// <summary>
+        /// The typed name, or "" when it is empty or a profile other than renamed has it
+        /// (SwitchProfile finds a profile by its name).
+        /// </summary>
+        private string ProfileNameInput(DataRowView renamed)
         {
             string name = txtProfileName.Text.Trim();
-            if (name.Length == 0) OutBuffClass.ShowMsg(MyXml.liCurrentLan[100]);
+            if (name.Length == 0)
+            {
+                OutBuffClass.ShowMsg(MyXml.liCurrentLan[100]);
+            }
+            else if (comProfile.Items.Cast<DataRowView>().Any(r => r != renamed && r["ProfileName"].ToString() == name))
+            {
+                OutBuffClass.ShowMsg(MyXml.liCurrentLan[144]);
+                return string.Empty;
+            }
             return name;
         }
 
         private void btnNewProfile_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            string name = ProfileNameInput();
+            string name = ProfileNameInput(null);
             if (name.Length == 0) return;
             DataTable profiles = KBSQLManage.SelectData(null, KBSQLManage.SaveType.ProfileSelectAll, null);
             int number = profiles.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Number"])).DefaultIfEmpty(0).Max() + 1;
@@ -200,8 +212,9 @@ namespace G95Driver
         private void btnRenameProfile_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             DataRowView row = comProfile.SelectedItem as DataRowView;
-            string name = ProfileNameInput();
-            if (row == null || name.Length == 0) return;
+            if (row == null) return;
+            string name = ProfileNameInput(row);
+            if (name.Length == 0) return;
             int id = Convert.ToInt32(row["ProfileID"]);
             if (KBSQLManage.UpdateProfileName(id, name, row["ProfileName"].ToString()) > 0 && id == IsUsingProfileID)
             {
