@@ -199,6 +199,8 @@ namespace G95Driver
             MainProfileEntity.Lightentity.ColorMode = 1;
             MainProfileEntity.Lightentity.CheckBokColorList = FunctionClass.GetCheckBoxDefaultColor();
             MainProfileEntity.Lightentity.LightByte = FunctionClass.GetDefaultLightByte();
+            MainProfileEntity.Lightentity.LightSpeed = 1;
+            MainProfileEntity.Lightentity.LightBright = 2;
             MouseParameter parameter = MainProfileEntity.MouseParameterEntity;
             parameter.Roller = 3;
             parameter.MouseMoveSpeed = 10;
@@ -225,14 +227,16 @@ namespace G95Driver
 
         private void btnDeleteProfile_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            DataRowView row = comProfile.SelectedItem as DataRowView;
-            if (row == null) return;
-            if (Convert.ToInt32(row["ProfileID"]) == IsUsingProfileID)
+            // The selected row is always the profile in use: switch to another one, then delete it.
+            int deleted = IsUsingProfileID;
+            DataRowView other = comProfile.Items.Cast<DataRowView>().FirstOrDefault(r => Convert.ToInt32(r["ProfileID"]) != deleted);
+            if (other == null)
             {
                 OutBuffClass.ShowMsg(MyXml.liCurrentLan[101]);
                 return;
             }
-            KBSQLManage.DelProfileAndMacro(Convert.ToInt32(row["ProfileID"]));
+            comProfile.SelectedItem = other;
+            KBSQLManage.DelProfileAndMacro(deleted);
             ShowProfileList();
         }
         #endregion

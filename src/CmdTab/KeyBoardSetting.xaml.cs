@@ -28,6 +28,8 @@ namespace G95Driver.CmdTab
             Byte1 = byte1;
             Byte2 = byte2;
             ShowKey();
+            // FunactionID is shared with the other panels: a reopened shortcut key keeps its own.
+            ShowCmd.FunactionID = 56;
         }
 
         private void ShowKey()

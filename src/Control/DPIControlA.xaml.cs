@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Markup;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -14,10 +15,9 @@ namespace G95Driver.Control
     {
         /// <summary>
         /// Position i on the 61-step slider stands for 200 + 100·i: 0 is 200, 10 is 1200, 60 is
-        /// 6200. It is static because DPIButton.ConventNumber reads it, and it holds zeros until a
-        /// DPIControlA is constructed.
+        /// 6200. It is static because DPIButton.ConventNumber and the key dialog's DPI box read it.
         /// </summary>
-        public static int[] DPIArray = new int[61];
+        public static int[] DPIArray = Enumerable.Range(0, 61).Select(i => i * 100 + 200).ToArray();
 
         public string dPIValue1;
         public string dPIValue2;
@@ -48,11 +48,6 @@ namespace G95Driver.Control
         public DPIControlA()
         {
             this.InitializeComponent();
-            // Every construction rewrites the same values into the shared array.
-            for(int i = 0;i<61;i++)
-            {
-                DPIArray[i] = i * 100 + 200;
-            }
             // Each button's debounced text entry reports its snapped position through this
             // handler.
             dPIButton1.DPIValue_Event += new DPIButton.DPIValue(dPIButton1_DPIValue_Event);

@@ -101,6 +101,15 @@ namespace G95Driver.子界面
             DialogResult = true;
         }
 
+        /// <summary>
+        /// OK and Cancel swallow the press, so it does not reach the window's DragMove and
+        /// the release still comes to them.
+        /// </summary>
+        private void btnOK_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            e.Handled = true;
+        }
+
         private void btnCancel_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
