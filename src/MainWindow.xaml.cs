@@ -8,6 +8,7 @@ using System.Windows.Interop;
 using System.Windows.Threading;
 using Common;
 using G95Driver.Cmd;
+using G95Driver.Control;
 using G95Driver.HID;
 using G95Driver.MainTab;
 using G95Driver.子界面;
@@ -199,8 +200,8 @@ namespace G95Driver
             MainProfileEntity.Lightentity.ColorMode = 1;
             MainProfileEntity.Lightentity.CheckBokColorList = FunctionClass.GetCheckBoxDefaultColor();
             MainProfileEntity.Lightentity.LightByte = FunctionClass.GetDefaultLightByte();
-            MainProfileEntity.Lightentity.LightSpeed = 1;
-            MainProfileEntity.Lightentity.LightBright = 2;
+            MainProfileEntity.Lightentity.LightSpeed = MainProfileEntity.Lightentity.LightByte[2];
+            MainProfileEntity.Lightentity.LightBright = MainProfileEntity.Lightentity.LightByte[3];
             MouseParameter parameter = MainProfileEntity.MouseParameterEntity;
             parameter.Roller = 3;
             parameter.MouseMoveSpeed = 10;
@@ -280,7 +281,7 @@ namespace G95Driver
                 int[] codes = { p.DPIData1, p.DPIData2, p.DPIData3, p.DPIData4, p.DPIData5, p.DPIData6 };
                 int slider;
                 if (OutByte[1] >= codes.Length || !FunctionClass.MG635UADPIDictionary.TryGetValue((byte)codes[OutByte[1]], out slider)) return;
-                string dpi = (slider * 100 + 200).ToString();
+                string dpi = DPIControlA.DPIArray[slider].ToString();
                 if (dpiFrm == null)
                 {
                     dpiFrm = new DPISwitctFrm(dpi);

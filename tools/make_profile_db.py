@@ -25,7 +25,7 @@ for i, (r, g, b) in enumerate(COLORS):
 
 # One key that is not on the left-click function: the load replaces such a list with the nine defaults.
 keys = [{"FunctionID": 100}]
-lighting = {"LightByte": b64(light), "ColorMode": 1, "LightSpeed": 1, "LightBright": 2,
+lighting = {"LightByte": b64(light), "ColorMode": 1, "LightSpeed": light[2], "LightBright": light[3],
             "CheckBokColorList": ["#FF%02X%02X%02X" % c for c in COLORS]}
 mouse = {"DPILv": 0, "DPIData1": 9, "DPIData2": 18, "DPIData3": 27, "DPIData4": 36, "DPIData5": 72,
          "DPIData6": 135, "ReportingRate": 1000, "Roller": 3, "MouseMoveSpeed": 10,

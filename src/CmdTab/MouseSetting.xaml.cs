@@ -201,7 +201,7 @@ namespace G95Driver.CmdTab
             // too.
             G95Driver.子界面.ShowCmd.IsSelectFunction = true;
             icon = bt_DPISwift;
-            TxtDPI.Text = (slider1.Value * 100 + 200).ToString();
+            TxtDPI.Text = DPIControlA.DPIArray[(int)slider1.Value].ToString();
         }
 
         private void checkDPI_Click(object sender, RoutedEventArgs e)
