@@ -92,6 +92,7 @@ namespace G95Driver
         }
     }
 
+    [Serializable]
     public class KeyCommon : INotifyPropertyChanged
     {
 		private bool isSetting = false;
@@ -154,6 +155,7 @@ namespace G95Driver
 
     }
 
+    [Serializable]
     public class MouseParameter : INotifyPropertyChanged
     {
         private int dpilv = 0;
@@ -192,6 +194,7 @@ namespace G95Driver
         }
     }
 
+    [Serializable]
     public class LightCommon : INotifyPropertyChanged
     {
         /// <summary>

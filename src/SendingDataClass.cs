@@ -243,6 +243,7 @@ namespace G95Driver
             foreach (LayerItem MacroItem in Macro.MacroItemData.MacroLayers)
             {
                 i++;
+                int stepStart = OneMacroDataList.Count;
                 byte keyIndex = 0;
                 byte keyvaluebyte = 0x00;
                 int delayTime = MacroItem.Delay;
@@ -429,14 +430,21 @@ namespace G95Driver
                         }
                         break;
                 };
+                // A step that leaves no room for the two-byte terminator is dropped, and so is
+                // every step after it.
+                if (OneMacroDataList.Count > MacroBuff.Length - 2)
+                {
+                    OneMacroDataList.RemoveRange(stepStart, OneMacroDataList.Count - stepStart);
+                    break;
+                }
             };
             // Two zero bytes close the step list. The rest of the 256-byte buffer stays zero.
             OneMacroDataList.Add((byte)0x00);
             OneMacroDataList.Add((byte)0x00);
 
-            // The encoded macro, terminator included, must fit in 256 bytes, the size
-            // SendUsingMacro sends as eight 32-byte packets. A short step takes 2 bytes, a long
-            // step 6, and a position step 6 or 10.
+            // The encoded macro, terminator included, fits in the 256 bytes that SendUsingMacro
+            // sends as eight 32-byte packets. A short step takes 2 bytes, a long step 6, and a
+            // position step 6 or 10.
             for (int i1 = 0; i1 < OneMacroDataList.Count; i1++)
             {
                 MacroBuff[i1] = (byte)Convert.ToInt32(OneMacroDataList[i1]);

@@ -351,7 +351,8 @@ namespace G95Driver.Cmd
         public static List<Macro> SelectMacro(string ProfileName, string Name)
         {
             List<Macro> MacroList = new List<Macro>();
-            string sql = "select * from MacroDB where MacroName=@MacroName and ProfileName=@ProfileName";
+            // MacroDB keeps the profile's ID, so the name is looked up in ProfileDB.
+            string sql = "select * from MacroDB where MacroName=@MacroName and ProfileID=(select ProfileID from ProfileDB where ProfileName=@ProfileName)";
             DataTable dt = QueryTable(sql, new SQLiteParameter("@MacroName", Name), new SQLiteParameter("@ProfileName", ProfileName));
             foreach (DataRow dr in dt.Rows)
             {
@@ -644,13 +645,13 @@ namespace G95Driver.Cmd
             SQLiteConnectionStringBuilder connectstr = new SQLiteConnectionStringBuilder();
             connectstr.DataSource = KBSqlPath;
 
-            SQLiteParameter[] parameters = { new SQLiteParameter("@Light"),
+            SQLiteParameter[] parameters = { new SQLiteParameter("@KeyData"),
                                             new SQLiteParameter("@ProfileName"),
                                      };
             byte[] KeyData = SerializeObjectToData(MyDirEntity);
             parameters[0].Value = KeyData;
             parameters[1].Value = ProfileName;
-            string sql = "UPDATE ProfileDB SET Light=@Light WHERE ProfileName = @ProfileName ";
+            string sql = "UPDATE ProfileDB SET KeyData=@KeyData WHERE ProfileName = @ProfileName ";
             ParamSaveData(sql, parameters);
         }
 

@@ -107,7 +107,7 @@ namespace G95Driver.Cmd
             }
             this.BreatherFrame = outbyte[18];
             this.ColorCycleFrame = outbyte[19];
-            this.CustomizeColorIndex = outbyte[20];
+            this.customerFrame = outbyte[20];
             this.ColorIndex = outbyte[21];
             this.LightBreather = outbyte[22];
             this.CustomizeColorIndex = outbyte[23];

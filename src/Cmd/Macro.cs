@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 
 namespace G95Driver.Cmd
@@ -6,6 +7,7 @@ namespace G95Driver.Cmd
     /// Bindable model of one macro for the editor. Every setter except MacroItemData raises
     /// PropertyChanged, even when the new value equals the old one.
     /// </summary>
+    [Serializable]
     public class Macro : INotifyPropertyChanged
     {
         private int number;

@@ -390,15 +390,18 @@ namespace G95Driver.Cmd
                     case SaveMacroType.DelMacro:
                         sQLiteParameters = new SQLiteParameter[]
                       {
-                                new SQLiteParameter("@MacroID",DbType.Int32)
+                                new SQLiteParameter("@MacroID",DbType.Int32),
+                                new SQLiteParameter("@ProfileName",DbType.String)
                       };
-                        // Matches on MacroID alone, so a row with this MacroID under any profile
-                        // is removed.
-                        cmd = "Delete from MacroInfo where MacroID=@MacroID";
+                        // Like the rename, the delete matches both MacroID and ProfileName, so the
+                        // same MacroID in another profile is kept.
+                        cmd = "Delete from MacroInfo where MacroID=@MacroID and ProfileName=@ProfileName";
                         sQLiteParameters[0].Value = NewMacro.MacroID;
+                        sQLiteParameters[1].Value = ProfileName;
                         break;
                 }
-                ParamSaveData(cmd, sQLiteParameters);
+                // 1 when a row changed, 0 when nothing changed or the statement failed.
+                type = ParamSaveData(cmd, sQLiteParameters) ? 1 : 0;
             }
             catch (Exception ex)
             {
@@ -1097,14 +1100,17 @@ RollerDownByte2='{43}',RollerDownByte3='{44}',RollerDownByte4='{45}'
         /// <returns></returns>
         public static DriverEntity InputProfile(string Path)
         {
-            FileStream fs = new FileStream(Path, FileMode.Open);
-            BinaryFormatter bf = new BinaryFormatter();
-            // The binder has to be set before Deserialize is called for it to apply to this
-            // stream.
-            bf.Binder = new ByteArrayOnlyBinder();
-            //反序列化对象
-            byte[] buff1 = (byte[])bf.Deserialize(fs);
-            fs.Close();
+            byte[] buff1;
+            // The file is closed even when Deserialize throws on a corrupt file.
+            using (FileStream fs = new FileStream(Path, FileMode.Open))
+            {
+                BinaryFormatter bf = new BinaryFormatter();
+                // The binder has to be set before Deserialize is called for it to apply to this
+                // stream.
+                bf.Binder = new ByteArrayOnlyBinder();
+                //反序列化对象
+                buff1 = (byte[])bf.Deserialize(fs);
+            }
             //解压数据
             string Gt = DeSerializeDataToString(buff1);
             DriverEntity MyInPut = SQLManage.DeserializeJsonToObject<DriverEntity>(Gt);

@@ -35,6 +35,7 @@ namespace G95Driver.CmdTab
         public void LoadMacroName()
         {
             ListIcon.Clear();
+            ShowPanel.Children.Clear();
             // The mode buttons are hidden while there are no saved macros.
             if (MacroMain.MarcoNamesList.Count > 0)
             {

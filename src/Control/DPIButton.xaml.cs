@@ -80,8 +80,9 @@ namespace G95Driver.Control
             int index = 0, temp = 0;
             for (int i = 0;i< DPIControlA.DPIArray.Length;i++)
             {
-                // Empty text counts as 200.
-                if (string.IsNullOrEmpty(txt.Text))
+                // Empty text counts as 200, and so does text that is no int: a paste with other
+                // characters, or more digits than an int holds.
+                if (string.IsNullOrEmpty(txt.Text) || !int.TryParse(txt.Text, out _))
                     txt.Text = "200";
                 int value = Convert.ToInt32(txt.Text);
                 // Out-of-range values clamp. Otherwise the first entry above the value stops the

@@ -60,11 +60,11 @@ namespace G95Driver.Control
                     break;
                 case 1:
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton2.LvValue));
-                    dPIValue2 = slider1.Value.ToString();
+                    DPIValue2 = slider1.Value.ToString();
                     break;
                 case 2:
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton3.LvValue));
-                    dPIValue3 = slider1.Value.ToString();
+                    DPIValue3 = slider1.Value.ToString();
                     break;
                 case 3:
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton4.LvValue));

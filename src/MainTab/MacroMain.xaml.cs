@@ -13,6 +13,7 @@ using System.Windows.Input;
 using G95Driver.Cmd;
 using G95Driver.子界面;
 using Keys = System.Windows.Forms.Keys;
+using Newtonsoft.Json;
 
 namespace G95Driver.MainTab
 {
@@ -220,14 +221,13 @@ namespace G95Driver.MainTab
                 else
                 {
 
-                    // After this, the source macro and the copy point to the same collection and
-                    // the same LayerItem objects.
+                    // The copy gets its own collection of its own steps, each read back from its
+                    // stored JSON form, so editing the copy leaves the source macro as it is.
                     entityList = new ObservableCollection<LayerItem>();
                     for (int i = 0; i < model.MacroItemData.MacroLayers.Count; i++)
                     {
-                        entityList.Add(model.MacroItemData.MacroLayers[i]);
+                        entityList.Add(JsonConvert.DeserializeObject<LayerItem>(JsonConvert.SerializeObject(model.MacroItemData.MacroLayers[i])));
                     }
-                    model.MacroItemData.MacroLayers = entityList;
                     copyMacro.MacroItemData.MacroLayers = entityList;
                     copyMacro.RepeateTime = model.RepeateTime;
                     CopyMacro(copyMacro);
@@ -326,7 +326,6 @@ namespace G95Driver.MainTab
 
             MarcoNamesList.Add(m);
 
-            MacroDelay.IsChecked = m.DelayType;
             this.MyMacroNameList.DisplayMemberPath = "MacroName";
             this.MyMacroNameList.SelectedValuePath = "MacroID";
             var sortlist = from p in MarcoNamesList orderby p.Number select p;
@@ -334,6 +333,9 @@ namespace G95Driver.MainTab
             // so the new macro appears at its numbered place.
             this.MyMacroNameList.ItemsSource = sortlist;
             this.MyMacroNameList.SelectedItem = m;
+            // Set after the selection moves, so CheckDelay writes it into this macro and not the
+            // one selected before.
+            MacroDelay.IsChecked = m.DelayType;
 
             if (MyMacroNameList.SelectedItem != null || MyMacroNameList.Items.Count > 0)
             {
@@ -357,12 +359,14 @@ namespace G95Driver.MainTab
 
             MarcoNamesList.Add(m);
 
-            MacroDelay.IsChecked = m.DelayType;
             this.MyMacroNameList.DisplayMemberPath = "MacroName";
             this.MyMacroNameList.SelectedValuePath = "MacroID";
             var sortlist = from p in MarcoNamesList orderby p.Number select p;
             this.MyMacroNameList.ItemsSource = sortlist;
             this.MyMacroNameList.SelectedItem = m;
+            // Set after the selection moves, so CheckDelay writes it into this macro and not the
+            // one selected before.
+            MacroDelay.IsChecked = m.DelayType;
 
             if (MyMacroNameList.SelectedItem != null || MyMacroNameList.Items.Count > 0)
             {
@@ -1065,6 +1069,8 @@ namespace G95Driver.MainTab
             btnStop.StartButton = false;
             btnClear.IsEnable = false;
             Is_InsertMacro = true;
+            // As at the start of a recording, the first key caught only starts the clock.
+            TempLayerItem = null;
             comDelay.IsEnabled = false;
             ComDelayTime = Convert.ToInt16(comDelay.Text.Substring(0, comDelay.Text.Length - 2));
             _keyboardHook.InstallHook(OnKeyPress);
@@ -1136,7 +1142,7 @@ namespace G95Driver.MainTab
                     Macro selectedMacro = MyMacroNameList.SelectedItem as Macro;
                     ObservableCollection<LayerItem> MacroLayers2 = new ObservableCollection<LayerItem>();
 
-                    int mouseLayerType = 0;
+                    // Every step is kept, as the apply button keeps them.
                     for (int i = 0; i < MacroLayers.Count; i++)
                     {
                         LayerItem ent = null;
@@ -1144,19 +1150,11 @@ namespace G95Driver.MainTab
                         {
                             case G95Driver.Cmd.DeciveClass.DeciveType.NoDecive:
                                 ent = MacroLayers[i];
-                                if (ent.EventType != mouseLayerType)
-                                {
-                                    mouseLayerType = ent.EventType;
-                                    MacroLayers2.Add(MacroLayers[i]);
-                                }
+                                MacroLayers2.Add(MacroLayers[i]);
                                 break;
                             case G95Driver.Cmd.DeciveClass.DeciveType.MG635U:
                                 ent = MacroLayers[i];
-                                if (ent.EventType != mouseLayerType)
-                                {
-                                    mouseLayerType = ent.EventType;
-                                    MacroLayers2.Add(MacroLayers[i]);
-                                }
+                                MacroLayers2.Add(MacroLayers[i]);
                                 break;
                             case G95Driver.Cmd.DeciveClass.DeciveType.MG635U_A:
                                 MacroLayers2.Add(MacroLayers[i]);
@@ -1232,6 +1230,7 @@ namespace G95Driver.MainTab
                     {
                         case G95Driver.Cmd.DeciveClass.DeciveType.NoDecive:
                             ent = MacroLayers[i];
+                            MacroLayers2.Add(MacroLayers[i]);
                             break;
                         case G95Driver.Cmd.DeciveClass.DeciveType.MG635U:
                             ent = MacroLayers[i];
@@ -1436,7 +1435,10 @@ namespace G95Driver.MainTab
                         {
                             // The data list shows the macro's own stored collection. MacroLayers
                             // is refilled with the same LayerItem objects, so editing a step edits
-                            // the stored macro too.
+                            // the stored macro too. A second selection's load may already have run
+                            // after both clears, so each load starts from an empty list again.
+                            MacroLength = 0;
+                            MacroLayers.Clear();
                             MyMacroDataList.ItemsSource = MarcoNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers;
                             textBoxRP.Text = SelectMacro.RepeateTime.ToString();
                             ObservableCollection<LayerItem> models = new ObservableCollection<LayerItem>();

@@ -71,11 +71,11 @@ namespace G95Driver.MainTab
         {
             if (WheelSpeed > 100)
             {
-                slider1.Value = 100;
+                WheelSpeed = 100;
             }
             if (WheelSpeed < 0)
             {
-                slider1.Value = 3;
+                WheelSpeed = 3;
             }
             // Setting the checkbox fires Checked or Unchecked, which enables or disables the
             // slider and text box.

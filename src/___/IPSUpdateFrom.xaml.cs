@@ -232,12 +232,12 @@ namespace G95Driver.子界面
                 }
                 // A retry starts only if no run has succeeded and none is in progress.
                 // IsUpdateState is cleared only by the OK button handler, so a finished run keeps
-                // blocking the retry.
+                // blocking the retry. AutoUpdate loads the file and connects to the bootloader
+                // before the worker flashes.
                 if (IsUpdateOK == false && IsUpdateState == false) // 是否正在升级
                 {
                     IntiIPSFWUpdate();
-                    Thread myThread = new Thread(ISPProgram);
-                    myThread.Start();
+                    AutoUpdate();
                 }
             }
         }
@@ -299,7 +299,8 @@ namespace G95Driver.子界面
                     if (!this.ispSetup.EraseAllPage(0))
                     {
                         UpdateFailShow();
-                        AutoUpdate();
+                        // On the UI thread, where the forms timer that AutoUpdate may start ticks.
+                        Dispatcher.Invoke(new Action(AutoUpdate));
                         return;
                     }
                 }
@@ -595,7 +596,6 @@ namespace G95Driver.子界面
             this.txt.Text = this.ShowTitle;
             this.btnOK.Text = MyXml.liCurrentLan[128];
             this.btnCancel.Text = MyXml.liCurrentLan[129];
-            this.txtTitle.Text = MyXml.liCurrentLan[148];
         }
     }
 }

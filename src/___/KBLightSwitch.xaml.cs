@@ -104,10 +104,11 @@ namespace G95Driver.子界面
             MainWindow.MainProfileEntity.Lightentity.LightBright = 1;
             MainWindow.MainProfileEntity.Lightentity.LightSpeed = 1;
 
-            MainWindow.MainProfileEntity.Lightentity.LightByte[61] = 1;
+            // The device gets the mode, brightness and speed just stored, as Save sends them.
+            MainWindow.MainProfileEntity.Lightentity.LightByte[61] = (byte)MainWindow.MainProfileEntity.Lightentity.ColorMode;
             MainWindow.MainProfileEntity.Lightentity.LightByte[62] = 0;
-            MainWindow.MainProfileEntity.Lightentity.LightByte[63] = 3;
-            MainWindow.MainProfileEntity.Lightentity.LightByte[64] = 0;
+            MainWindow.MainProfileEntity.Lightentity.LightByte[63] = (byte)MainWindow.MainProfileEntity.Lightentity.LightBright;
+            MainWindow.MainProfileEntity.Lightentity.LightByte[64] = (byte)MainWindow.MainProfileEntity.Lightentity.LightSpeed;
             SendingDataClass.SetLEDmode();
             KBSQLManage.UpdateLightData(MainWindow.IsUsingProfileID, MainWindow.MainProfileEntity.Lightentity);
             // The controls are reloaded last so they show the defaults just written.

@@ -75,6 +75,7 @@ namespace G95Driver.子界面
             Map = new System.Drawing.Bitmap(bitmapSource.PixelWidth, bitmapSource.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
             // Map is sampled with GetPixel at canvas coordinates, so the image is assumed to be at
             // least as large as the 200 by 200 canvas.
+            Map.Dispose();
             Map = new System.Drawing.Bitmap(file);
 
             RGBValue.TrR.MyColor_Event += this.TrR_MyColor_Event;
@@ -200,13 +201,14 @@ namespace G95Driver.子界面
             e.Handled = true;
             System.Windows.Point p = System.Windows.Input.Mouse.GetPosition(e.Source as FrameworkElement);
             // Clicks within 10 units of the top or left edge are ignored. Otherwise the thumb's
-            // corner is placed 10 up and left of the pointer, and that corner's pixel is read.
-            // Example: a click at (50,60) moves the thumb to (40,50) and samples pixel (40,50).
+            // corner is placed 10 up and left of the pointer, and the thumb's centre pixel is read,
+            // as when dragging. Example: a click at (50,60) moves the thumb to (40,50) and samples
+            // pixel (45,55).
             if (p.X > 10 && p.Y > 10)
             {
                 Canvas.SetLeft(thumb1, p.X - 10);
                 Canvas.SetTop(thumb1, p.Y - 10);
-                System.Drawing.Color myColor = Map.GetPixel((int)p.X - 10, (int)p.Y - 10);
+                System.Drawing.Color myColor = Map.GetPixel((int)p.X - 5, (int)p.Y - 5);
                 diyColorControl1.SelectedBorder.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(myColor.A, myColor.R, myColor.G, myColor.B));
 
                 RGBValue.TrR.slider1.Value = myColor.R;

@@ -121,13 +121,9 @@ namespace G95Driver.子界面
             }
             catch (Exception)
             {
-                // Any parse failure still returns DialogResult true, reporting X 10, Y 10 and 10
-                // ms.
-                mPointX = 10;
-                mPointY = 10;
-                mDelay = 10;
-                PointText = "坐标 , X:" + mPointX + " , Y:" + mPointY ;
-                this.DialogResult = true;
+                // Text that cannot be parsed keeps the dialog open with no result, like the
+                // checks above.
+                return;
             }
             this.Close();
         }

@@ -31,10 +31,7 @@ namespace G95Driver.子界面
             GetPoint();
             // GetPoint ends by reading the system precision flag, so the box reflects the system
             // and not the stored profile.
-            if (MousePointaccuracy > 0)
-            {
-                cheDaccuracy.IsChecked = true;
-            }
+            cheDaccuracy.IsChecked = MousePointaccuracy > 0;
         }
 
         private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -65,7 +65,10 @@ namespace G95Driver.子界面
             {
                 imgNews.Visibility = System.Windows.Visibility.Visible;
 
-                imgNews.Source = ChangeBitmapToImageSource(new System.Drawing.Bitmap(taskEntity.img));
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(taskEntity.img))
+                {
+                    imgNews.Source = ChangeBitmapToImageSource(bitmap);
+                }
             }
             Start();
         }
@@ -170,6 +173,8 @@ namespace G95Driver.子界面
             System.Windows.Point point = new System.Windows.Point();
             point.X = lpPoint.X;
             point.Y = lpPoint.Y;
+            // GetCursorPos gives device pixels; RestoreBounds is in device-independent units.
+            point = PresentationSource.FromVisual(this).CompositionTarget.TransformFromDevice.Transform(point);
 
             if (!this.RestoreBounds.Contains(point))
             {

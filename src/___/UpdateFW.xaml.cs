@@ -22,7 +22,7 @@ namespace G95Driver.子界面
             this.Close();
         }
 
-        private void Window_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // DragMove throws unless the left button is down, hence the check.
             if (e.ButtonState == MouseButtonState.Pressed)

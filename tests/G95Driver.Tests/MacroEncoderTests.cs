@@ -56,6 +56,30 @@ namespace G95Driver.Tests
         }
 
         [Fact]
+        public void StepsBeyondTheBufferAreDroppedWholeAndTheTerminatorKept()
+        {
+            LayerItem[] steps = Enumerable.Range(0, 130)
+                .Select(i => new LayerItem { EventType = LayerItem.KeyDown, KeyValue = 0x41, Delay = 100 }).ToArray();
+            byte[] buff = SendingDataClass.MacroItemToBuff(MacroOf(steps));
+            Assert.Equal(256, buff.Length);
+            Assert.Equal(new byte[] { 50, 0x04 }, buff[252..254]);
+            Assert.Equal(new byte[] { 0, 0 }, buff[254..]);
+        }
+
+        [Fact]
+        public void LightPacketKeepsCustomFrameAndCustomColourApart()
+        {
+            byte[] packet = new byte[48];
+            packet[17] = 4;
+            packet[20] = 30;
+            packet[23] = 5;
+            LightSetting light = new LightSetting(packet);
+            Assert.Equal(LightSetting.LightMode.用户自定义, light.Mode);
+            Assert.Equal(30, light.customerFrame);
+            Assert.Equal(5, light.CustomizeColorIndex);
+        }
+
+        [Fact]
         public void LongDelayKeepsTheLow16BitsOfHalfTheSpan()
         {
             Assert.Equal(new byte[] { 0, 1, 0x01, 0xF4 }, SendingDataClass.ChangLongDelayTime(1000));

@@ -74,6 +74,7 @@ namespace G95Driver.Tests
             Assert.Equal(242, stored.RepeateTime);
             Assert.Equal(new[] { LayerItem.KeyDown, LayerItem.MouseMoveWithPoint }, stored.MacroItemData.MacroLayers.Select(l => l.EventType));
             Assert.Equal(300, stored.MacroItemData.MacroLayers[1].PointX);
+            Assert.Equal(3, KBSQLManage.SelectMacro("Profile 1", "Macro 3").Single().MacroID);
 
             macro.MacroName = "Renamed";
             Assert.Equal(1, KBSQLManage.MacroDataMethod(macro, KBSQLManage.MacroManageType.UpMacroNameData, 1));
@@ -85,6 +86,14 @@ namespace G95Driver.Tests
 
             Assert.Equal(1, KBSQLManage.MacroDataMethod(macro, KBSQLManage.MacroManageType.DelMacro, 1));
             Assert.Empty(KBSQLManage.LoadAllMacroInProfile(1));
+        }
+
+        [Fact]
+        public void KeyListSavedByProfileNameReadsBack()
+        {
+            var keys = new ObservableCollection<KeyCommon> { new KeyCommon { FunctionID = 8, KeyText = "DPI+" } };
+            KBSQLManage.KeyDataSave(keys, "Profile 1");
+            Assert.Equal(8, KBSQLManage.ReadTesting("Profile 1", 1).Single().FunctionID);
         }
 
         [Fact]
