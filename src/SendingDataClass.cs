@@ -23,7 +23,6 @@ namespace G95Driver
         /// </summary>
         public static void SendKeyData()
         {
-            int keyindex = 0;
             #region 补发剩余鼠标宏字节
             // Every key with a nonzero macro ID has its macro sent and bound before the 0x12
             // report and the key table. Zero means the key has no macro.
@@ -31,8 +30,7 @@ namespace G95Driver
             {
                 if (MainWindow.MainProfileEntity.MacroRelationByte[i] != 0)
                 {
-                    keyindex = i;
-                    SendUsingMacro(keyindex);
+                    SendUsingMacro(i);
                     Thread.Sleep(30);
                 }
             }
@@ -61,7 +59,6 @@ namespace G95Driver
         /// </summary>
         public static void SendKeyData(int Index)
         {
-            int keyindex = 0;
             #region 补发剩余鼠标宏字节
             for (int i = 0; i < MainWindow.MainProfileEntity.MacroRelationByte.Length; i++)
             {
@@ -69,8 +66,7 @@ namespace G95Driver
                 // the array sends no macro, but the 0x12 report and key table still go out.
                 if (MainWindow.MainProfileEntity.MacroRelationByte[i] != 0 && i == Index)
                 {
-                    keyindex = i;
-                    SendUsingMacro(keyindex);
+                    SendUsingMacro(i);
                     Thread.Sleep(30);
                 }
             }
@@ -174,11 +170,6 @@ namespace G95Driver
 
         public static void SendDeleMacroKeyData(ArrayList DeleteKeyList)
         {
-            int keyindex = 0;
-            for (int i = 0; i < DeleteKeyList.Count; i++)
-            {
-                keyindex++;
-            }
             SendKeyData();
         }
 
@@ -188,12 +179,10 @@ namespace G95Driver
         /// <param name="keymacroIndex">需要绑定的按键</param>
         public static void SendUsingMacro(int keymacroIndex)
         {
-            int address = 0;
-            byte[] macroData = new byte[256];
             // A macro with this key's stored ID must exist in MarcoNamesList. If none matches,
             // OneMacroItem is null and MacroItemToBuff cannot encode it.
             Macro OneMacroItem = MainTab.MacroMain.MarcoNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[keymacroIndex]);
-            macroData = MacroItemToBuff(OneMacroItem);
+            byte[] macroData = MacroItemToBuff(OneMacroItem);
 
             #region 绑定鼠标宏按键
 
@@ -210,15 +199,14 @@ namespace G95Driver
             MainWindow.MyHID.SendToDevice64(buffer0x13, 2);
             System.Threading.Thread.Sleep(20);
      
-                byte[] bufferMacro = new byte[33];
                 //每次发送32字节
                 
                 for (int j = 0; j < 8; j++)
                 {
                     // Eight packets of 32 bytes cover the whole 256-byte buffer. Byte 0 of each
                     // 33-byte report stays 0x00 and the payload starts at byte 1.
-                    address = j * 32;
-                    bufferMacro = new byte[33];
+                    int address = j * 32;
+                    byte[] bufferMacro = new byte[33];
                     bufferMacro[0] = 0x00;
                     Array.Copy(macroData, address, bufferMacro, 1, 32);
                     MainWindow.MyHID.SendToDevice64(bufferMacro, 0);
@@ -239,10 +227,8 @@ namespace G95Driver
             // This is a shared static list used as scratch space. It is cleared here and holds the
             // last encoded macro until the next call.
             OneMacroDataList.Clear();
-            int i = 0;
             foreach (LayerItem MacroItem in Macro.MacroItemData.MacroLayers)
             {
-                i++;
                 int stepStart = OneMacroDataList.Count;
                 byte keyIndex = 0;
                 byte keyvaluebyte = 0x00;
@@ -259,7 +245,7 @@ namespace G95Driver
                 switch (MacroItem.EventType)  //这个地方应该对应着按键类型
                 {
                     //键盘
-                    case 2:
+                    case LayerItem.KeyDown:
                         keyIndex = Setting.keyASCII.ToIndex((byte)MacroItem.KeyValue);
                         // Up to 254 the halved delay is at most 127 (0x7F), so bit 7 stays free
                         // for the release flag set in cases 3 and 5. From 255 up, the long form is
@@ -269,8 +255,8 @@ namespace G95Driver
                             // The short form halves the clamped Delay: 100 gives 50, and an
                             // original 5 is sent as 10 / 2 = 5.
                             keyvaluebyte = (byte)(MacroItem.Delay / 2);
-                            OneMacroDataList.Add((byte)keyvaluebyte); //延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
+                            OneMacroDataList.Add(keyvaluebyte); //延时时间
+                            OneMacroDataList.Add(keyIndex);
                         }
                         else
                         {
@@ -279,154 +265,154 @@ namespace G95Driver
                             // 1000 gives 01 kk 00 01 01 F4.
                             keyvaluebyte = 0x01;
                             byte[] longbyte = ChangLongDelayTime(delayTime);
-                            OneMacroDataList.Add((byte)keyvaluebyte);//延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
-                            OneMacroDataList.Add((byte)longbyte[0]);
-                            OneMacroDataList.Add((byte)longbyte[1]);
-                            OneMacroDataList.Add((byte)longbyte[2]);
-                            OneMacroDataList.Add((byte)longbyte[3]);
+                            OneMacroDataList.Add(keyvaluebyte);//延时时间
+                            OneMacroDataList.Add(keyIndex);
+                            OneMacroDataList.Add(longbyte[0]);
+                            OneMacroDataList.Add(longbyte[1]);
+                            OneMacroDataList.Add(longbyte[2]);
+                            OneMacroDataList.Add(longbyte[3]);
                         }
                         break;
                     //键盘                                       
-                    case 3:
+                    case LayerItem.KeyUp:
                         keyIndex = Setting.keyASCII.ToIndex((byte)MacroItem.KeyValue);
                         if (delayTime <= 254)
                         {
                             // Same as case 2 but with bit 7 set: a delay of 100 gives 50 | 0x80 =
                             // 0xB2.
                             keyvaluebyte = (byte)(MacroItem.Delay / 2 | 0x80);
-                            OneMacroDataList.Add((byte)keyvaluebyte); //延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
+                            OneMacroDataList.Add(keyvaluebyte); //延时时间
+                            OneMacroDataList.Add(keyIndex);
                         }
                         else
                         {
                             keyvaluebyte = 0x81;
                             byte[] longbyte = ChangLongDelayTime(delayTime);
-                            OneMacroDataList.Add((byte)keyvaluebyte);//延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
-                            OneMacroDataList.Add((byte)longbyte[0]);
-                            OneMacroDataList.Add((byte)longbyte[1]);
-                            OneMacroDataList.Add((byte)longbyte[2]);
-                            OneMacroDataList.Add((byte)longbyte[3]);
+                            OneMacroDataList.Add(keyvaluebyte);//延时时间
+                            OneMacroDataList.Add(keyIndex);
+                            OneMacroDataList.Add(longbyte[0]);
+                            OneMacroDataList.Add(longbyte[1]);
+                            OneMacroDataList.Add(longbyte[2]);
+                            OneMacroDataList.Add(longbyte[3]);
                         }
                         break;
                     //鼠标                              
-                    case 4:
+                    case LayerItem.MouseDown:
                         keyIndex = (byte)MacroItem.KeyValue;
                         if (delayTime <= 254)
                         {
                             keyvaluebyte = (byte)(MacroItem.Delay / 2);
-                            OneMacroDataList.Add((byte)keyvaluebyte); //延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
+                            OneMacroDataList.Add(keyvaluebyte); //延时时间
+                            OneMacroDataList.Add(keyIndex);
                         }
                         else
                         {
                             keyvaluebyte = 0x01;
                             byte[] longbyte = ChangLongDelayTime(delayTime);
-                            OneMacroDataList.Add((byte)keyvaluebyte);//延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
-                            OneMacroDataList.Add((byte)longbyte[0]);
-                            OneMacroDataList.Add((byte)longbyte[1]);
-                            OneMacroDataList.Add((byte)longbyte[2]);
-                            OneMacroDataList.Add((byte)longbyte[3]);
+                            OneMacroDataList.Add(keyvaluebyte);//延时时间
+                            OneMacroDataList.Add(keyIndex);
+                            OneMacroDataList.Add(longbyte[0]);
+                            OneMacroDataList.Add(longbyte[1]);
+                            OneMacroDataList.Add(longbyte[2]);
+                            OneMacroDataList.Add(longbyte[3]);
                         }
                         break;
                     //鼠标                              
-                    case 5:
+                    case LayerItem.MouseUp:
                         keyIndex = (byte)MacroItem.KeyValue;
                         if (delayTime <= 254)
                         {
                             keyvaluebyte = (byte)(MacroItem.Delay / 2 | 0x80);
-                            OneMacroDataList.Add((byte)keyvaluebyte); //延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
+                            OneMacroDataList.Add(keyvaluebyte); //延时时间
+                            OneMacroDataList.Add(keyIndex);
                         }
                         else
                         {
                             keyvaluebyte = 0x81;
                             byte[] longbyte = ChangLongDelayTime(delayTime);
-                            OneMacroDataList.Add((byte)keyvaluebyte);//延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
-                            OneMacroDataList.Add((byte)longbyte[0]);
-                            OneMacroDataList.Add((byte)longbyte[1]);
-                            OneMacroDataList.Add((byte)longbyte[2]);
-                            OneMacroDataList.Add((byte)longbyte[3]);
+                            OneMacroDataList.Add(keyvaluebyte);//延时时间
+                            OneMacroDataList.Add(keyIndex);
+                            OneMacroDataList.Add(longbyte[0]);
+                            OneMacroDataList.Add(longbyte[1]);
+                            OneMacroDataList.Add(longbyte[2]);
+                            OneMacroDataList.Add(longbyte[3]);
                         }
                         break;
                     //鼠标滚轮                              
-                    case 8:
+                    case LayerItem.MousewheelUp:
                         keyIndex = (byte)MacroItem.KeyValue;
                         if (delayTime <= 254)
                         {
                             keyvaluebyte = (byte)(MacroItem.Delay / 2);
-                            OneMacroDataList.Add((byte)keyvaluebyte); //延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
+                            OneMacroDataList.Add(keyvaluebyte); //延时时间
+                            OneMacroDataList.Add(keyIndex);
                         }
                         else
                         {
                             keyvaluebyte = 0x01;
                             byte[] longbyte = ChangLongDelayTime(delayTime);
-                            OneMacroDataList.Add((byte)keyvaluebyte);//延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
-                            OneMacroDataList.Add((byte)longbyte[0]);
-                            OneMacroDataList.Add((byte)longbyte[1]);
-                            OneMacroDataList.Add((byte)longbyte[2]);
-                            OneMacroDataList.Add((byte)longbyte[3]);
+                            OneMacroDataList.Add(keyvaluebyte);//延时时间
+                            OneMacroDataList.Add(keyIndex);
+                            OneMacroDataList.Add(longbyte[0]);
+                            OneMacroDataList.Add(longbyte[1]);
+                            OneMacroDataList.Add(longbyte[2]);
+                            OneMacroDataList.Add(longbyte[3]);
                         }
                         break;
                     //鼠标滚轮                              
-                    case 9:
+                    case LayerItem.MousewheelDown:
                         keyIndex = (byte)MacroItem.KeyValue;
                         if (delayTime <= 254)
                         {
                             keyvaluebyte = (byte)(MacroItem.Delay / 2);
-                            OneMacroDataList.Add((byte)keyvaluebyte); //延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
+                            OneMacroDataList.Add(keyvaluebyte); //延时时间
+                            OneMacroDataList.Add(keyIndex);
                         }
                         else
                         {
                             keyvaluebyte = 0x01;
                             byte[] longbyte = ChangLongDelayTime(delayTime);
-                            OneMacroDataList.Add((byte)keyvaluebyte);//延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
-                            OneMacroDataList.Add((byte)longbyte[0]);
-                            OneMacroDataList.Add((byte)longbyte[1]);
-                            OneMacroDataList.Add((byte)longbyte[2]);
-                            OneMacroDataList.Add((byte)longbyte[3]);
+                            OneMacroDataList.Add(keyvaluebyte);//延时时间
+                            OneMacroDataList.Add(keyIndex);
+                            OneMacroDataList.Add(longbyte[0]);
+                            OneMacroDataList.Add(longbyte[1]);
+                            OneMacroDataList.Add(longbyte[2]);
+                            OneMacroDataList.Add(longbyte[3]);
                         }
                         break;
 
-                    case 10:
+                    case LayerItem.MouseMoveWithPoint:
                         // Position steps use 0xFF in place of a key and append X then Y as
                         // big-endian 16-bit values, keeping only the low 16 bits of each: X = 300
                         // gives 01 2C. In the long form the four delay bytes come after the
                         // coordinates.
                         keyIndex = 0xff;
-                        int temp1 = Convert.ToInt32(MacroItem.PointX);
-                        int temp2 = Convert.ToInt32(MacroItem.PointY);
+                        int pointX = MacroItem.PointX;
+                        int pointY = MacroItem.PointY;
                         if (delayTime <= 254)
                         {
                             keyvaluebyte = (byte)(MacroItem.Delay / 2);
-                            OneMacroDataList.Add((byte)keyvaluebyte); //延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
-                            OneMacroDataList.Add((byte)(temp1 >> 8));
-                            OneMacroDataList.Add((byte)(temp1));
-                            OneMacroDataList.Add((byte)(temp2 >> 8));
-                            OneMacroDataList.Add((byte)(temp2));
+                            OneMacroDataList.Add(keyvaluebyte); //延时时间
+                            OneMacroDataList.Add(keyIndex);
+                            OneMacroDataList.Add((byte)(pointX >> 8));
+                            OneMacroDataList.Add((byte)(pointX));
+                            OneMacroDataList.Add((byte)(pointY >> 8));
+                            OneMacroDataList.Add((byte)(pointY));
                         }
                         else
                         {
                             keyvaluebyte = 0x01;
                             byte[] longbyte = ChangLongDelayTime(delayTime);
-                            OneMacroDataList.Add((byte)keyvaluebyte);//延时时间
-                            OneMacroDataList.Add((byte)keyIndex);
-                            OneMacroDataList.Add((byte)(temp1 >> 8));
-                            OneMacroDataList.Add((byte)(temp1));
-                            OneMacroDataList.Add((byte)(temp2 >> 8));
-                            OneMacroDataList.Add((byte)(temp2));
-                            OneMacroDataList.Add((byte)longbyte[0]);
-                            OneMacroDataList.Add((byte)longbyte[1]);
-                            OneMacroDataList.Add((byte)longbyte[2]);
-                            OneMacroDataList.Add((byte)longbyte[3]);
+                            OneMacroDataList.Add(keyvaluebyte);//延时时间
+                            OneMacroDataList.Add(keyIndex);
+                            OneMacroDataList.Add((byte)(pointX >> 8));
+                            OneMacroDataList.Add((byte)(pointX));
+                            OneMacroDataList.Add((byte)(pointY >> 8));
+                            OneMacroDataList.Add((byte)(pointY));
+                            OneMacroDataList.Add(longbyte[0]);
+                            OneMacroDataList.Add(longbyte[1]);
+                            OneMacroDataList.Add(longbyte[2]);
+                            OneMacroDataList.Add(longbyte[3]);
                         }
                         break;
                 };
@@ -445,9 +431,9 @@ namespace G95Driver
             // The encoded macro, terminator included, fits in the 256 bytes that SendUsingMacro
             // sends as eight 32-byte packets. A short step takes 2 bytes, a long step 6, and a
             // position step 6 or 10.
-            for (int i1 = 0; i1 < OneMacroDataList.Count; i1++)
+            for (int i = 0; i < OneMacroDataList.Count; i++)
             {
-                MacroBuff[i1] = (byte)Convert.ToInt32(OneMacroDataList[i1]);
+                MacroBuff[i] = (byte)OneMacroDataList[i];
             }
             return MacroBuff;
         }
@@ -461,12 +447,11 @@ namespace G95Driver
         {
             byte[] buffer = new byte[4];
             buffer[0] = 0x00;
-            int _value = 0;
             if (_spantime > 254)
             {
                 buffer[1] = 0x01;
             }
-            _value = _spantime / 2;
+            int _value = _spantime / 2;
             buffer[2] = (byte)(_value >> 8);
             buffer[3] = (byte)_value;
             return buffer;
@@ -498,8 +483,7 @@ namespace G95Driver
         public static byte ChangeColorTodate(byte _ColorValue)
         {
             // Scales a 0–255 colour value to 0–63: 200 gives 50 and 255 gives 63.
-            byte _dateBuffer = (byte)(_ColorValue / 4);
-            return _dateBuffer;
+            return (byte)(_ColorValue / 4);
         }
 
 

@@ -52,9 +52,6 @@ namespace G95Driver.Cmd
         /// </summary>
         public static void SaveKeyAndMacro(ObservableCollection<KeyCommon> KeyCommonList, byte[] MacroRelationbyte,string UsingProfileName,int UsingProfileID)
         {
-            SQLiteConnectionStringBuilder connectstr = new SQLiteConnectionStringBuilder();
-            connectstr.DataSource =KBSqlPath;
-
             SQLiteParameter[] parameter = { new SQLiteParameter("@KeyData", DbType.Binary),
                                           new SQLiteParameter("@MacroRelationByte",DbType.Binary),
                                           new SQLiteParameter("@ProfileName", DbType.String),
@@ -77,8 +74,6 @@ namespace G95Driver.Cmd
         public static void SaveDPIAndRP(MouseParameter _MouseParameter,string UsingProfileName,int UsingProfileID)
         {
             Debug.WriteLine("DoubleClick:" + _MouseParameter.DoubleClick);
-            SQLiteConnectionStringBuilder connectstr = new SQLiteConnectionStringBuilder();
-            connectstr.DataSource = KBSqlPath;
             SQLiteParameter[] parameter = { new SQLiteParameter("@MouseParameter", DbType.Binary),
                                           new SQLiteParameter("@ProfileID", DbType.Int32),
 
@@ -118,10 +113,10 @@ namespace G95Driver.Cmd
             DataTable dt = QueryTable(sql, new SQLiteParameter("@ProfileName", ProfileName));
             foreach (DataRow dr in dt.Rows)
             {
-                byte[] _Light = (byte[])dr["KeyData"];
-                string _LightJson = DeSerializeDataToString(_Light);
+                byte[] _Key = (byte[])dr["KeyData"];
+                string _KeyJson = DeSerializeDataToString(_Key);
                 // Replaces the collection on each row instead of appending to it.
-                listKeyCommon = DeserializeJsonToObject<System.Collections.ObjectModel.ObservableCollection<KeyCommon>>(_LightJson);
+                listKeyCommon = DeserializeJsonToObject<ObservableCollection<KeyCommon>>(_KeyJson);
             }
             return listKeyCommon;
         }
@@ -228,8 +223,7 @@ namespace G95Driver.Cmd
         public static ObservableCollection<Macro> ReadAllMacroInUsingProfile(int ProfileID)
         {
             ObservableCollection<Macro> ListMac = new ObservableCollection<Macro>();
-            string sql = string.Empty;
-            sql = "select * from MacroDB where ProfileID=" + ProfileID;
+            string sql = "select * from MacroDB where ProfileID=" + ProfileID;
             DataTable dt = QueryTable(sql);
             foreach (DataRow dr in dt.Rows)
             {
@@ -258,10 +252,10 @@ namespace G95Driver.Cmd
             {
                 case SaveType.ProfileSelectAll:
                     // Rows with ProfileID of 0 or less are left out of the list.
-                    sql = string.Format(@"select Number,ProfileName,ProfileID,IsUsing,IsChooseLink,LinkName,PID,Icon,DeciveName from ProfileDB  where ProfileID>0");
+                    sql = @"select Number,ProfileName,ProfileID,IsUsing,IsChooseLink,LinkName,PID,Icon,DeciveName from ProfileDB  where ProfileID>0";
                     break;
                 case SaveType.ProfileAppSwicth:
-                    sql=string.Format(@"select Number,ProfileName,IsChooseLink,LinkName,PID from Profile");
+                    sql=@"select Number,ProfileName,IsChooseLink,LinkName,PID from Profile";
                     break;
                 default:
                     break;
@@ -298,9 +292,6 @@ namespace G95Driver.Cmd
 
         public static bool InsertProfile(MouseProfileEntity MyDirEntity, string ProfileName, int Number)
         {
-            SQLiteConnectionStringBuilder connectstr = new SQLiteConnectionStringBuilder();
-            connectstr.DataSource = KBSqlPath;
-
             SQLiteParameter[] parameters = { new SQLiteParameter("@ProfileName", DbType.String),
                                             new SQLiteParameter("@Number", DbType.Int16),
                                             new SQLiteParameter("@ProfileID", DbType.Int16),
@@ -397,16 +388,7 @@ namespace G95Driver.Cmd
         {
             string sql = "select * from SwtichDPI";
             DataTable dt = QueryTable(sql);
-            int num = 0;
-            try
-            {
-                num = Convert.ToInt16(dt.Rows[0][0]);
-            }
-            catch (Exception)
-            {
-                throw;
-            }
-            return num;
+            return Convert.ToInt16(dt.Rows[0][0]);
         }
 
 
@@ -418,7 +400,7 @@ namespace G95Driver.Cmd
         {
             SQLiteConnectionStringBuilder connectstr = new SQLiteConnectionStringBuilder();
             connectstr.DataSource = KBSqlPath;
-            string sql = string.Format(@"UPDATE SwtichDPI SET  Swticth=" + MainWindow.DPISwticthSetting);
+            string sql = @"UPDATE SwtichDPI SET  Swticth=" + MainWindow.DPISwticthSetting;
             using (SQLiteConnection conn = new SQLiteConnection(connectstr.ConnectionString))
             {
                 conn.Open();
@@ -436,7 +418,6 @@ namespace G95Driver.Cmd
         /// </summary>
         public static void LoadUsingProfileEntity(int UsingProfileID)
         {
-            ObservableCollection<Macro> MacroList = new ObservableCollection<Macro>();
             string sql = "select * from ProfileDB where ProfileID='" + UsingProfileID + "'";
             DataTable dt = QueryTable(sql);
             // Throws when no row has this ProfileID. Every blob column read below must be non-null
@@ -526,18 +507,18 @@ namespace G95Driver.Cmd
         public static void IsKeyListNull()
         {
             bool IsNew = false;
-            int num = 0;
+            int zeroCount = 0;
             for (int i = 0; i < MainWindow.MainProfileEntity.Key_List.Count; i++)
             {
                 if (MainWindow.MainProfileEntity.Key_List[i].FunctionID == 0)
                 {
-                    num++;
+                    zeroCount++;
                 }
             }
             // The list is reset to defaults when every entry but one has FunctionID 0. For
-            // example, with 9 keys of which 8 are 0, it is reset. If all 9 are 0 (num equals
-            // Count), it is not. An empty list gives Count - 1 = -1, so it is never reset.
-            if (num == MainWindow.MainProfileEntity.Key_List.Count - 1) 
+            // example, with 9 keys of which 8 are 0, it is reset. If all 9 are 0 (zeroCount
+            // equals Count), it is not. An empty list gives Count - 1 = -1, so it is never reset.
+            if (zeroCount == MainWindow.MainProfileEntity.Key_List.Count - 1) 
             {
                 IsNew = true;
             }
@@ -597,7 +578,7 @@ namespace G95Driver.Cmd
             connectstr.DataSource = KBSqlPath;
             // Clears IsUsing on every profile row so that only the row named below is left active.
             // Both statements share one transaction.
-            string sql = string.Format(@"UPDATE ProfileDB SET  IsUsing=0");
+            string sql = @"UPDATE ProfileDB SET  IsUsing=0";
             using (SQLiteConnection conn = new SQLiteConnection(connectstr.ConnectionString))
             {
                 conn.Open();
@@ -611,8 +592,7 @@ namespace G95Driver.Cmd
                             // The second statement runs only if the clear touched at least one
                             // row. If no row has the given name, the whole transaction rolls back
                             // and the profile that was active stays active.
-                            string sql1 = @"UPDATE ProfileDB SET  IsUsing=1 where ProfileName=@ProfileName";
-                            cmd.CommandText = sql1;
+                            cmd.CommandText = @"UPDATE ProfileDB SET  IsUsing=1 where ProfileName=@ProfileName";
                             cmd.Parameters.AddWithValue("@ProfileName", ProfileName);
                             if (cmd.ExecuteNonQuery() > 0) trans.Commit(); else trans.Rollback();
                         }
@@ -627,9 +607,6 @@ namespace G95Driver.Cmd
         /// </summary>
         public static int UpdateLightData(int ProfileID,LightCommon NewLightData)
         {
-            int IsUpdate = 0;
-            SQLiteConnectionStringBuilder connectstr = new SQLiteConnectionStringBuilder();
-            connectstr.DataSource = KBSqlPath;
             byte[] LightData = SerializeObjectToData(NewLightData);
             SQLiteParameter[] parameters ={new SQLiteParameter("@ProfileID", DbType.Int32),
                                             new SQLiteParameter("@LightData",DbType.Binary),  
@@ -637,14 +614,11 @@ namespace G95Driver.Cmd
             parameters[0].Value = ProfileID;
             parameters[1].Value = LightData;
             string sql = "Update ProfileDB set LightData=@LightData where ProfileID=@ProfileID";
-            return ParamSaveData(sql, parameters) == true ? 1 : 0;
+            return ParamSaveData(sql, parameters) ? 1 : 0;
         }
 
         public static void KeyDataSave(ObservableCollection<KeyCommon> MyDirEntity, string ProfileName)
         {
-            SQLiteConnectionStringBuilder connectstr = new SQLiteConnectionStringBuilder();
-            connectstr.DataSource = KBSqlPath;
-
             SQLiteParameter[] parameters = { new SQLiteParameter("@KeyData"),
                                             new SQLiteParameter("@ProfileName"),
                                      };
@@ -695,8 +669,7 @@ namespace G95Driver.Cmd
             JsonSerializer serializer = new JsonSerializer();
             StringReader sr = new StringReader(json);
             object o = serializer.Deserialize(new JsonTextReader(sr), typeof(T));
-            T student = o as T;
-            return student;
+            return o as T;
         }
 
         /// <summary>
@@ -717,10 +690,9 @@ namespace G95Driver.Cmd
         public static byte[] SerializeObjectToData(object o)
         {
             string Json = JsonConvert.SerializeObject(o);
-            // UTF8Encoding.Default is the inherited static Encoding.Default. It matches the
-            // decoding in DeSerializeDataToString, and the two must stay the same for stored blobs
-            // to read back.
-            byte[] _byte = System.Text.UTF8Encoding.Default.GetBytes(Json);
+            // Encoding.Default matches the decoding in DeSerializeDataToString, and the two must
+            // stay the same for stored blobs to read back.
+            byte[] _byte = Encoding.Default.GetBytes(Json);
             byte[] CompressData = Compress(_byte);
             return CompressData;
         }
@@ -756,7 +728,7 @@ namespace G95Driver.Cmd
             catch (Exception)
             {
             }
-            if (result > 0) return true; else return false;
+            return result > 0;
         }
 
         #region GZipCompress/Decompress

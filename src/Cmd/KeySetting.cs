@@ -374,8 +374,7 @@ namespace G95Driver.Cmd
                         // Dekey(KeyID) in the first row of MyKeyData, CODE_41 when Dekey gives
                         // 0x41. A missing column throws.
                         Noraml = KeyID;
-                        var value1 = MainWindow.MyKeyData.Rows[0]["CODE_" + ConvertKey.Dekey(Noraml).ToString("X2")].ToString();
-                        temp = value1.ToString();
+                        temp = MainWindow.MyKeyData.Rows[0]["CODE_" + ConvertKey.Dekey(Noraml).ToString("X2")].ToString();
                     }
                     else if (Byte1 != 00)
                     {
@@ -387,13 +386,11 @@ namespace G95Driver.Cmd
                         // followed by one or two modifier names.
                         if (Special2 == 0x00)
                         {
-                            var value1 = KeyInterop.KeyFromVirtualKey(ConvertKey.Dekey(Noraml)) + "+" + ConvertKey.SettingSpecial(Special1);
-                            temp = value1.ToString();
+                            temp = KeyInterop.KeyFromVirtualKey(ConvertKey.Dekey(Noraml)) + "+" + ConvertKey.SettingSpecial(Special1);
                         }
                         else
                         {
-                            var value1 = KeyInterop.KeyFromVirtualKey(ConvertKey.Dekey(Noraml)) + "+" + ConvertKey.SettingSpecial(Special1) + "+" + ConvertKey.SettingSpecial(Special2);
-                            temp = value1.ToString();
+                            temp = KeyInterop.KeyFromVirtualKey(ConvertKey.Dekey(Noraml)) + "+" + ConvertKey.SettingSpecial(Special1) + "+" + ConvertKey.SettingSpecial(Special2);
                         }
                         // As in the 0xFB branch, Byte1 comes back as Byte1 | Byte2.
                         Byte1 = (byte)(Byte1 | Byte2);

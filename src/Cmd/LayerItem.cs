@@ -127,29 +127,29 @@ namespace G95Driver.Cmd
                 // ImgPath is notified before EventType.
                 switch (this.eventType)
                 {
-                    case 2:
+                    case KeyDown:
                         this.ImgPath = this.HongDown;
                         break;
-                    case 3:
+                    case KeyUp:
                         this.ImgPath = this.HongUp;
                         break;
-                    case 4:
+                    case MouseDown:
                         this.ImgPath = this.HongDown;
                         break;
 
-                    case 5:
+                    case MouseUp:
                         this.ImgPath = this.HongUp;
                         break;
-                    case 6:
+                    case MouseMoveNow:
                         this.ImgPath = this.PointIcon;
                         break;
-                    case 8:
+                    case MousewheelUp:
                         this.ImgPath = this.HongUp;
                         break;
-                    case 9:
+                    case MousewheelDown:
                         this.ImgPath = this.HongDown;
                         break;
-                    case 10:
+                    case MouseMoveWithPoint:
                         this.ImgPath = this.PointIcon;
                         break;
                 }

@@ -14,23 +14,23 @@ namespace G95Driver.Cmd
     public class MyXml
     {
         //线上配置文件存放路径
-        public string DataProfileFileDir = Application.StartupPath.ToString() + @"\DataFile\Profile\";
+        public string DataProfileFileDir = Application.StartupPath + @"\DataFile\Profile\";
         //配置文件存放路径
         public string UserProfileFileDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\AlvovoG95Driver\Profile\";
         //线上数据库存放路径
-        public string DataBaseFileDir = Application.StartupPath.ToString() + @"\DataFile\XMLFile\DataBase.xml";
+        public string DataBaseFileDir = Application.StartupPath + @"\DataFile\XMLFile\DataBase.xml";
         //数据库存放路径
         public string UserDataBaseFileDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\AlvovoG95Driver\XMLFile\DataBase.xml";
         //线上语言文件存放路径
-        public string LanFolderDir = Application.StartupPath.ToString() + @"\DataFile\LanguageFile";
+        public string LanFolderDir = Application.StartupPath + @"\DataFile\LanguageFile";
         //语言文件存放路径
         public string UserLanFolderDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\AlvovoG95Driver\LanguageFile";
         //线上更新文件存放路径
-        public string UpdateFolderDir = Application.StartupPath.ToString() + @"\UpdateFile";
+        public string UpdateFolderDir = Application.StartupPath + @"\UpdateFile";
         //更新文件存放路径
         public string UserUpdateFolderDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\AlvovoG95Driver\UpdateFile";
         //线上帮助文档文件夹
-        public string HelpFileFolderDir = Application.StartupPath.ToString() + @"\HelpFile";
+        public string HelpFileFolderDir = Application.StartupPath + @"\HelpFile";
         //帮助文档文件夹
         public string UserHelpFileFolderDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\AlvovoG95Driver\HelpFile";
 
@@ -124,7 +124,6 @@ namespace G95Driver.Cmd
             {
                 f.CopyTo(dPath + "\\" + f.Name, true);
             }
-            DirectoryInfo dir2 = new DirectoryInfo(dPath);
             DirectoryInfo[] subDir = dir.GetDirectories();
             foreach (DirectoryInfo d in subDir)
             {
@@ -213,7 +212,7 @@ namespace G95Driver.Cmd
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\G95\G95 Driver\Settings", true);
                 if (rk == null)
@@ -236,16 +235,16 @@ namespace G95Driver.Cmd
         /// <summary>
         /// 输出函数
         /// </summary>
-        /// <param name="OupPath"></param>
+        /// <param name="OutputPath"></param>
         /// <param name="m"></param>
         /// <param name="ListBoxitem"></param>
         /// <param name="RepeateTime"></param>
-        public void OutputMacro(String OupPath, Macro m, System.Windows.Controls.ListBox ListBoxitem, String RepeateTime)
+        public void OutputMacro(String OutputPath, Macro m, System.Windows.Controls.ListBox ListBoxitem, String RepeateTime)
         {
             XmlDocument xmlDoc = new XmlDocument();
             // This creates or empties the target file first. Save then writes the whole document
             // over it.
-            System.IO.File.Create(OupPath).Close();
+            System.IO.File.Create(OutputPath).Close();
             xmlDoc.AppendChild(xmlDoc.CreateXmlDeclaration("1.0", "utf-8", ""));
             XmlNode node = xmlDoc.CreateNode(XmlNodeType.Element, "MacroData", "");
             XmlElement Macro = xmlDoc.CreateElement("Macro");
@@ -301,22 +300,22 @@ namespace G95Driver.Cmd
             node.AppendChild(Macro);
             node.AppendChild(Data);
             xmlDoc.AppendChild(node);
-            xmlDoc.Save(OupPath);
+            xmlDoc.Save(OutputPath);
             OutBuffClass.ShowMsg("已导出选中宏命令。");
         }
         /// <summary>
         /// 导入函数
         /// </summary>
-        /// <param name="InpuatPath"></param>
+        /// <param name="InputPath"></param>
         /// <param name="MacroMain"></param>
         /// <returns></returns>
-        public bool InputMacro(String InpuatPath, MacroMain MacroMain)
+        public bool InputMacro(String InputPath, MacroMain MacroMain)
         {
             try
             {
                 bool Success = false;
                 XmlDocument xmlDoc = new XmlDocument();
-                xmlDoc.Load(InpuatPath);
+                xmlDoc.Load(InputPath);
                 XmlNode node = xmlDoc.SelectSingleNode("//Macro");
                 XmlNode data = xmlDoc.SelectSingleNode("//Data");
                 // The layer list is cleared before parsing. If a later step throws, the method
@@ -355,7 +354,7 @@ namespace G95Driver.Cmd
                     {
                         MacroID = AddMacroID(),
                         MacroName = MacroMain.CopyMacroName(node.SelectSingleNode("MacroName").InnerText),
-                        DelayType = node.SelectSingleNode("DelayType").InnerText == "0" ? false : true,
+                        DelayType = node.SelectSingleNode("DelayType").InnerText != "0",
                         IsNewMacro = true,
                         RepeateTime = Time
                     });
@@ -388,7 +387,7 @@ namespace G95Driver.Cmd
                         break;
                     }
                 }
-                if (IDState == true)
+                if (IDState)
                 {
                     CanUseID = i;
                     break;
@@ -404,10 +403,9 @@ namespace G95Driver.Cmd
         {
             StringReader stream = null;
             XmlTextReader reader = null;
-            string xmlFilePath = string.Empty;
             // This always reads the table from the install folder, not the user copy. It returns
             // the first table, or null on any error, including a file with no table.
-            xmlFilePath = Application.StartupPath + @"\DataFile\LanguageFile\table.xml";
+            string xmlFilePath = Application.StartupPath + @"\DataFile\LanguageFile\table.xml";
             try
             {
                 DataSet dataSet = new DataSet();
@@ -416,9 +414,8 @@ namespace G95Driver.Cmd
                 dataSet.ReadXml(reader);
                 return dataSet.Tables[0];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string msg = ex.Message;
                 return null;
             }
             finally
@@ -436,9 +433,8 @@ namespace G95Driver.Cmd
         {
             StringReader stream = null;
             XmlTextReader reader = null;
-            string xmlFilePath = string.Empty;
             // On any error Dt is left as the caller passed it.
-            xmlFilePath = Application.StartupPath + @"\DataFile\LanguageFile\table.xml";
+            string xmlFilePath = Application.StartupPath + @"\DataFile\LanguageFile\table.xml";
             try
             {
                 DataSet dataSet = new DataSet();
@@ -447,9 +443,8 @@ namespace G95Driver.Cmd
                 dataSet.ReadXml(reader);
                 Dt = dataSet.Tables[0];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string msg = ex.Message;
             }
             finally
             {

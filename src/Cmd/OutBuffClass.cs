@@ -66,17 +66,17 @@ namespace G95Driver.Cmd
             {
                 TempWheelSpeed = -1;
             }
-            // 0x69 is SPI_SETWHEELSCROLLLINES. Passing -1 (WHEEL_PAGESCROLL) scrolls a whole page
-            // per notch instead of a fixed line count.
-            FileIO.SystemParametersInfo(0X69, TempWheelSpeed, ref TempWheelSpeed, 0x03);
-            FileIO.SystemParametersInfo(0X69, TempWheelSpeed, 0, 0x03);
+            // Passing -1 (WHEEL_PAGESCROLL) scrolls a whole page per notch instead of a fixed line
+            // count.
+            FileIO.SystemParametersInfo(RollerSetting.SPI_SETWHEELSCROLLLINES, TempWheelSpeed, ref TempWheelSpeed, SPIF_TELLALL);
+            FileIO.SystemParametersInfo(RollerSetting.SPI_SETWHEELSCROLLLINES, TempWheelSpeed, 0, SPIF_TELLALL);
         }
 
         public static void DoubleClickSetting(int CL)
         {
-            // 32 is SPI_SETDOUBLECLICKTIME, and CL is in milliseconds. The flag 0x03
-            // (SPIF_TELLALL) saves the change to the user profile and broadcasts it.
-            FileIO.SystemParametersInfo(32, CL, 0, 0x03);
+            // 32 is SPI_SETDOUBLECLICKTIME, and CL is in milliseconds. SPIF_TELLALL saves the
+            // change to the user profile and broadcasts it.
+            FileIO.SystemParametersInfo(32, CL, 0, SPIF_TELLALL);
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace G95Driver.Cmd
         /// </summary>
         public static void SetMousePrecision(bool IsPoint)
         {
-            int i=IsPoint==true?1:0;
+            int i = IsPoint ? 1 : 0;
             int[] mouseParam = { 0, 0, i };
             FileIO.SystemParametersInfo(4, 0, mouseParam, 0);
         }
@@ -116,17 +116,16 @@ namespace G95Driver.Cmd
             temp[0x02] = 0x02;
             temp[0x03] = 0xa5;
             temp[0x04] = 0x24;
-            var s = temp;
             {
                 int offset = 0x05;
                 // Each key takes four bytes starting at 0x05. A 65-byte buffer therefore holds at
                 // most 15 keys, and a 16th would index past the end.
                 foreach (var key in MyDirEntity.Key_List)
                 {
-                    s[offset] = key.KeyID;
-                    s[offset + 1] = key.Byte1;
-                    s[offset + 2] = key.Byte2;
-                    s[offset + 3] = key.Byte3;
+                    temp[offset] = key.KeyID;
+                    temp[offset + 1] = key.Byte1;
+                    temp[offset + 2] = key.Byte2;
+                    temp[offset + 3] = key.Byte3;
 
                     offset = offset + 4;
                 }
@@ -227,16 +226,15 @@ namespace G95Driver.Cmd
             temp[0x02] = 0x02;
             temp[0x03] = 0xa5;
             temp[0x04] = 0x24;
-            var s = temp;
             {
 
                 var offset = 0x05;
                 foreach (var key in MyDirEntity.Key_List)
                 {
-                    s[offset] = key.KeyID;
-                    s[offset + 1] = key.Byte1;
-                    s[offset + 2] = key.Byte2;
-                    s[offset + 3] = key.Byte3;
+                    temp[offset] = key.KeyID;
+                    temp[offset + 1] = key.Byte1;
+                    temp[offset + 2] = key.Byte2;
+                    temp[offset + 3] = key.Byte3;
 
                     offset = offset + 4;
                 }
@@ -265,8 +263,8 @@ namespace G95Driver.Cmd
             {
                 switch (item.EventType)
                 {
-                    case 0x02:
-                    case 0x03:
+                    case LayerItem.KeyDown:
+                    case LayerItem.KeyUp:
                         {
                             // Only 0x02/0x03 key values go through ConvertKey.ToIndex. Values for
                             // 0x04/0x05 are stored unchanged.
@@ -283,8 +281,8 @@ namespace G95Driver.Cmd
                             ListBoxItemPackList.Add(HEX2);
                         }
                         break;
-                    case 0x04:
-                    case 0x05:
+                    case LayerItem.MouseDown:
+                    case LayerItem.MouseUp:
                         {
                             ListBoxItemPackList.Add(item.EventType);
                             ListBoxItemPackList.Add(item.KeyValue);
@@ -296,8 +294,8 @@ namespace G95Driver.Cmd
                             ListBoxItemPackList.Add(HEX2);
                             break;
                         }
-                    case 0x08:
-                    case 0x09:
+                    case LayerItem.MousewheelUp:
+                    case LayerItem.MousewheelDown:
                         {
                             ListBoxItemPackList.Add(item.EventType);
 
@@ -324,8 +322,8 @@ namespace G95Driver.Cmd
             {
                 switch (item.EventType)
                 {
-                    case 0x02:
-                    case 0x03:
+                    case LayerItem.KeyDown:
+                    case LayerItem.KeyUp:
                         {
                             byte KeyID = ConvertKey.ToIndex((byte)item.KeyValue);
                             ListBoxItemPackList.Add(item.EventType);
@@ -338,8 +336,8 @@ namespace G95Driver.Cmd
                             ListBoxItemPackList.Add(HEX2);
                         }
                         break;
-                    case 0x04:
-                    case 0x05:
+                    case LayerItem.MouseDown:
+                    case LayerItem.MouseUp:
                         {
                             ListBoxItemPackList.Add(item.EventType);
                             ListBoxItemPackList.Add(item.KeyValue);
@@ -351,8 +349,8 @@ namespace G95Driver.Cmd
                             ListBoxItemPackList.Add(HEX2);
                             break;
                         }
-                    case 0x08:
-                    case 0x09:
+                    case LayerItem.MousewheelUp:
+                    case LayerItem.MousewheelDown:
                         {
                             ListBoxItemPackList.Add(item.EventType);
 
@@ -451,8 +449,6 @@ namespace G95Driver.Cmd
         /// </summary>
         public void DownPacksMacro(int MacroID, int LastOffset, HIDCommonClass MyHID)
         {
-            int temp1 = 0;
-
             byte[] temp = new byte[65];
             temp[0x00] = 0x00;
             temp[0x01] = 0x2;
@@ -477,9 +473,9 @@ namespace G95Driver.Cmd
 
             // The device address is DataAccessMouse plus the bytes already sent, stored big-endian
             // in bytes 3-4. The LastOffset argument is not used here.
-            temp1 = MyHID.DataAccessMouse + offset;
-            temp[0x03] = (byte)(temp1 >> 8);
-            temp[0x04] = (byte)(temp1);
+            int address = MyHID.DataAccessMouse + offset;
+            temp[0x03] = (byte)(address >> 8);
+            temp[0x04] = (byte)(address);
 
 
             offset = temp[0x05] + offset;

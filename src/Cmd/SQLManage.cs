@@ -156,7 +156,7 @@ namespace G95Driver.Cmd
                     cmd = "select DoubleClkSpeed from Profile where ProfileName=@ProfileName";
                     break;
                 case SaveType.ProfileSelectAll:
-                    cmd = string.Format($"select Number,ProfileName,Apply,IsChooseLink,LinkName,PID from Profile");
+                    cmd = "select Number,ProfileName,Apply,IsChooseLink,LinkName,PID from Profile";
                     break;
                 case SaveType.Profile:
                     // This case reads the ProfileDB table, while every other case reads Profile;
@@ -164,12 +164,11 @@ namespace G95Driver.Cmd
                     cmd = "select * from ProfileDB where ProfileName=@ProfileName";
                     break;
                 case SaveType.ProfileAppSwicth:
-                    cmd = string.Format($"select Number,ProfileName,IsChooseLink,LinkName,PID from Profile");
+                    cmd = "select Number,ProfileName,IsChooseLink,LinkName,PID from Profile";
                     break;
             }
             // @ProfileName is bound for every query, including those that never refer to it.
-            DataTable dt1 = QueryTable(cmd, new SQLiteParameter("@ProfileName", profileName));
-            return dt1;
+            return QueryTable(cmd, new SQLiteParameter("@ProfileName", profileName));
         }
         /// <summary>
         /// 获取数据
@@ -282,7 +281,7 @@ namespace G95Driver.Cmd
                 // 解压数据
                 string json = SQLManage.DeSerializeDataToString(buff);
                 Macro m = new Macro();
-                var tt = SQLManage.DeserializeJsonToObject<MacroDatas>(json);
+                var datas = SQLManage.DeserializeJsonToObject<MacroDatas>(json);
                 // Convert.ToInt16 throws OverflowException for stored values above 32767 or below
                 // -32768.
                 m.Number = Convert.ToInt16(dr["Number"]);
@@ -290,7 +289,7 @@ namespace G95Driver.Cmd
                 m.MacroName = dt.Rows[0]["MacroName"].ToString();
                 m.IsNewMacro = Convert.ToBoolean(dr["IsNewMacro"]);
                 m.DelayType = Convert.ToBoolean(dr["DelayType"]);
-                m.MacroItemData = tt;
+                m.MacroItemData = datas;
                 MList.Add(m);
             }
             return MList;
@@ -314,13 +313,13 @@ namespace G95Driver.Cmd
                 // 解压数据
                 string json = SQLManage.DeSerializeDataToString(buff);
                 Macro m = new Macro();
-                var tt = SQLManage.DeserializeJsonToObject<MacroDatas>(json);
+                var datas = SQLManage.DeserializeJsonToObject<MacroDatas>(json);
                 m.Number = Convert.ToInt16(dr["Number"]);
                 m.MacroID = Convert.ToInt16(dr["MacroID"]);
                 m.MacroName = dr["MacroName"].ToString();
                 m.IsNewMacro = Convert.ToBoolean(dr["IsNewMacro"]);
                 m.DelayType = Convert.ToBoolean(dr["DelayType"]);
-                m.MacroItemData = tt;
+                m.MacroItemData = datas;
                 MList.Add(m);
             }
             return MList;
@@ -403,7 +402,7 @@ namespace G95Driver.Cmd
                 // 1 when a row changed, 0 when nothing changed or the statement failed.
                 type = ParamSaveData(cmd, sQLiteParameters) ? 1 : 0;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -415,9 +414,6 @@ namespace G95Driver.Cmd
         /// <param name="MyDirEntity"></param>
         public static void LightSave(DriverEntity MyDirEntity, string ProfileName)
         {
-            SQLiteConnectionStringBuilder conn = new SQLiteConnectionStringBuilder();
-            conn.DataSource = SqlPath;
-
             SQLiteParameter[] pars ={
          new SQLiteParameter("@Light"),
          new SQLiteParameter("@ProfileName")
@@ -430,7 +426,7 @@ namespace G95Driver.Cmd
             pars[1].Value = ProfileName;
 
             // An unknown profile name updates nothing and is not reported to the caller.
-            string cmd = $"UPDATE Profile SET Light=@Light WHERE ProfileName = @ProfileName ";
+            string cmd = "UPDATE Profile SET Light=@Light WHERE ProfileName = @ProfileName ";
             ParamSaveData(cmd, pars);
         }
         /// <summary>
@@ -885,7 +881,7 @@ RollerDownByte2='{43}',RollerDownByte3='{44}',RollerDownByte4='{45}'
                 }
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -922,8 +918,7 @@ RollerDownByte2='{43}',RollerDownByte3='{44}',RollerDownByte4='{45}'
             object o = serializer.Deserialize(new JsonTextReader(sr), typeof(T));
             // A JSON value that does not produce a T comes back as null rather than failing on a
             // cast, so callers must handle null.
-            T t = o as T;
-            return t;
+            return o as T;
         }
 
         /// <summary>
@@ -939,7 +934,7 @@ RollerDownByte2='{43}',RollerDownByte3='{44}',RollerDownByte4='{45}'
             // so a commit leaves Apply=1 only on rows with this name. If the table is empty, the
             // first update changes 0 rows and rolls back. If no row has this ProfileName, the
             // second update changes 0 rows and the rollback restores the previous Apply flags.
-            string cmd = string.Format($"UPDATE Profile SET  Apply=0");
+            string cmd = "UPDATE Profile SET  Apply=0";
             using (SQLiteConnection SqlCon = new SQLiteConnection(Conn.ConnectionString))
             {
                 // 打开连接
@@ -953,8 +948,7 @@ RollerDownByte2='{43}',RollerDownByte3='{44}',RollerDownByte4='{45}'
                         int i = comm.ExecuteNonQuery();
                         if (i > 0)
                         {
-                            string cmd1 = "UPDATE Profile SET  Apply=1 where ProfileName=@ProfileName";
-                            comm.CommandText = cmd1;
+                            comm.CommandText = "UPDATE Profile SET  Apply=1 where ProfileName=@ProfileName";
                             // The parameter is added only now because the first statement had
                             // none; the same command object is reused for the second update.
                             comm.Parameters.AddWithValue("@ProfileName", ProfileName);
@@ -1063,9 +1057,9 @@ RollerDownByte2='{43}',RollerDownByte3='{44}',RollerDownByte4='{45}'
             pars[2].Value = dv["PID"];
             pars[3].Value = dv["ProfileName"];
 
-            string comds = "Update Profile set IsChooseLink=@IsChooseLink,linkName=@LinkName,PID = @PID where ProfileName=@ProfileName";
+            string cmd = "Update Profile set IsChooseLink=@IsChooseLink,linkName=@LinkName,PID = @PID where ProfileName=@ProfileName";
             // False when no row has that ProfileName or when the statement fails.
-            return ParamSaveData(comds, pars);
+            return ParamSaveData(cmd, pars);
             
         }
 
@@ -1112,9 +1106,8 @@ RollerDownByte2='{43}',RollerDownByte3='{44}',RollerDownByte4='{45}'
                 buff1 = (byte[])bf.Deserialize(fs);
             }
             //解压数据
-            string Gt = DeSerializeDataToString(buff1);
-            DriverEntity MyInPut = SQLManage.DeserializeJsonToObject<DriverEntity>(Gt);
-            return MyInPut;
+            string json = DeSerializeDataToString(buff1);
+            return SQLManage.DeserializeJsonToObject<DriverEntity>(json);
         }
 
         /// <summary>
@@ -1153,9 +1146,6 @@ RollerDownByte2='{43}',RollerDownByte3='{44}',RollerDownByte4='{45}'
 
         public static bool InsertProfile(DriverEntity MyDirEntity, string ProfileName, int Number)
         {
-            SQLiteConnectionStringBuilder Conn = new SQLiteConnectionStringBuilder();
-            Conn.DataSource = SqlPath;
-
             // The entries are filled by index below, so their order here, the assignments and the
             // VALUES list must stay aligned.
             SQLiteParameter[] pars ={
@@ -1336,7 +1326,7 @@ RollerDownByte2='{43}',RollerDownByte3='{44}',RollerDownByte4='{45}'
             // the Profile table's column order exactly. Adding or moving a column means changing
             // this text, the pars array and the index assignments above together.
             string cmd =
-                $"INSERT INTO Profile  VALUES(@Number,@ProfileName,@Mouse,@LeftKey,@LeftByte1,@LeftByte2,@LeftByte3,@LeftByte4,@RightKey,@RightByte1,@RightByte2,@RightByte3,@RightByte4,@MidKey,@MidByte1,@MidByte2,@MidByte3,@MidByte4,@ForwardKey,@ForwardByte1,@ForwardByte2,@ForwardByte3,@ForwardByte4,@BackKey,@BackByte1,@BackByte2,@BackByte3,@BackByte4,@IncreaseKey,@IncreaseByte1,@IncreaseByte2,@IncreaseByte3,@IncreaseByte4,@ReduceKey,@ReduceByte1,@ReduceByte2,@ReduceByte3,@ReduceByte4,@RollerUpKey,@RollerUpByte1,@RollerUpByte2,@RollerUpByte3,@RollerUpByte4,@RollerDownKey,@RollerDownByte1,@RollerDownByte2,@RollerDownByte3,@RollerDownByte4,@DPILevel,@DPIData,@DPISwicth,@Reportrate,@Height,@HeightSwitch,@WheelLines,@DoubleClkSpeed,@MouseSpeed,@MouseSpeedaccuracy,@PointLines,@WheelPage,@Light,@Remarks_1,@Remarks_2,@Remarks_3,@Remarks_4,@Remarks_5,@Apply,@IsChooseLink,@linkName,@PID)";
+                "INSERT INTO Profile  VALUES(@Number,@ProfileName,@Mouse,@LeftKey,@LeftByte1,@LeftByte2,@LeftByte3,@LeftByte4,@RightKey,@RightByte1,@RightByte2,@RightByte3,@RightByte4,@MidKey,@MidByte1,@MidByte2,@MidByte3,@MidByte4,@ForwardKey,@ForwardByte1,@ForwardByte2,@ForwardByte3,@ForwardByte4,@BackKey,@BackByte1,@BackByte2,@BackByte3,@BackByte4,@IncreaseKey,@IncreaseByte1,@IncreaseByte2,@IncreaseByte3,@IncreaseByte4,@ReduceKey,@ReduceByte1,@ReduceByte2,@ReduceByte3,@ReduceByte4,@RollerUpKey,@RollerUpByte1,@RollerUpByte2,@RollerUpByte3,@RollerUpByte4,@RollerDownKey,@RollerDownByte1,@RollerDownByte2,@RollerDownByte3,@RollerDownByte4,@DPILevel,@DPIData,@DPISwicth,@Reportrate,@Height,@HeightSwitch,@WheelLines,@DoubleClkSpeed,@MouseSpeed,@MouseSpeedaccuracy,@PointLines,@WheelPage,@Light,@Remarks_1,@Remarks_2,@Remarks_3,@Remarks_4,@Remarks_5,@Apply,@IsChooseLink,@linkName,@PID)";
 
             return ParamSaveData(cmd, pars);
         }
