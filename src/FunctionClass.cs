@@ -163,9 +163,9 @@ namespace G95Driver
             ObservableCollection<Color> colors = GetCheckBoxDefaultColor();
             for (int i = 0; i < colors.Count; i++)
             {
-                light[i * 3 + 5] = SendingDataClass.ChangeColorTodate(colors[i].R);
-                light[i * 3 + 6] = SendingDataClass.ChangeColorTodate(colors[i].G);
-                light[i * 3 + 7] = SendingDataClass.ChangeColorTodate(colors[i].B);
+                light[i * 3 + 5] = SendingDataClass.ChangeColorToData(colors[i].R);
+                light[i * 3 + 6] = SendingDataClass.ChangeColorToData(colors[i].G);
+                light[i * 3 + 7] = SendingDataClass.ChangeColorToData(colors[i].B);
             }
             return light;
         }

@@ -46,7 +46,7 @@ namespace G95Driver
             MyKeyData = Myxml.ConvertXMLToDataSet();
             InitializeComponent();
             LoadUsingProfile();
-            DPISwticthSetting = KBSQLManage.ReaderSwticthDPISetting();
+            DPISwticthSetting = KBSQLManage.ReaderSwitchDPISetting();
             macroMain.DeleteAndSendDefault_Event += cmdMain.keyMain.DeleteMacroSendDefultToMouse;
             macroMain.ChangeMacroName_Event += cmdMain.keyMain.ChangUsingMacroName;
             SetLanAndTmage();
@@ -251,7 +251,7 @@ namespace G95Driver
             ifMsg ask = new ifMsg(MyXml.liCurrentLan[102]);
             ask.Owner = this;
             if (ask.ShowDialog() != true) return;
-            SendingDataClass.SetKeyboardDefult();
+            SendingDataClass.SetKeyboardDefault();
             MainProfileEntity.Key_List = new ObservableCollection<KeyCommon> { new KeyCommon() };
             KBSQLManage.IsKeyListNull();
             MainProfileEntity.MacroRelationByte = new byte[9];

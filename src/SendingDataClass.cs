@@ -261,10 +261,10 @@ namespace G95Driver
                         else
                         {
                             // The long form is flag byte 0x01 (0x81 in cases 3 and 5), then the
-                            // key byte, then the four bytes from ChangLongDelayTime. For example,
+                            // key byte, then the four bytes from ChangeLongDelayTime. For example,
                             // 1000 gives 01 kk 00 01 01 F4.
                             keyvaluebyte = 0x01;
-                            byte[] longbyte = ChangLongDelayTime(delayTime);
+                            byte[] longbyte = ChangeLongDelayTime(delayTime);
                             OneMacroDataList.Add(keyvaluebyte);//延时时间
                             OneMacroDataList.Add(keyIndex);
                             OneMacroDataList.Add(longbyte[0]);
@@ -287,7 +287,7 @@ namespace G95Driver
                         else
                         {
                             keyvaluebyte = 0x81;
-                            byte[] longbyte = ChangLongDelayTime(delayTime);
+                            byte[] longbyte = ChangeLongDelayTime(delayTime);
                             OneMacroDataList.Add(keyvaluebyte);//延时时间
                             OneMacroDataList.Add(keyIndex);
                             OneMacroDataList.Add(longbyte[0]);
@@ -308,7 +308,7 @@ namespace G95Driver
                         else
                         {
                             keyvaluebyte = 0x01;
-                            byte[] longbyte = ChangLongDelayTime(delayTime);
+                            byte[] longbyte = ChangeLongDelayTime(delayTime);
                             OneMacroDataList.Add(keyvaluebyte);//延时时间
                             OneMacroDataList.Add(keyIndex);
                             OneMacroDataList.Add(longbyte[0]);
@@ -329,7 +329,7 @@ namespace G95Driver
                         else
                         {
                             keyvaluebyte = 0x81;
-                            byte[] longbyte = ChangLongDelayTime(delayTime);
+                            byte[] longbyte = ChangeLongDelayTime(delayTime);
                             OneMacroDataList.Add(keyvaluebyte);//延时时间
                             OneMacroDataList.Add(keyIndex);
                             OneMacroDataList.Add(longbyte[0]);
@@ -350,7 +350,7 @@ namespace G95Driver
                         else
                         {
                             keyvaluebyte = 0x01;
-                            byte[] longbyte = ChangLongDelayTime(delayTime);
+                            byte[] longbyte = ChangeLongDelayTime(delayTime);
                             OneMacroDataList.Add(keyvaluebyte);//延时时间
                             OneMacroDataList.Add(keyIndex);
                             OneMacroDataList.Add(longbyte[0]);
@@ -371,7 +371,7 @@ namespace G95Driver
                         else
                         {
                             keyvaluebyte = 0x01;
-                            byte[] longbyte = ChangLongDelayTime(delayTime);
+                            byte[] longbyte = ChangeLongDelayTime(delayTime);
                             OneMacroDataList.Add(keyvaluebyte);//延时时间
                             OneMacroDataList.Add(keyIndex);
                             OneMacroDataList.Add(longbyte[0]);
@@ -402,7 +402,7 @@ namespace G95Driver
                         else
                         {
                             keyvaluebyte = 0x01;
-                            byte[] longbyte = ChangLongDelayTime(delayTime);
+                            byte[] longbyte = ChangeLongDelayTime(delayTime);
                             OneMacroDataList.Add(keyvaluebyte);//延时时间
                             OneMacroDataList.Add(keyIndex);
                             OneMacroDataList.Add((byte)(pointX >> 8));
@@ -443,7 +443,7 @@ namespace G95Driver
         /// caller here ensures. Only the low 16 bits of span / 2 are kept, so spans above 131071
         /// wrap.
         /// </summary>
-        public static byte[] ChangLongDelayTime(int _spantime)
+        public static byte[] ChangeLongDelayTime(int _spantime)
         {
             byte[] buffer = new byte[4];
             buffer[0] = 0x00;
@@ -460,7 +460,7 @@ namespace G95Driver
         /// <summary>
         /// 5.写入鼠标按键默认值
         /// </summary>
-        public static void SetKeyboardDefult()
+        public static void SetKeyboardDefault()
         {
             //包数据
             byte[] buffer = new byte[9];
@@ -480,7 +480,7 @@ namespace G95Driver
         /// </summary>
         /// <param name="_ColorValue"></param>
         /// <returns></returns>
-        public static byte ChangeColorTodate(byte _ColorValue)
+        public static byte ChangeColorToData(byte _ColorValue)
         {
             // Scales a 0–255 colour value to 0–63: 200 gives 50 and 255 gives 63.
             return (byte)(_ColorValue / 4);
@@ -545,7 +545,7 @@ namespace G95Driver
             // MG635U sends four levels with DPILv at byte 6. MG635U_A sends six levels with DPILv
             // at byte 8. Any other type sends 0x03 with every setting byte zero. Each value is
             // cast to byte, so only its low 8 bits are sent.
-            if (DeciveClass.MyMouseDecive._DeciveType == DeciveClass.DeciveType.MG635U)
+            if (DeviceClass.MyMouseDevice._DeviceType == DeviceClass.DeviceType.MG635U)
             {
                 buffer[2] = (byte)MainWindow.MainProfileEntity.MouseParameterEntity.DPIData1;
                 buffer[3] = (byte)MainWindow.MainProfileEntity.MouseParameterEntity.DPIData2;
@@ -553,7 +553,7 @@ namespace G95Driver
                 buffer[5] = (byte)MainWindow.MainProfileEntity.MouseParameterEntity.DPIData4;
                 buffer[6] = (byte)MainWindow.MainProfileEntity.MouseParameterEntity.DPILv;
             }
-            else if (DeciveClass.MyMouseDecive._DeciveType == DeciveClass.DeciveType.MG635U_A)
+            else if (DeviceClass.MyMouseDevice._DeviceType == DeviceClass.DeviceType.MG635U_A)
             {
                 buffer[2] = (byte)MainWindow.MainProfileEntity.MouseParameterEntity.DPIData1;
                 buffer[3] = (byte)MainWindow.MainProfileEntity.MouseParameterEntity.DPIData2;

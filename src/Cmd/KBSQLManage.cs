@@ -384,7 +384,7 @@ namespace G95Driver.Cmd
         /// <summary>
         /// Reads the first column of the first row. Throws when SwtichDPI is empty.
         /// </summary>
-        public static int ReaderSwticthDPISetting()
+        public static int ReaderSwitchDPISetting()
         {
             string sql = "select * from SwtichDPI";
             DataTable dt = QueryTable(sql);

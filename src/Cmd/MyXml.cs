@@ -41,7 +41,7 @@ namespace G95Driver.Cmd
         public static string m_sXmlFolderDir;
         public static string m_sLanFolderDir;
         public static string m_sDataBaseFileDir;
-        public static string m_sUpdataFolderDir;
+        public static string m_sUpdateFolderDir;
 
         /// <summary>
         /// This is "Chinese" until GetLanguageList replaces it with the registry value.

@@ -9,13 +9,13 @@ namespace G95Driver.Help
     /// </summary>
     public class TaskEntity : INotifyPropertyChanged
     {
-        private string tackTitle;
+        private string taskTitle;
         private string contents;
 
-        public string TackTitle
+        public string TaskTitle
         {
-            get { return tackTitle; }
-            set { tackTitle = value; OnPropertyChanged("TackTitle"); }
+            get { return taskTitle; }
+            set { taskTitle = value; OnPropertyChanged("TaskTitle"); }
         }
 
         public string Contents

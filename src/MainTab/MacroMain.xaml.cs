@@ -1146,17 +1146,17 @@ namespace G95Driver.MainTab
                     for (int i = 0; i < MacroLayers.Count; i++)
                     {
                         LayerItem ent = null;
-                        switch (G95Driver.Cmd.DeciveClass.MyMouseDecive._DeciveType)
+                        switch (G95Driver.Cmd.DeviceClass.MyMouseDevice._DeviceType)
                         {
-                            case G95Driver.Cmd.DeciveClass.DeciveType.NoDecive:
+                            case G95Driver.Cmd.DeviceClass.DeviceType.NoDecive:
                                 ent = MacroLayers[i];
                                 MacroLayers2.Add(MacroLayers[i]);
                                 break;
-                            case G95Driver.Cmd.DeciveClass.DeciveType.MG635U:
+                            case G95Driver.Cmd.DeviceClass.DeviceType.MG635U:
                                 ent = MacroLayers[i];
                                 MacroLayers2.Add(MacroLayers[i]);
                                 break;
-                            case G95Driver.Cmd.DeciveClass.DeciveType.MG635U_A:
+                            case G95Driver.Cmd.DeviceClass.DeviceType.MG635U_A:
                                 MacroLayers2.Add(MacroLayers[i]);
                                 break;
                         }
@@ -1226,17 +1226,17 @@ namespace G95Driver.MainTab
                 for (int i = 0; i < MacroLayers.Count; i++)
                 {
                     LayerItem ent = null;
-                    switch (G95Driver.Cmd.DeciveClass.MyMouseDecive._DeciveType)
+                    switch (G95Driver.Cmd.DeviceClass.MyMouseDevice._DeviceType)
                     {
-                        case G95Driver.Cmd.DeciveClass.DeciveType.NoDecive:
+                        case G95Driver.Cmd.DeviceClass.DeviceType.NoDecive:
                             ent = MacroLayers[i];
                             MacroLayers2.Add(MacroLayers[i]);
                             break;
-                        case G95Driver.Cmd.DeciveClass.DeciveType.MG635U:
+                        case G95Driver.Cmd.DeviceClass.DeviceType.MG635U:
                             ent = MacroLayers[i];
                             MacroLayers2.Add(MacroLayers[i]);
                             break;
-                        case G95Driver.Cmd.DeciveClass.DeciveType.MG635U_A:
+                        case G95Driver.Cmd.DeviceClass.DeviceType.MG635U_A:
                             MacroLayers2.Add(MacroLayers[i]);
                             break;
                     }

@@ -138,7 +138,7 @@ namespace G95Driver.子界面
             this.VID = devPara[0];
             // PID is assigned only for MG635U_A, where it is fixed at 0x2233 whatever config.ini
             // says.
-            if (Cmd.DeciveClass.MyMouseDecive._DeciveType == Cmd.DeciveClass.DeciveType.MG635U_A)
+            if (Cmd.DeviceClass.MyMouseDevice._DeviceType == Cmd.DeviceClass.DeviceType.MG635U_A)
             {
                 devPara[1] = 0x2233;
                 this.PID = devPara[1];
@@ -220,7 +220,7 @@ namespace G95Driver.子界面
                 }
                 else
                 {
-                    if (Cmd.DeciveClass.MyMouseDecive._DeciveType == Cmd.DeciveClass.DeciveType.MG635U_A)
+                    if (Cmd.DeviceClass.MyMouseDevice._DeviceType == Cmd.DeviceClass.DeviceType.MG635U_A)
                     {
                         // For MG635U_A, the retry is made only for a file whose path contains
                         // "G95", the same rule the OK button applies.
@@ -425,7 +425,7 @@ namespace G95Driver.子界面
                         MTPFilePath = dlg.FileName;
                         // In manual mode, MG635U_A accepts only files whose path contains "G95".
                         // Other devices must already answer in boot loader mode.
-                        if (Cmd.DeciveClass.MyMouseDecive._DeciveType == Cmd.DeciveClass.DeciveType.MG635U_A)
+                        if (Cmd.DeviceClass.MyMouseDevice._DeviceType == Cmd.DeviceClass.DeviceType.MG635U_A)
                         {
                             if (MTPFilePath.Contains("G95"))
                             {

@@ -288,9 +288,9 @@ namespace G95Driver.子界面
             for (int i = 0; i < diyColorControl1.MyListBorder.Count; i++)
             {
                 MainWindow.MainProfileEntity.Lightentity.CheckBokColorList[i] = ((System.Windows.Media.SolidColorBrush)diyColorControl1.MyListBorder[i].Background).Color;
-                MainWindow.MainProfileEntity.Lightentity.LightByte[i * 3 + 5] = SendingDataClass.ChangeColorTodate(MainWindow.MainProfileEntity.Lightentity.CheckBokColorList[i].R);
-                MainWindow.MainProfileEntity.Lightentity.LightByte[i * 3 + 6] = SendingDataClass.ChangeColorTodate(MainWindow.MainProfileEntity.Lightentity.CheckBokColorList[i].G);
-                MainWindow.MainProfileEntity.Lightentity.LightByte[i * 3 + 7] = SendingDataClass.ChangeColorTodate(MainWindow.MainProfileEntity.Lightentity.CheckBokColorList[i].B);
+                MainWindow.MainProfileEntity.Lightentity.LightByte[i * 3 + 5] = SendingDataClass.ChangeColorToData(MainWindow.MainProfileEntity.Lightentity.CheckBokColorList[i].R);
+                MainWindow.MainProfileEntity.Lightentity.LightByte[i * 3 + 6] = SendingDataClass.ChangeColorToData(MainWindow.MainProfileEntity.Lightentity.CheckBokColorList[i].G);
+                MainWindow.MainProfileEntity.Lightentity.LightByte[i * 3 + 7] = SendingDataClass.ChangeColorToData(MainWindow.MainProfileEntity.Lightentity.CheckBokColorList[i].B);
             }
             // The device is sent the new bytes before the same entity is written to the stored
             // profile.

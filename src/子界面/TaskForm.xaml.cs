@@ -50,7 +50,7 @@ namespace G95Driver.子界面
             InitializeComponent();
             this.taskEntity = _taskEntity;
 
-            BindingDataManager.BindMouseLightData(taskEntity, "TackTitle", txtNewsTitle, TextBlock.TextProperty);
+            BindingDataManager.BindMouseLightData(taskEntity, "TaskTitle", txtNewsTitle, TextBlock.TextProperty);
             BindingDataManager.BindMouseLightData(taskEntity, "Contents", txtNews, TextBlock.TextProperty);
 
             if (Convert.ToInt16(taskEntity.TaskType) == 1)

@@ -82,8 +82,8 @@ namespace G95Driver.Tests
         [Fact]
         public void LongDelayKeepsTheLow16BitsOfHalfTheSpan()
         {
-            Assert.Equal(new byte[] { 0, 1, 0x01, 0xF4 }, SendingDataClass.ChangLongDelayTime(1000));
-            Assert.Equal(new byte[] { 0, 1, 0x00, 0x01 }, SendingDataClass.ChangLongDelayTime(131074));
+            Assert.Equal(new byte[] { 0, 1, 0x01, 0xF4 }, SendingDataClass.ChangeLongDelayTime(1000));
+            Assert.Equal(new byte[] { 0, 1, 0x00, 0x01 }, SendingDataClass.ChangeLongDelayTime(131074));
         }
 
         [Fact]

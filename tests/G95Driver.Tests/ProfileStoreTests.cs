@@ -48,7 +48,7 @@ namespace G95Driver.Tests
             Assert.Equal(new[] { 9, 18, 27, 36, 72, 135 }, new[] { p.DPIData1, p.DPIData2, p.DPIData3, p.DPIData4, p.DPIData5, p.DPIData6 });
             Assert.Equal(1000, p.ReportingRate);
             Assert.Equal(500, p.DoubleClick);
-            Assert.Equal(0, KBSQLManage.ReaderSwticthDPISetting());
+            Assert.Equal(0, KBSQLManage.ReaderSwitchDPISetting());
         }
 
         [Fact]
