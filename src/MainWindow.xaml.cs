@@ -25,7 +25,7 @@ namespace G95Driver
         public static HIDCommonClass MyHID = new HIDCommonClass();
         public static int IsUsingProfileID;
         public static string IsUsingProfileName;
-        public static int DPISwticthSetting { get; set; }
+        public static int DPISwitchSetting { get; set; }
         public static bool InChicken;
         public static bool IsUserInUpdateMode;
         public static DataTable MyKeyData;
@@ -46,10 +46,10 @@ namespace G95Driver
             MyKeyData = Myxml.ConvertXMLToDataSet();
             InitializeComponent();
             LoadUsingProfile();
-            DPISwticthSetting = KBSQLManage.ReaderSwitchDPISetting();
-            macroMain.DeleteAndSendDefault_Event += cmdMain.keyMain.DeleteMacroSendDefultToMouse;
-            macroMain.ChangeMacroName_Event += cmdMain.keyMain.ChangUsingMacroName;
-            SetLanAndTmage();
+            DPISwitchSetting = KBSQLManage.ReaderSwitchDPISetting();
+            macroMain.DeleteAndSendDefault_Event += cmdMain.keyMain.DeleteMacroSendDefaultToMouse;
+            macroMain.ChangeMacroName_Event += cmdMain.keyMain.ChangeUsingMacroName;
+            SetLanAndImage();
             ShowProfile();
             ShowProfileList();
             InitNotifyIcon();
@@ -92,14 +92,14 @@ namespace G95Driver
             IsUsingProfileID = Convert.ToInt32(row["ProfileID"]);
             IsUsingProfileName = row["ProfileName"].ToString();
             KBSQLManage.LoadUsingProfileEntity(IsUsingProfileID);
-            MacroMain.MarcoNamesList.Clear();
+            MacroMain.MacroNamesList.Clear();
             foreach (Macro macro in KBSQLManage.LoadAllMacroInProfile(IsUsingProfileID))
             {
-                MacroMain.MarcoNamesList.Add(macro);
+                MacroMain.MacroNamesList.Add(macro);
             }
         }
 
-        public void SetLanAndTmage()
+        public void SetLanAndImage()
         {
             tabCmd.Header = MyXml.liCurrentLan[50];
             tabLight.Header = MyXml.liCurrentLan[51];
@@ -111,10 +111,10 @@ namespace G95Driver
             btnDeleteProfile.Text = MyXml.liCurrentLan[57];
             btnDefault.Text = MyXml.liCurrentLan[58];
             btnUpdate.Text = MyXml.liCurrentLan[59];
-            advancedMain.SetLanAndTmage();
-            helpMain.SetLanAndTmage();
-            macroMain.SetLanAndTmage();
-            lightMain.lightMode1.SetLanAndTmage();
+            advancedMain.SetLanAndImage();
+            helpMain.SetLanAndImage();
+            macroMain.SetLanAndImage();
+            lightMain.lightMode1.SetLanAndImage();
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace G95Driver
         {
             for (int i = 0; i < 9; i++)
             {
-                cmdMain.keyMain.ShowKeyFunactionName(i);
+                cmdMain.keyMain.ShowKeyFunctionName(i);
             }
         }
 
@@ -276,7 +276,7 @@ namespace G95Driver
         {
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (DPISwticthSetting != 1 || OutByte.Length < 2) return;
+                if (DPISwitchSetting != 1 || OutByte.Length < 2) return;
                 MouseParameter p = MainProfileEntity.MouseParameterEntity;
                 int[] codes = { p.DPIData1, p.DPIData2, p.DPIData3, p.DPIData4, p.DPIData5, p.DPIData6 };
                 int slider;

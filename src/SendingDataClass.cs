@@ -179,9 +179,9 @@ namespace G95Driver
         /// <param name="keymacroIndex">需要绑定的按键</param>
         public static void SendUsingMacro(int keymacroIndex)
         {
-            // A macro with this key's stored ID must exist in MarcoNamesList. If none matches,
+            // A macro with this key's stored ID must exist in MacroNamesList. If none matches,
             // OneMacroItem is null and MacroItemToBuff cannot encode it.
-            Macro OneMacroItem = MainTab.MacroMain.MarcoNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[keymacroIndex]);
+            Macro OneMacroItem = MainTab.MacroMain.MacroNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[keymacroIndex]);
             byte[] macroData = MacroItemToBuff(OneMacroItem);
 
             #region 绑定鼠标宏按键

@@ -393,14 +393,14 @@ namespace G95Driver.Cmd
 
 
         /// <summary>
-        /// Writes MainWindow.DPISwticthSetting into every row of SwtichDPI. The statement has no
+        /// Writes MainWindow.DPISwitchSetting into every row of SwtichDPI. The statement has no
         /// WHERE.
         /// </summary>
         public static void SaveSwitchDPISetting()
         {
             SQLiteConnectionStringBuilder connectstr = new SQLiteConnectionStringBuilder();
             connectstr.DataSource = KBSqlPath;
-            string sql = @"UPDATE SwtichDPI SET  Swticth=" + MainWindow.DPISwticthSetting;
+            string sql = @"UPDATE SwtichDPI SET  Swticth=" + MainWindow.DPISwitchSetting;
             using (SQLiteConnection conn = new SQLiteConnection(connectstr.ConnectionString))
             {
                 conn.Open();

@@ -289,7 +289,7 @@ namespace G95Driver.Cmd
                 case 0xff:
                     // Byte1 holds the macro ID; the first macro with that ID names the key, and no
                     // match leaves the name empty.
-                    foreach (Macro menu in MainTab.MacroMain.MarcoNamesList)
+                    foreach (Macro menu in MainTab.MacroMain.MacroNamesList)
                     {
                         if (menu.MacroID == Byte1)
                         {

@@ -350,7 +350,7 @@ namespace G95Driver.Cmd
                 {
                     // The file's MacroID, Number and IsNewMacro are not used. The import gets a
                     // fresh ID and is always marked as a new macro.
-                    MacroMain.InportMacro(new Macro()
+                    MacroMain.ImportMacro(new Macro()
                     {
                         MacroID = AddMacroID(),
                         MacroName = MacroMain.CopyMacroName(node.SelectSingleNode("MacroName").InnerText),
@@ -374,12 +374,12 @@ namespace G95Driver.Cmd
         {
             int CanUseID = 1;
             bool IDState = true;
-            // This returns the smallest ID from 1 to 100 not used in MarcoNamesList. For example,
+            // This returns the smallest ID from 1 to 100 not used in MacroNamesList. For example,
             // IDs {1,2,4} give 3. When all 100 are taken, no match is found and 1 is returned.
             for (int i = 1; i <= 100; i++)
             {
                 IDState = true;
-                foreach (Macro Mitem in MacroMain.MarcoNamesList)
+                foreach (Macro Mitem in MacroMain.MacroNamesList)
                 {
                     if (i == Mitem.MacroID)
                     {

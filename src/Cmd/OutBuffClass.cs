@@ -48,7 +48,7 @@ namespace G95Driver.Cmd
         public bool IsStop = false;
         public void GetMacro(HIDCommonClass MyHID)
         {
-            MainTab.MacroMain.MarcoNamesList.Clear();
+            MainTab.MacroMain.MacroNamesList.Clear();
             byte[] temp = new byte[65];
             temp[0x01] = 0x07;
             temp[0x02] = 0x02;
@@ -487,7 +487,7 @@ namespace G95Driver.Cmd
         /// </summary>
         public static bool ClearAllMacro(HIDCommonClass MyHID)
         {
-            MainTab.MacroMain.MarcoNamesList.Clear();
+            MainTab.MacroMain.MacroNamesList.Clear();
             byte[] temp = new byte[65];
             temp[0x01] = 0x08;
             temp[0x02] = 0x02;

@@ -17,7 +17,7 @@ namespace G95Driver.CmdTab
         public ComputerSetting()
         {
             this.InitializeComponent();
-            this.ListIcon.Add(btnMycmputer);
+            this.ListIcon.Add(btnMycomputer);
             this.ListIcon.Add(btnclrl);
             this.ListIcon.Add(btnStar);
             this.ListIcon.Add(btnLockScreen);
@@ -77,10 +77,10 @@ namespace G95Driver.CmdTab
             }
         }
 
-        public void SetLanAndTmage()
+        public void SetLanAndImage()
         {
             // liCurrentLan needs at least 38 entries. Only these six buttons get translated text.
-            this.btnMycmputer.Text = G95Driver.Cmd.MyXml.liCurrentLan[32];
+            this.btnMycomputer.Text = G95Driver.Cmd.MyXml.liCurrentLan[32];
             this.btnclrl.Text = G95Driver.Cmd.MyXml.liCurrentLan[33];
             this.btnLink.Text = G95Driver.Cmd.MyXml.liCurrentLan[34];
             this.btnStar.Text = G95Driver.Cmd.MyXml.liCurrentLan[35];

@@ -25,9 +25,9 @@ namespace G95Driver.CmdTab
             this.ListIcon.Add(this.bt_cancel);
             this.ListIcon.Add(this.bt_WindowMin);
             this.ListIcon.Add(this.bt_WindowMax);
-            this.ListIcon.Add(this.bt_ZoonIn);
-            this.ListIcon.Add(this.bt_ZoonOut);
-            this.ListIcon.Add(this.bt_ZoonDefult);
+            this.ListIcon.Add(this.bt_ZoomIn);
+            this.ListIcon.Add(this.bt_ZoomOut);
+            this.ListIcon.Add(this.bt_ZoomDefault);
             this.ListIcon.Add(this.bt_Redo);
             this.ListIcon.Add(this.bt_Del);
             this.ListIcon.Add(this.bt_All);
@@ -88,7 +88,7 @@ namespace G95Driver.CmdTab
 
         }
 
-        public void SetLanAndTmage()
+        public void SetLanAndImage()
         {
             // liCurrentLan needs at least 31 entries. Indexes 21 to 30 do not follow layout order,
             // and bt_Del, bt_All, bt_Create, bt_Print and bt_Save keep their existing Text.
@@ -97,9 +97,9 @@ namespace G95Driver.CmdTab
             this.bt_paste.Text = G95Driver.Cmd.MyXml.liCurrentLan[23];
             this.bt_cancel.Text = G95Driver.Cmd.MyXml.liCurrentLan[24];
             this.bt_Redo.Text = G95Driver.Cmd.MyXml.liCurrentLan[25];
-            this.bt_ZoonIn.Text = G95Driver.Cmd.MyXml.liCurrentLan[26];
-            this.bt_ZoonOut.Text = G95Driver.Cmd.MyXml.liCurrentLan[27];
-            this.bt_ZoonDefult.Text = G95Driver.Cmd.MyXml.liCurrentLan[28];
+            this.bt_ZoomIn.Text = G95Driver.Cmd.MyXml.liCurrentLan[26];
+            this.bt_ZoomOut.Text = G95Driver.Cmd.MyXml.liCurrentLan[27];
+            this.bt_ZoomDefault.Text = G95Driver.Cmd.MyXml.liCurrentLan[28];
             this.bt_WindowMax.Text = G95Driver.Cmd.MyXml.liCurrentLan[29];
             this.bt_WindowMin.Text = G95Driver.Cmd.MyXml.liCurrentLan[30];
         }

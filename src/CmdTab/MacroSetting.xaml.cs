@@ -21,7 +21,7 @@ namespace G95Driver.CmdTab
         public event MacroSetting.ChangeCommTypeEvent ChangeTypeEvent;
         public int MacroID = 0;
         public List<IconButton> ListIcon = new List<IconButton>();
-        public IconButton SelecMacroticon = new IconButton();
+        public IconButton SelectMacroIcon = new IconButton();
         public MacroSetting()
         {
             InitializeComponent();
@@ -37,10 +37,10 @@ namespace G95Driver.CmdTab
             ListIcon.Clear();
             ShowPanel.Children.Clear();
             // The mode buttons are hidden while there are no saved macros.
-            if (MacroMain.MarcoNamesList.Count > 0)
+            if (MacroMain.MacroNamesList.Count > 0)
             {
                 show.Visibility = Visibility.Visible;
-                foreach (Macro m in MacroMain.MarcoNamesList)
+                foreach (Macro m in MacroMain.MacroNamesList)
                 {
                     // Macros flagged as new get no button.
                     if (!m.IsNewMacro)
@@ -76,8 +76,8 @@ namespace G95Driver.CmdTab
 
             ClearIsEnable();
             // Find returns null when no button has this ID, and then no button is marked.
-            SelecMacroticon = ListIcon.Find(var => Convert.ToInt16(var.Tag.ToString()) == macroid);
-            if (SelecMacroticon != null) SelecMacroticon.IsEnable = false;
+            SelectMacroIcon = ListIcon.Find(var => Convert.ToInt16(var.Tag.ToString()) == macroid);
+            if (SelectMacroIcon != null) SelectMacroIcon.IsEnable = false;
 
         }
 
@@ -88,18 +88,18 @@ namespace G95Driver.CmdTab
             {
                 ChangeTypeEvent(KeyCommon.CommonType.键盘宏);
             }
-            SelecMacroticon = sender as IconButton;
+            SelectMacroIcon = sender as IconButton;
             // Only the chosen macro's button is disabled; that disabled state is how it is marked.
             ClearIsEnable();
-            SelecMacroticon.IsEnable = false;
-            if (SelecMacroticon != null)
+            SelectMacroIcon.IsEnable = false;
+            if (SelectMacroIcon != null)
             {
                 try
                 {
-                    List<Macro> list = MacroMain.MarcoNamesList.ToList<Macro>();
+                    List<Macro> list = MacroMain.MacroNamesList.ToList<Macro>();
                     // Find returns null when no saved macro has this ID, and reading RepeateTime
                     // then throws.
-                    CheckMode(list.Find(var => var.MacroID == Convert.ToByte(SelecMacroticon.Tag)).RepeateTime);
+                    CheckMode(list.Find(var => var.MacroID == Convert.ToByte(SelectMacroIcon.Tag)).RepeateTime);
                 }
                 catch (Exception ex)
                 {
@@ -112,7 +112,7 @@ namespace G95Driver.CmdTab
         public byte GetMacroIDByte()
         {
             // The Tag holds the macro ID, which must fit in 0–255, or Convert.ToByte throws.
-            byte macroid = Convert.ToByte(SelecMacroticon.Tag);
+            byte macroid = Convert.ToByte(SelectMacroIcon.Tag);
             return macroid;
         }
         void bt_Left_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -64,7 +64,7 @@ namespace G95Driver.CmdTab
             }
         }
 
-        public void SetLanAndTmage()
+        public void SetLanAndImage()
         {
             // liCurrentLan needs at least 47 entries. btnemail and btnie get no translated text.
             this.btnplay.Text = G95Driver.Cmd.MyXml.liCurrentLan[39];

@@ -58,16 +58,16 @@ namespace G95Driver.CmdTab
         /// 主要判断哪个按键被选中
         /// </summary>
         /// <param name="MyKey"></param>
-        /// <param name="IsVisble"></param>
-        public void Bind(KeyCommon MyKey, bool IsVisble)
+        /// <param name="isVisible"></param>
+        public void Bind(KeyCommon MyKey, bool isVisible)
         {
             _MyKey = MyKey;
             // FunactionID must be set before ShowBar, which reads it to decide whether the DPI
             // panel shows.
             G95Driver.子界面.ShowCmd.FunactionID = MyKey.FunctionID;
-            ShowBar(IsVisble);
+            ShowBar(isVisible);
             ShowDPIBar(MyKey);
-            DPISwticthCheck();
+            DPISwitchCheck();
             // Re-enable every button first, so only the one matching the bound function ends up
             // disabled; the disabled button marks the current selection.
             ClearIsEnable();
@@ -78,10 +78,10 @@ namespace G95Driver.CmdTab
         /// <summary>
         /// 隐藏或显示对应的界面
         /// </summary>
-        /// <param name="IsVisble"></param>
-        void ShowBar(bool IsVisble)
+        /// <param name="isVisible"></param>
+        void ShowBar(bool isVisible)
         {
-            if (IsVisble)
+            if (isVisible)
             {
                 bt_DPISwift.Visibility = Visibility.Visible;
             }
@@ -154,7 +154,7 @@ namespace G95Driver.CmdTab
         /// <summary>
         /// 根据选择的语言来设置文字
         /// </summary>
-        public void SetLanAndTmage()
+        public void SetLanAndImage()
         {
             bt_Left.Text = G95Driver.Cmd.MyXml.liCurrentLan[8];
             bt_Right.Text = G95Driver.Cmd.MyXml.liCurrentLan[9];
@@ -191,9 +191,9 @@ namespace G95Driver.CmdTab
             // Throws KeyNotFoundException if UsingByte[2] is not a key of MG635UADPIDictionary.
             slider1.Value = FunctionClass.MG635UADPIDictionary[MyKey.UsingByte[2]];
         }
-        public void DPISwticthCheck()
+        public void DPISwitchCheck()
         {
-            checkDPI.IsChecked = MainWindow.DPISwticthSetting == 1 ? true : false;
+            checkDPI.IsChecked = MainWindow.DPISwitchSetting == 1 ? true : false;
         }
         private void slider1_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
@@ -207,7 +207,7 @@ namespace G95Driver.CmdTab
         private void checkDPI_Click(object sender, RoutedEventArgs e)
         {
             // Each click calls SaveSwitchDPISetting straight away.
-            MainWindow.DPISwticthSetting = checkDPI.IsChecked.Value ? 1 : 0;
+            MainWindow.DPISwitchSetting = checkDPI.IsChecked.Value ? 1 : 0;
             G95Driver.Cmd.KBSQLManage.SaveSwitchDPISetting();
         }
         public void myEventHandler1(object sender, EventArgs e)

@@ -67,7 +67,7 @@ namespace G95Driver.Control
             timer.Tick += new EventHandler(myEventHandler);
         }
 
-        public void SetIck(bool isCheck)
+        public void SetCheck(bool isCheck)
         {
             ck.IsChecked = isCheck;
         }
@@ -75,7 +75,7 @@ namespace G95Driver.Control
         /// Snaps the typed text to the 200–6200 grid in DPIControlA.DPIArray and reports the slider
         /// position. It relies on a DPIControlA constructor having filled that static array.
         /// </summary>
-        public void ConventNumber()
+        public void ConvertNumber()
         {
             int index = 0, temp = 0;
             for (int i = 0;i< DPIControlA.DPIArray.Length;i++)
@@ -116,7 +116,7 @@ namespace G95Driver.Control
         }
         public void myEventHandler(object sender, EventArgs e)
         {
-            ConventNumber();
+            ConvertNumber();
             // Stopping after the conversion makes one pause produce exactly one report.
             timer.Stop();
         }
@@ -129,7 +129,7 @@ namespace G95Driver.Control
         private void txt_PreviewKeyDown( object sender, KeyEventArgs e)
         {
             // txt is captured here, and the timer only starts after this, so txt is set whenever
-            // ConventNumber runs from a tick.
+            // ConvertNumber runs from a tick.
             txt = sender as TextBox;
             timer.Stop();
          

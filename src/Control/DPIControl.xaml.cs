@@ -82,10 +82,10 @@ namespace G95Driver.Control
         /// </summary>
         public void clearCheck()
         {
-            dPIButton1.SetIck(false);
-            dPIButton2.SetIck(false);
-            dPIButton3.SetIck(false);
-            dPIButton4.SetIck(false);
+            dPIButton1.SetCheck(false);
+            dPIButton2.SetCheck(false);
+            dPIButton3.SetCheck(false);
+            dPIButton4.SetCheck(false);
         }
 
         private void dPIButton1_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -103,7 +103,7 @@ namespace G95Driver.Control
             // The slider holds a table position, not a DPI. An LvValue missing from the table
             // gives -1, which the slider's Minimum coerces to 0.
             slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(bd.LvValue));
-            bd.SetIck(true);
+            bd.SetCheck(true);
 
             
         }
@@ -119,22 +119,22 @@ namespace G95Driver.Control
                 case 0:
                     currentLv = Convert.ToInt16(dPIButton1.Tag);
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton1.LvValue));
-                    dPIButton1.SetIck(true);
+                    dPIButton1.SetCheck(true);
                     break;
                 case 1:
                     currentLv = Convert.ToInt16(dPIButton2.Tag);
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton2.LvValue));
-                    dPIButton2.SetIck(true);
+                    dPIButton2.SetCheck(true);
                     break;
                 case 2:
                     currentLv = Convert.ToInt16(dPIButton3.Tag);
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton3.LvValue));
-                    dPIButton3.SetIck(true);
+                    dPIButton3.SetCheck(true);
                     break;
                 case 3:
                     currentLv = Convert.ToInt16(dPIButton4.Tag);
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton4.LvValue));
-                    dPIButton4.SetIck(true);
+                    dPIButton4.SetCheck(true);
                     break;
 
             }

@@ -15,7 +15,7 @@ namespace G95Driver.Control
     {
         /// <summary>
         /// Position i on the 61-step slider stands for 200 + 100·i: 0 is 200, 10 is 1200, 60 is
-        /// 6200. It is static because DPIButton.ConventNumber and the key dialog's DPI box read it.
+        /// 6200. It is static because DPIButton.ConvertNumber and the key dialog's DPI box read it.
         /// </summary>
         public static int[] DPIArray = Enumerable.Range(0, 61).Select(i => i * 100 + 200).ToArray();
 
@@ -59,7 +59,7 @@ namespace G95Driver.Control
         }
 
         /// <summary>
-        /// DPI here is the slider position from ConventNumber, not a DPI value; typing 1250 arrives
+        /// DPI here is the slider position from ConvertNumber, not a DPI value; typing 1250 arrives
         /// as 10.
         /// </summary>
         public void dPIButton1_DPIValue_Event(int DPI, string Index)
@@ -101,12 +101,12 @@ namespace G95Driver.Control
         /// </summary>
         public void clearCheck()
         {
-            dPIButton1.SetIck(false);
-            dPIButton2.SetIck(false);
-            dPIButton3.SetIck(false);
-            dPIButton4.SetIck(false);
-            dPIButton5.SetIck(false);
-            dPIButton6.SetIck(false);
+            dPIButton1.SetCheck(false);
+            dPIButton2.SetCheck(false);
+            dPIButton3.SetCheck(false);
+            dPIButton4.SetCheck(false);
+            dPIButton5.SetCheck(false);
+            dPIButton6.SetCheck(false);
         }
 
         private void dPIButton1_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -124,7 +124,7 @@ namespace G95Driver.Control
             // LvValue text must parse as a number. A value off the 100-step grid gives -1, which
             // the slider's Minimum coerces to 0.
             slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt32(bd.LvValue));
-            bd.SetIck(true);
+            bd.SetCheck(true);
 
             
         }
@@ -139,32 +139,32 @@ namespace G95Driver.Control
                 case 0:
                     currentLv = Convert.ToInt16(dPIButton1.Tag);
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton1.LvValue));
-                    dPIButton1.SetIck(true);
+                    dPIButton1.SetCheck(true);
                     break;
                 case 1:
                     currentLv = Convert.ToInt16(dPIButton2.Tag);
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton2.LvValue));
-                    dPIButton2.SetIck(true);
+                    dPIButton2.SetCheck(true);
                     break;
                 case 2:
                     currentLv = Convert.ToInt16(dPIButton3.Tag);
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton3.LvValue));
-                    dPIButton3.SetIck(true);
+                    dPIButton3.SetCheck(true);
                     break;
                 case 3:
                     currentLv = Convert.ToInt16(dPIButton4.Tag);
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton4.LvValue));
-                    dPIButton4.SetIck(true);
+                    dPIButton4.SetCheck(true);
                     break;
                 case 4:
                     currentLv = Convert.ToInt16(dPIButton5.Tag);
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton5.LvValue));
-                    dPIButton5.SetIck(true);
+                    dPIButton5.SetCheck(true);
                     break;
                 case 5:
                     currentLv = Convert.ToInt16(dPIButton6.Tag);
                     slider1.Value = Array.FindIndex(DPIArray, var => var == Convert.ToInt16(dPIButton6.LvValue));
-                    dPIButton6.SetIck(true);
+                    dPIButton6.SetCheck(true);
                     break;
             }
            

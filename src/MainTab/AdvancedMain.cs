@@ -28,7 +28,7 @@ namespace G95Driver.MainTab
         {
             TxtTips.Text = string.Empty;
             TypeName.Text = string.Empty;
-            DetilTxt.Text = string.Empty;
+            DetailTxt.Text = string.Empty;
         }
 
         /// <summary>
@@ -39,35 +39,35 @@ namespace G95Driver.MainTab
         {
             Control.BigIconButton  btn = sender as Control.BigIconButton;
             // Index 99 is the tip header. Each case pairs a title index with a detail index, and
-            // the title indexes match the button labels in SetLanAndTmage.
+            // the title indexes match the button labels in SetLanAndImage.
             TxtTips.Text = Cmd.MyXml.liCurrentLan[99] + ":";
             switch (Convert.ToInt16(btn.Tag))
             {
                 case 1:
                     TypeName.Text = Cmd.MyXml.liCurrentLan[107];
-                    DetilTxt.Text = Cmd.MyXml.liCurrentLan[143];
+                    DetailTxt.Text = Cmd.MyXml.liCurrentLan[143];
                     break;
                 case 2:
                     TypeName.Text = Cmd.MyXml.liCurrentLan[110];
-                    DetilTxt.Text = Cmd.MyXml.liCurrentLan[142];
+                    DetailTxt.Text = Cmd.MyXml.liCurrentLan[142];
                     break;
                 case 3:
                     TypeName.Text = Cmd.MyXml.liCurrentLan[111];
-                    DetilTxt.Text = Cmd.MyXml.liCurrentLan[141];
+                    DetailTxt.Text = Cmd.MyXml.liCurrentLan[141];
                     break;
                 case 4:
                     TypeName.Text = Cmd.MyXml.liCurrentLan[114];
-                    DetilTxt.Text = Cmd.MyXml.liCurrentLan[137];
+                    DetailTxt.Text = Cmd.MyXml.liCurrentLan[137];
                     break;
                 case 5:
                     TypeName.Text = Cmd.MyXml.liCurrentLan[116];
-                    DetilTxt.Text = Cmd.MyXml.liCurrentLan[138];
+                    DetailTxt.Text = Cmd.MyXml.liCurrentLan[138];
                     break;
                 case 6:
                     // Tag 6 text is fixed here and in the XAML rather than taken from
                     // liCurrentLan, so it does not change with the language.
                     TypeName.Text = "直线修正";
-                    DetilTxt.Text = "鼠标水平画一条直线有点点折线的话会自动处理成一条直线";
+                    DetailTxt.Text = "鼠标水平画一条直线有点点折线的话会自动处理成一条直线";
                     break;
             }
         }
@@ -137,7 +137,7 @@ namespace G95Driver.MainTab
         /// <summary>
         /// The indexes here must stay equal to the title indexes used in BigIconButton_MouseEnter.
         /// </summary>
-        public void SetLanAndTmage()
+        public void SetLanAndImage()
         {
             BtnDPI.Text = Cmd.MyXml.liCurrentLan[107];
             btnRP.Text = Cmd.MyXml.liCurrentLan[110];

@@ -64,7 +64,7 @@ namespace G95Driver.MainTab
 
         }
 
-        public void SetLanAndTmage()
+        public void SetLanAndImage()
         {
             Txt1.Text = Cmd.MyXml.liCurrentLan[118];
             Txt2.Text = Cmd.MyXml.liCurrentLan[117];

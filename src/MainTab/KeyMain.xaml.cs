@@ -102,7 +102,7 @@ namespace G95Driver.MainTab
                     cmdWin = new ShowCmd(btn);
                     // The dialog reports the 0-based key index back through this event, so the
                     // label on that key is redrawn.
-                    cmdWin.ShowFunactionEvent += ShowKeyFunactionName;
+                    cmdWin.ShowFunactionEvent += ShowKeyFunctionName;
                     // Owner keeps the modal dialog above the main window.
                     cmdWin.Owner = Application.Current.MainWindow;
                     // Bind takes the 1-based key number, not the Key_List index.
@@ -126,7 +126,7 @@ namespace G95Driver.MainTab
         /// 显示按键上面的文字
         /// </summary>
         /// <param name="keyindex"></param>
-        public void ShowKeyFunactionName(int keyindex)
+        public void ShowKeyFunctionName(int keyindex)
         {
             try
             {
@@ -149,7 +149,7 @@ namespace G95Driver.MainTab
                             // The macro is found by the ID stored in MacroRelationByte for this
                             // key. Find returns null when no macro has that ID, and reading
                             // MacroName then throws.
-                            btnLeft.Text = MacroMain.MarcoNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
+                            btnLeft.Text = MacroMain.MacroNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
                         }
                         else
                         {
@@ -167,7 +167,7 @@ namespace G95Driver.MainTab
                         }
                         if (MainWindow.MainProfileEntity.Key_List[keyindex]._commonType == KeyCommon.CommonType.键盘宏)
                         {
-                            btnRight.Text = MacroMain.MarcoNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
+                            btnRight.Text = MacroMain.MacroNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
                         }
                         else
                         {
@@ -182,7 +182,7 @@ namespace G95Driver.MainTab
                         }
                         if (MainWindow.MainProfileEntity.Key_List[keyindex]._commonType == KeyCommon.CommonType.键盘宏)
                         {
-                            btnMid.Text = MacroMain.MarcoNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag-1]).MacroName;//宏名称
+                            btnMid.Text = MacroMain.MacroNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag-1]).MacroName;//宏名称
                         }
                         else
                         {
@@ -198,7 +198,7 @@ namespace G95Driver.MainTab
                         }
                         if (MainWindow.MainProfileEntity.Key_List[keyindex]._commonType == KeyCommon.CommonType.键盘宏)
                         {
-                            btnDpi.Text = MacroMain.MarcoNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
+                            btnDpi.Text = MacroMain.MacroNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
                         }
                         else
                         {
@@ -213,7 +213,7 @@ namespace G95Driver.MainTab
                         }
                         if (MainWindow.MainProfileEntity.Key_List[keyindex]._commonType == KeyCommon.CommonType.键盘宏)
                         {
-                            btnDpiIncrease.Text = MacroMain.MarcoNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
+                            btnDpiIncrease.Text = MacroMain.MacroNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
                         }
                         else
                         {
@@ -228,7 +228,7 @@ namespace G95Driver.MainTab
                         }
                         if (MainWindow.MainProfileEntity.Key_List[keyindex]._commonType == KeyCommon.CommonType.键盘宏)
                         {
-                            btnForward.Text = MacroMain.MarcoNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
+                            btnForward.Text = MacroMain.MacroNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
                         }
                         else
                         {
@@ -243,7 +243,7 @@ namespace G95Driver.MainTab
                         }
                         if (MainWindow.MainProfileEntity.Key_List[keyindex]._commonType == KeyCommon.CommonType.键盘宏)
                         {
-                            btnBack.Text = MacroMain.MarcoNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
+                            btnBack.Text = MacroMain.MacroNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
                         }
                         else
                         {
@@ -262,7 +262,7 @@ namespace G95Driver.MainTab
                         }
                         if (MainWindow.MainProfileEntity.Key_List[keyindex]._commonType == KeyCommon.CommonType.键盘宏)
                         {
-                            btnLightMode.Text = MacroMain.MarcoNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
+                            btnLightMode.Text = MacroMain.MacroNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
                         }
                         else
                         {
@@ -278,7 +278,7 @@ namespace G95Driver.MainTab
                         }
                         if (MainWindow.MainProfileEntity.Key_List[keyindex]._commonType == KeyCommon.CommonType.键盘宏)
                         {
-                            btnDPISwitch.Text = MacroMain.MarcoNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
+                            btnDPISwitch.Text = MacroMain.MacroNamesList.ToList().Find(var => var.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[btntag - 1]).MacroName;//宏名称
                         }
                         else
                         {
@@ -297,20 +297,20 @@ namespace G95Driver.MainTab
           
         }
 
-        public void ChangUsingMacroName(System.Collections.ArrayList macrnameList, string MacroName)
+        public void ChangeUsingMacroName(System.Collections.ArrayList macroNameList, string MacroName)
         {
-            // Renames the label of every key that uses the renamed macro. Entries of macrnameList
+            // Renames the label of every key that uses the renamed macro. Entries of macroNameList
             // are 0-based key slots (MacroRelationByte indices); num is the key number 1 to 9, drawn
-            // on the same button as ShowKeyFunactionName.
-            for (int i = 0; i < macrnameList.Count; i++)
+            // on the same button as ShowKeyFunctionName.
+            for (int i = 0; i < macroNameList.Count; i++)
             {
                 string changname;//修改的宏名称
-                int num = Convert.ToInt32(macrnameList[i]) + 1;
+                int num = Convert.ToInt32(macroNameList[i]) + 1;
                 switch (num)
                 {
                     case 1:
                         // KeyText is kept equal to the macro name because
-                        // DeleteMacroSendDefultToMouse finds a macro's keys by comparing KeyText.
+                        // DeleteMacroSendDefaultToMouse finds a macro's keys by comparing KeyText.
                         btnLeft.Text = MainWindow.MainProfileEntity.Key_List[0].KeyText = changname = MacroName; 
                         break;
                     case 2:
@@ -350,7 +350,7 @@ namespace G95Driver.MainTab
         /// 删除的宏恢复默认值并发送至驱动
         /// </summary>
         /// <param name="_deleteKeyIndexList">删除的数据列表</param>
-        public void DeleteMacroSendDefultToMouse(System.Collections.ArrayList _deleteKeyIndexList)
+        public void DeleteMacroSendDefaultToMouse(System.Collections.ArrayList _deleteKeyIndexList)
         {
             // Each entry is matched by its string form against every key's KeyText. Every key
             // showing that text is reset, and a key whose KeyText no longer equals the name is
@@ -401,11 +401,11 @@ namespace G95Driver.MainTab
                         // FunctionID is set, since both lookups index by it.
                         MainWindow.MainProfileEntity.Key_List[j].UsingByte = (byte[])FunctionClass.FunctionNameListMouse[MainWindow.MainProfileEntity.Key_List[j].FunctionID].code.Clone();
                         MainWindow.MainProfileEntity.Key_List[j].KeyText = FunctionClass.FunctionNameListMouse[MainWindow.MainProfileEntity.Key_List[j].FunctionID].Name;
-                        // The type must change to 鼠标功能 before ShowKeyFunactionName. Otherwise that
+                        // The type must change to 鼠标功能 before ShowKeyFunctionName. Otherwise that
                         // method takes the macro branch and looks the label up by
                         // MacroRelationByte instead of the function table.
                         MainWindow.MainProfileEntity.Key_List[j]._commonType = KeyCommon.CommonType.鼠标功能;
-                        this.ShowKeyFunactionName(j);
+                        this.ShowKeyFunctionName(j);
                     }
                 }
             }

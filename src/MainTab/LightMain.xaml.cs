@@ -56,7 +56,7 @@ namespace G95Driver.MainTab
         private void imageButton2_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             this.tabMain.Background = new SolidColorBrush(Colors.Transparent);
-            // Index 1 is the Swicth tab, shown over a transparent background.
+            // Index 1 is the Switch tab, shown over a transparent background.
             this.tabMain.SelectedIndex = 1;
         }
     }

@@ -34,7 +34,7 @@ namespace G95Driver.MainTab
         public TextBox TempTxtEdit = null; //改文字全局文本
 
         //保存宏列表
-        public static ObservableCollection<Macro> MarcoNamesList = new ObservableCollection<Macro>();
+        public static ObservableCollection<Macro> MacroNamesList = new ObservableCollection<Macro>();
         //保存宏步骤列表
         public static ObservableCollection<LayerItem> MacroLayers = new ObservableCollection<LayerItem>();
 
@@ -54,7 +54,7 @@ namespace G95Driver.MainTab
         /// <summary>
         /// True from start or insert until the stop handler runs.
         /// </summary>
-        public bool IsMacroStar = false;
+        public bool IsMacroStart = false;
 
         //是否处于插入录制状态
         public bool Is_InsertMacro = false;
@@ -69,7 +69,7 @@ namespace G95Driver.MainTab
         /// <summary>
         /// Receives the macro name once for every relation slot that was reset.
         /// </summary>
-        public delegate void DeleteAndSendDefault(ArrayList _deleteLsit);
+        public delegate void DeleteAndSendDefault(ArrayList _deleteList);
 
         /// <summary>
         /// 改名时发送
@@ -122,11 +122,11 @@ namespace G95Driver.MainTab
         {
             // With no macros the list is unbound. Otherwise it shows the Number-ordered query and
             // selects the first macro.
-            if (MarcoNamesList.Count > 0)
+            if (MacroNamesList.Count > 0)
             {
                 this.MyMacroNameList.DisplayMemberPath = "MacroName";
                 this.MyMacroNameList.SelectedValuePath = "MacroID";
-                var sortlist = from p in MarcoNamesList orderby p.Number select p;
+                var sortlist = from p in MacroNamesList orderby p.Number select p;
                 this.MyMacroNameList.ItemsSource = sortlist;
                 this.MyMacroNameList.SelectedIndex = 0;
             }
@@ -262,7 +262,7 @@ namespace G95Driver.MainTab
             {
                 success = true;
                 copyMacroName = copyMacroNameTemp + i;
-                foreach (var item in MarcoNamesList)
+                foreach (var item in MacroNamesList)
                 {
                     if (copyMacroName == item.MacroName)
                     {
@@ -292,7 +292,7 @@ namespace G95Driver.MainTab
             {
                 success = true;
                 copyNumber = i;
-                foreach (var item in MarcoNamesList)
+                foreach (var item in MacroNamesList)
                 {
                     if (copyNumber == item.Number)
                     {
@@ -324,11 +324,11 @@ namespace G95Driver.MainTab
             }
             m.MacroItemData.MacroLayers = entity2;
 
-            MarcoNamesList.Add(m);
+            MacroNamesList.Add(m);
 
             this.MyMacroNameList.DisplayMemberPath = "MacroName";
             this.MyMacroNameList.SelectedValuePath = "MacroID";
-            var sortlist = from p in MarcoNamesList orderby p.Number select p;
+            var sortlist = from p in MacroNamesList orderby p.Number select p;
             // ItemsSource is a LINQ query ordered by Number, re-evaluated when the list reads it,
             // so the new macro appears at its numbered place.
             this.MyMacroNameList.ItemsSource = sortlist;
@@ -347,7 +347,7 @@ namespace G95Driver.MainTab
         }
 
 
-        public void InportMacro(Macro m)
+        public void ImportMacro(Macro m)
         {
             m.MacroItemData = new MacroDatas();
             ObservableCollection<LayerItem> entity2 = new ObservableCollection<LayerItem>();
@@ -357,11 +357,11 @@ namespace G95Driver.MainTab
             }
             m.MacroItemData.MacroLayers = entity2;
 
-            MarcoNamesList.Add(m);
+            MacroNamesList.Add(m);
 
             this.MyMacroNameList.DisplayMemberPath = "MacroName";
             this.MyMacroNameList.SelectedValuePath = "MacroID";
-            var sortlist = from p in MarcoNamesList orderby p.Number select p;
+            var sortlist = from p in MacroNamesList orderby p.Number select p;
             this.MyMacroNameList.ItemsSource = sortlist;
             this.MyMacroNameList.SelectedItem = m;
             // Set after the selection moves, so CheckDelay writes it into this macro and not the
@@ -379,11 +379,11 @@ namespace G95Driver.MainTab
 
         public void CopyMacro(Macro m)
         {
-            MarcoNamesList.Add(m);
+            MacroNamesList.Add(m);
 
             this.MyMacroNameList.DisplayMemberPath = "MacroName";
             this.MyMacroNameList.SelectedValuePath = "MacroID";
-            var sortlist = from p in MarcoNamesList orderby p.Number select p;
+            var sortlist = from p in MacroNamesList orderby p.Number select p;
             this.MyMacroNameList.ItemsSource = sortlist;
             this.MyMacroNameList.SelectedItem = m;
 
@@ -403,7 +403,7 @@ namespace G95Driver.MainTab
             for (int i = 1; i <= 100; i++)
             {
                 success = true;
-                foreach (var item in MarcoNamesList)
+                foreach (var item in MacroNamesList)
                 {
                     if (i == item.MacroID)
                     {
@@ -439,7 +439,7 @@ namespace G95Driver.MainTab
                 success = true;
                 newMacroName = str + i;
                 macroNumber = i;
-                foreach (var item in MarcoNamesList)
+                foreach (var item in MacroNamesList)
                 {
                     if (newMacroName == item.MacroName)
                     {
@@ -466,13 +466,13 @@ namespace G95Driver.MainTab
             Macro delMacro = (Macro)(this.MyMacroNameList.SelectedItem);
             // Steps are cleared and the database row is deleted before the relation slots are
             // reset.
-            MarcoNamesList.Remove(delMacro);
+            MacroNamesList.Remove(delMacro);
             MacroLayers.Clear();
             DefaultKeyEntityID(delMacro.MacroID);
             KBSQLManage.MacroDataMethod(delMacro, KBSQLManage.MacroManageType.DelMacro, MainWindow.IsUsingProfileID);
                 
 
-            ArrayList deleteLsit = new ArrayList();
+            ArrayList deleteList = new ArrayList();
             // Every relation slot that pointed at the deleted ID is reset to 0. The event gets the
             // macro's name once per cleared slot.
             for (int i = 0; i < MainWindow.MainProfileEntity.MacroRelationByte.Length; i++)
@@ -480,19 +480,19 @@ namespace G95Driver.MainTab
                 if (MainWindow.MainProfileEntity.MacroRelationByte[i] == delMacro.MacroID)
                 {
                     MainWindow.MainProfileEntity.MacroRelationByte[i] = 0;
-                    deleteLsit.Add(delMacro.MacroName);
+                    deleteList.Add(delMacro.MacroName);
                 }
             }
-            if (deleteLsit.Count > 0)
+            if (deleteList.Count > 0)
             {
                 if (this.DeleteAndSendDefault_Event != null)
                 {
-                    this.DeleteAndSendDefault_Event(deleteLsit);
+                    this.DeleteAndSendDefault_Event(deleteList);
                 }
             }
             // The list is rebound to a plain copy in collection order, not the query sorted by
             // Number.
-            this.MyMacroNameList.ItemsSource = MarcoNamesList.ToList();
+            this.MyMacroNameList.ItemsSource = MacroNamesList.ToList();
 
             // The selection moves to the previous macro. Deleting the first selects the new first:
             // deleting index 3 of 5 selects index 2.
@@ -529,8 +529,8 @@ namespace G95Driver.MainTab
             // each one only acts on its own key action.
             if (!CheckMacroFullAndStop())
             {
-                KeyBoradDown(key, MyKey);
-                KeyBoradUp(key, MyKey);
+                KeyBoardDown(key, MyKey);
+                KeyBoardUp(key, MyKey);
                 SortMacroLayers();
             }
         }
@@ -605,7 +605,7 @@ namespace G95Driver.MainTab
             }
         }
 
-        public static string KeyConventKeyStr(Keys KeyValue)
+        public static string KeyConvertKeyStr(Keys KeyValue)
         {
             // The cast to byte keeps only the low byte of Keys, which drops modifier flags. Keys.A
             // (0x41) looks up column "CODE_41" in row 0 of the key table.
@@ -616,7 +616,7 @@ namespace G95Driver.MainTab
         /// 按键按下处理
         /// </summary>
         /// <param name="MyKey"></param>
-        public void KeyBoradDown(Keys DownKey, KeyboardHookLib.KeyAction MyKey)
+        public void KeyBoardDown(Keys DownKey, KeyboardHookLib.KeyAction MyKey)
         {
             if (MyKey == KeyboardHookLib.KeyAction.KeyDown)
             {
@@ -627,7 +627,7 @@ namespace G95Driver.MainTab
                     {
                         KeyValue = (byte)DownKey,
                         Content = DownKey.ToString(),
-                        MyContent = KeyConventKeyStr(DownKey),
+                        MyContent = KeyConvertKeyStr(DownKey),
                         EventType = LayerItem.KeyDown,
                         Num = (int)progressBarCount.Value + 1,
                         Delay = 0
@@ -648,7 +648,7 @@ namespace G95Driver.MainTab
                     {
                         KeyValue = (byte)DownKey,
                         Content = DownKey.ToString(),
-                        MyContent = KeyConventKeyStr(DownKey),
+                        MyContent = KeyConvertKeyStr(DownKey),
                         EventType = LayerItem.KeyDown,
                         Num = (int)progressBarCount.Value + 1,
                         Delay = 0
@@ -659,7 +659,7 @@ namespace G95Driver.MainTab
                     CompDelay(LI);
                     MyMacroDataList.SelectedIndex = MacroLayers.Count - 1;
                 }
-                ItemBend();
+                ItemBind();
             }
         }
 
@@ -669,7 +669,7 @@ namespace G95Driver.MainTab
         /// </summary>
         /// <param name="UpKey"></param>
         /// <param name="MyKey"></param>
-        public void KeyBoradUp(Keys UpKey, KeyboardHookLib.KeyAction MyKey)
+        public void KeyBoardUp(Keys UpKey, KeyboardHookLib.KeyAction MyKey)
         {
             if (MyKey == KeyboardHookLib.KeyAction.KeyUp)
             {
@@ -680,7 +680,7 @@ namespace G95Driver.MainTab
                     {
                         KeyValue = (byte)UpKey,
                         Content = UpKey.ToString(),
-                        MyContent = KeyConventKeyStr(UpKey),
+                        MyContent = KeyConvertKeyStr(UpKey),
                         EventType = LayerItem.KeyUp,
                         Num = (int)progressBarCount.Value + 1,
                         Delay = 0
@@ -697,7 +697,7 @@ namespace G95Driver.MainTab
                     {
                         KeyValue = (byte)UpKey,
                         Content = UpKey.ToString(),
-                        MyContent = KeyConventKeyStr(UpKey),
+                        MyContent = KeyConvertKeyStr(UpKey),
                         EventType = LayerItem.KeyUp,
                         Num = (int)progressBarCount.Value + 1,
                         Delay = 0
@@ -707,7 +707,7 @@ namespace G95Driver.MainTab
                     CompDelay(LI);
                     MyMacroDataList.SelectedIndex = MacroLayers.Count - 1;
                 }
-                ItemBend();
+                ItemBind();
             }
         }
 
@@ -742,26 +742,26 @@ namespace G95Driver.MainTab
                     {
                         int mouse_Var = 0;
                         int EventType = 0;
-                        string MarcoText = string.Empty;
+                        string MacroText = string.Empty;
                         switch (e.ChangedButton)
                         {
                             case MouseButton.Left:
-                                MarcoText = MyXml.liCurrentLan[8];
+                                MacroText = MyXml.liCurrentLan[8];
                                 mouse_Var = Comconst.ML;
                                 break;
                             case MouseButton.Middle:
-                                MarcoText = MyXml.liCurrentLan[10];
+                                MacroText = MyXml.liCurrentLan[10];
                                 mouse_Var = Comconst.MM;
                                 break;
                             case MouseButton.Right:
-                                MarcoText = MyXml.liCurrentLan[9];
+                                MacroText = MyXml.liCurrentLan[9];
                                 mouse_Var = Comconst.MR;
                                 break;
                             case MouseButton.XButton2:
-                                MarcoText = "前进";
+                                MacroText = "前进";
                                 mouse_Var = Comconst.MF; break;
                             case MouseButton.XButton1:
-                                MarcoText = "后退";
+                                MacroText = "后退";
                                 mouse_Var = Comconst.MB; break;
                         }
 
@@ -784,7 +784,7 @@ namespace G95Driver.MainTab
                             {
                                 KeyValue = mouse_Var,
                                 Content = e.ChangedButton.ToString(),
-                                MyContent = MarcoText,
+                                MyContent = MacroText,
                                 EventType = EventType,
                                 Num = (int)progressBarCount.Value + 1,
                                 Delay = 10
@@ -801,7 +801,7 @@ namespace G95Driver.MainTab
                             {
                                 KeyValue = mouse_Var,
                                 Content = e.ChangedButton.ToString(),
-                                MyContent = MarcoText,
+                                MyContent = MacroText,
                                 EventType = EventType,
                                 Num = (int)progressBarCount.Value + 1,
                                 Delay = 10
@@ -811,7 +811,7 @@ namespace G95Driver.MainTab
                             MacroLayers.Add(LI);
                             MyMacroDataList.SelectedIndex = MacroLayers.Count - 1;
                         }
-                        ItemBend();
+                        ItemBind();
                         SortMacroLayers();
                     }
                     break;
@@ -824,7 +824,7 @@ namespace G95Driver.MainTab
         /// <summary>
         /// 刷新步骤列表并滚动到最后一项
         /// </summary>
-        public void ItemBend()
+        public void ItemBind()
         {
             // The progress bar counts steps, one per call. The list must hold at least one step,
             // because the last one is scrolled into view.
@@ -849,7 +849,7 @@ namespace G95Driver.MainTab
             // State is reset before the hook is installed, so the first key caught already sees an
             // empty list, zero length and no pending delay step.
             Len = 245;
-            IsMacroStar = true;
+            IsMacroStart = true;
             MacroLength = 0;
             // Focus goes to a read-only box, so keys pressed while recording do not change any
             // editable text.
@@ -955,7 +955,7 @@ namespace G95Driver.MainTab
         /// </summary>
         private void btnStop_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (IsMacroStar)
+            if (IsMacroStart)
             {
                 // Gives the last recorded step its delay, but only if there are steps.
                 if (MyMacroDataList.Items.Count > 0)
@@ -964,8 +964,8 @@ namespace G95Driver.MainTab
                 }
                 MacroStop();
             }
-            // IsMacroStar is cleared only here.
-            IsMacroStar = false;
+            // IsMacroStart is cleared only here.
+            IsMacroStart = false;
             btnMacroAdd.IsEnable = true;
             btnCopyMacro.IsEnable = true;
             btnMacroDel.IsEnable = true;
@@ -1058,7 +1058,7 @@ namespace G95Driver.MainTab
             btnMacroAdd.IsEnable = false;
             btnCopyMacro.IsEnable = false;
             btnMacroDel.IsEnable = false;
-            IsMacroStar = true;
+            IsMacroStart = true;
             txtime.Focus();
             txtime.IsReadOnly = true;
             btnStart.IsEnable = false;
@@ -1111,10 +1111,10 @@ namespace G95Driver.MainTab
                     switch (item.EventType)
                     {
                         case LayerItem.KeyDown:
-                            item.MyContent = KeyConventKeyStr((Keys)item.KeyValue);
+                            item.MyContent = KeyConvertKeyStr((Keys)item.KeyValue);
                             break;
                         case LayerItem.KeyUp:
-                            item.MyContent = KeyConventKeyStr((Keys)item.KeyValue);
+                            item.MyContent = KeyConvertKeyStr((Keys)item.KeyValue);
                             break;
                         case LayerItem.MouseDown:
                             item.MyContent = GetMouseText(item.KeyValue);
@@ -1266,7 +1266,7 @@ namespace G95Driver.MainTab
 
         /// <summary>
         /// A positive result from the database clears IsNewMacro, so later saves of this macro are
-        /// updates. For a macro already saved, the matching MarcoNamesList entry gets the new step
+        /// updates. For a macro already saved, the matching MacroNamesList entry gets the new step
         /// list. That entry must exist, because Find returns null when no MacroID matches.
         /// </summary>
         public void SaveMacroToSQL(Macro m, KBSQLManage.MacroManageType type)
@@ -1276,7 +1276,7 @@ namespace G95Driver.MainTab
                 if (m.IsNewMacro)
                     m.IsNewMacro = false;
                 else
-                    MarcoNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers = m.MacroItemData.MacroLayers;
+                    MacroNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers = m.MacroItemData.MacroLayers;
                 OutBuffClass.ShowMsg(MyXml.liCurrentLan[98]);
             }
         }
@@ -1288,7 +1288,7 @@ namespace G95Driver.MainTab
                 if (m.IsNewMacro)
                     m.IsNewMacro = false;
                 else
-                    MarcoNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers = m.MacroItemData.MacroLayers;
+                    MacroNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers = m.MacroItemData.MacroLayers;
                 OutBuffClass.ShowMsg("复制成功。");
             }
         }
@@ -1358,7 +1358,7 @@ namespace G95Driver.MainTab
 
                         // The macro is found by the ID packed into myOutBuff by CopyMacro(Macro,
                         // MsgType).
-                        Macro copyMacro = MarcoNamesList.ToList().Find(var => var.MacroID == myOutBuff.MacroID);
+                        Macro copyMacro = MacroNamesList.ToList().Find(var => var.MacroID == myOutBuff.MacroID);
                         copyMacro.IsNewMacro = false;
                         SQLManage.SaveMacroData(copyMacro, copyMacro.MacroItemData.MacroLayers, SQLManage.SaveMacroType.MacroItemData, MainWindow.IsUsingProfileName);
                         MacroNameFindItem(myOutBuff.MacroID);
@@ -1378,7 +1378,7 @@ namespace G95Driver.MainTab
         /// <param name="ID"></param>
         public void MacroNameFindItem(int ID)
         {
-            foreach (var item in MarcoNamesList)
+            foreach (var item in MacroNamesList)
             {
                 if (item.MacroID == ID)
                 {
@@ -1390,7 +1390,7 @@ namespace G95Driver.MainTab
                     }
                     catch (Exception)
                     {
-                        this.MyMacroNameList.ItemsSource = MarcoNamesList;
+                        this.MyMacroNameList.ItemsSource = MacroNamesList;
                         MyMacroNameList.SelectedItem = item;
                     }
                 }
@@ -1420,7 +1420,7 @@ namespace G95Driver.MainTab
             {
                 Macro m = e.AddedItems[0] as Macro;
                 Debug.WriteLine("MacroID:" + m.MacroID);
-                Macro SelectMacro = MarcoNamesList.ToList().Find(var => var.MacroID == m.MacroID);
+                Macro SelectMacro = MacroNamesList.ToList().Find(var => var.MacroID == m.MacroID);
                 // The worker thread only calls Dispatcher.Invoke, so the loading below runs on the
                 // UI thread after this handler has returned.
                 Thread thread = new Thread(new ThreadStart(delegate //匿名委托
@@ -1439,10 +1439,10 @@ namespace G95Driver.MainTab
                             // after both clears, so each load starts from an empty list again.
                             MacroLength = 0;
                             MacroLayers.Clear();
-                            MyMacroDataList.ItemsSource = MarcoNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers;
+                            MyMacroDataList.ItemsSource = MacroNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers;
                             textBoxRP.Text = SelectMacro.RepeateTime.ToString();
                             ObservableCollection<LayerItem> models = new ObservableCollection<LayerItem>();
-                             models=  MarcoNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers;
+                             models=  MacroNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers;
                             foreach (var item in models)
                             {
 
@@ -1517,7 +1517,7 @@ namespace G95Driver.MainTab
                 }
                 // In insert mode one wheel notch becomes two steps, typed MousewheelDown then
                 // MousewheelUp, both carrying the direction's KeyValue. That adds 4 length units
-                // and, with ItemBend, 2 on the progress bar.
+                // and, with ItemBind, 2 on the progress bar.
                 if (Is_InsertMacro)
                 {
                     EventType = LayerItem.MousewheelDown;
@@ -1570,7 +1570,7 @@ namespace G95Driver.MainTab
                     this.MacroLength += 2;
                     CheckMacroFullAndStop();
                     }
-                ItemBend();
+                ItemBind();
                 SortMacroLayers();
             }
         }
@@ -1750,7 +1750,7 @@ namespace G95Driver.MainTab
         /// <summary>
         /// Each caption is a fixed index into the current language table.
         /// </summary>
-        public void SetLanAndTmage()
+        public void SetLanAndImage()
         {
             btnStart.Text = MyXml.liCurrentLan[82];
             btnInsert.Text = MyXml.liCurrentLan[83];
@@ -1836,7 +1836,7 @@ namespace G95Driver.MainTab
                             CompDelay(LI);
                             MyMacroDataList.SelectedIndex = MacroLayers.Count - 1;
                         }
-                        ItemBend();
+                        ItemBind();
                         SortMacroLayers();
                     }
                 }

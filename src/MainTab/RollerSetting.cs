@@ -12,7 +12,7 @@ namespace G95Driver.MainTab
     {
         #region 参数
         public DispatcherTimer timer = new DispatcherTimer();
-        public Cmd.DriverEntity myDriveren;
+        public Cmd.DriverEntity myDriverEntity;
         /// <summary>
         /// SPIF_TELLALL both writes the user profile and broadcasts the change to all windows.
         /// </summary>
@@ -23,10 +23,10 @@ namespace G95Driver.MainTab
         public int WheelSpeed = 3;
         public int WheelPage = 0;
         #endregion
-        public RollerSetting(G95Driver.Cmd.DriverEntity _myDriveren)
+        public RollerSetting(G95Driver.Cmd.DriverEntity _myDriverEntity)
         {
             InitializeComponent();
-            myDriveren = _myDriveren;
+            myDriverEntity = _myDriverEntity;
             ScrollLoad();
             sliderInitValue();
         }

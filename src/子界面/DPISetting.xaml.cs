@@ -35,33 +35,33 @@ namespace G95Driver.子界面
             switch (MainWindow.MainProfileEntity.MouseParameterEntity.DPILv)
             {
                 case 0:
-                    this.dPIControl1.dPIButton1.SetIck(true);
-                    this.dPIControl1.dPIButton2.SetIck(false);
-                    this.dPIControl1.dPIButton3.SetIck(false);
-                    this.dPIControl1.dPIButton4.SetIck(false);
+                    this.dPIControl1.dPIButton1.SetCheck(true);
+                    this.dPIControl1.dPIButton2.SetCheck(false);
+                    this.dPIControl1.dPIButton3.SetCheck(false);
+                    this.dPIControl1.dPIButton4.SetCheck(false);
                     this.dPIControl1.SetSlider((DPIDataToBarValue(MainWindow.MainProfileEntity.MouseParameterEntity.DPIData1)));
                    
                     break;
                 case 1:
-                    this.dPIControl1.dPIButton1.SetIck(false);
-                    this.dPIControl1.dPIButton2.SetIck(true);
-                    this.dPIControl1.dPIButton3.SetIck(false);
-                    this.dPIControl1.dPIButton4.SetIck(false);
+                    this.dPIControl1.dPIButton1.SetCheck(false);
+                    this.dPIControl1.dPIButton2.SetCheck(true);
+                    this.dPIControl1.dPIButton3.SetCheck(false);
+                    this.dPIControl1.dPIButton4.SetCheck(false);
                     this.dPIControl1.SetSlider((DPIDataToBarValue(MainWindow.MainProfileEntity.MouseParameterEntity.DPIData2)));
                     
                     break;
                 case 2:
-                    this.dPIControl1.dPIButton1.SetIck(false);
-                    this.dPIControl1.dPIButton2.SetIck(false);
-                    this.dPIControl1.dPIButton3.SetIck(true);
-                    this.dPIControl1.dPIButton4.SetIck(false);
+                    this.dPIControl1.dPIButton1.SetCheck(false);
+                    this.dPIControl1.dPIButton2.SetCheck(false);
+                    this.dPIControl1.dPIButton3.SetCheck(true);
+                    this.dPIControl1.dPIButton4.SetCheck(false);
                     this.dPIControl1.SetSlider((DPIDataToBarValue(MainWindow.MainProfileEntity.MouseParameterEntity.DPIData3)));
                     break;
                 case 3:
-                    this.dPIControl1.dPIButton1.SetIck(false);
-                    this.dPIControl1.dPIButton2.SetIck(false);
-                    this.dPIControl1.dPIButton3.SetIck(false);
-                    this.dPIControl1.dPIButton4.SetIck(true);
+                    this.dPIControl1.dPIButton1.SetCheck(false);
+                    this.dPIControl1.dPIButton2.SetCheck(false);
+                    this.dPIControl1.dPIButton3.SetCheck(false);
+                    this.dPIControl1.dPIButton4.SetCheck(true);
                     this.dPIControl1.SetSlider((DPIDataToBarValue(MainWindow.MainProfileEntity.MouseParameterEntity.DPIData4)));
                     break;
                 default:

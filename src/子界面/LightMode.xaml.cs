@@ -541,7 +541,7 @@ namespace G95Driver.子界面
         /// <summary>
         /// Sets the 语言 and tmage.
         /// </summary>
-        public void SetLanAndTmage()
+        public void SetLanAndImage()
         {
             labEeff.Text = MyXml.liCurrentLan[60];
             Color1ModeName.Text = MyXml.liCurrentLan[61];

@@ -36,7 +36,7 @@ namespace G95Driver.子界面
             }
         }
         public int TempJdu;
-        public DriverEntity myDriveren;
+        public DriverEntity myDriverEntity;
 
 
         private void btnClose_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

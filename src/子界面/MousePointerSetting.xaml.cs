@@ -17,7 +17,7 @@ namespace G95Driver.子界面
 
         public int MousePoint;
         public int MousePointaccuracy;
-        public Cmd.DriverEntity myDriveren;
+        public Cmd.DriverEntity myDriverEntity;
 
 
         public MousePointerSetting()

@@ -67,11 +67,11 @@ namespace G95Driver.子界面
 
         private void cmd_Loaded(object sender, RoutedEventArgs e)
         {
-            SetLanAndTmage();
-            btnHot.SetLanAndTmage();
-            ComputerSetting.SetLanAndTmage();
-            btnMedia.SetLanAndTmage();
-            btnMouse.SetLanAndTmage();
+            SetLanAndImage();
+            btnHot.SetLanAndImage();
+            ComputerSetting.SetLanAndImage();
+            btnMedia.SetLanAndImage();
+            btnMouse.SetLanAndImage();
             // Remove before add, because Loaded can fire more than once and a second subscription
             // would run ChangeSelectCommType twice.
             btnMacro.ChangeTypeEvent -= ChangeSelectCommType;
@@ -199,15 +199,15 @@ namespace G95Driver.子界面
                     // (0, 0) when the list is empty.
                     try
                     {
-                        List<G95Driver.Cmd.Macro> macros = G95Driver.MainTab.MacroMain.MarcoNamesList.ToList();
+                        List<G95Driver.Cmd.Macro> macros = G95Driver.MainTab.MacroMain.MacroNamesList.ToList();
                         G95Driver.Cmd.Macro macro = macros.Find(m => m.MacroID == MainWindow.MainProfileEntity.MacroRelationByte[SelectKeyindex]);
                         btnMacro.Bind(macro.MacroID, MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[3]);
                     }
                     catch (Exception)
                     {
-                        if (G95Driver.MainTab.MacroMain.MarcoNamesList.Count > 0)
+                        if (G95Driver.MainTab.MacroMain.MacroNamesList.Count > 0)
                         {
-                            G95Driver.Cmd.Macro first = G95Driver.MainTab.MacroMain.MarcoNamesList[0];
+                            G95Driver.Cmd.Macro first = G95Driver.MainTab.MacroMain.MacroNamesList[0];
                             btnMacro.Bind(first.MacroID, MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[3]);
                         }
                         else
@@ -270,7 +270,7 @@ namespace G95Driver.子界面
                             GetMouseData();
                             break;
                         case KeyCommon.CommonType.键盘宏:
-                            if (btnMacro.SelecMacroticon != null && btnMacro.SelecMacroticon.Tag != null)
+                            if (btnMacro.SelectMacroIcon != null && btnMacro.SelectMacroIcon.Tag != null)
                             {
                                 // Example: macro index 3 gives the bytes {7, 0, 2, mode}.
                                 byte[] usingByte = new byte[4];
@@ -282,7 +282,7 @@ namespace G95Driver.子界面
                                 // links the same slot to the chosen macro ID.
                                 MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte = usingByte;
                                 MainWindow.MainProfileEntity.MacroRelationByte[SelectKeyMacroindex - 1] = btnMacro.GetMacroIDByte();
-                                List<G95Driver.Cmd.Macro> macros = G95Driver.MainTab.MacroMain.MarcoNamesList.ToList();
+                                List<G95Driver.Cmd.Macro> macros = G95Driver.MainTab.MacroMain.MacroNamesList.ToList();
                                 G95Driver.Cmd.Macro macro = macros.Find(m => m.MacroID == btnMacro.GetMacroIDByte());
                                 MainWindow.MainProfileEntity.Key_List[SelectKeyindex].KeyText = macro.MacroName;
                                 MainWindow.MainProfileEntity.Key_List[SelectKeyindex].FunctionID = 255;
@@ -381,7 +381,7 @@ namespace G95Driver.子界面
         {
         }
 
-        public void SetLanAndTmage()
+        public void SetLanAndImage()
         {
             // Indices select entries of the current language list.
             ShowTips.Text = G95Driver.Cmd.MyXml.liCurrentLan[14];
