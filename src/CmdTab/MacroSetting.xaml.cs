@@ -72,11 +72,10 @@ namespace G95Driver.CmdTab
             // All three buttons are cleared first so CheckMode leaves exactly one checked.
             CreateChecked();
             CheckMode(Mode);
-            int macroid = functionid;
 
             ClearIsEnable();
             // Find returns null when no button has this ID, and then no button is marked.
-            SelectMacroIcon = ListIcon.Find(var => Convert.ToInt16(var.Tag.ToString()) == macroid);
+            SelectMacroIcon = ListIcon.Find(var => Convert.ToInt16(var.Tag.ToString()) == functionid);
             if (SelectMacroIcon != null) SelectMacroIcon.IsEnable = false;
 
         }
@@ -101,7 +100,7 @@ namespace G95Driver.CmdTab
                     // then throws.
                     CheckMode(list.Find(var => var.MacroID == Convert.ToByte(SelectMacroIcon.Tag)).RepeateTime);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     // Any failure while looking up the macro falls back to "Once".
                     CheckMode(242);
@@ -112,8 +111,7 @@ namespace G95Driver.CmdTab
         public byte GetMacroIDByte()
         {
             // The Tag holds the macro ID, which must fit in 0–255, or Convert.ToByte throws.
-            byte macroid = Convert.ToByte(SelectMacroIcon.Tag);
-            return macroid;
+            return Convert.ToByte(SelectMacroIcon.Tag);
         }
         void bt_Left_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -170,7 +168,7 @@ namespace G95Driver.CmdTab
                 if (o is RadioButton)
                 {
                     RadioButton rtb = o as RadioButton;
-                    if (rtb.IsChecked.GetValueOrDefault() == true)
+                    if (rtb.IsChecked.GetValueOrDefault())
                     {
                         子界面.ShowCmd.IsSelectFunction = true;
                         // The Tag is read as hex, so "F0" gives 240, "F2" gives 242 and "F1" gives

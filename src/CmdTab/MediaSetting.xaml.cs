@@ -29,9 +29,9 @@ namespace G95Driver.CmdTab
         /// FunactionID is shared with the other panels, so the last Bind or click wins. An id
         /// matching no Tag leaves every button enabled.
         /// </summary>
-        public void Bind(int MyKey)
+        public void Bind(int functionid)
         {
-            ShowCmd.FunactionID = MyKey;
+            ShowCmd.FunactionID = functionid;
             this.ClearIsEnable();
             // Each listed Tag must be non-null text in Int16 range, or this throws. If Tags
             // repeat, only the first in list order is marked.

@@ -25,14 +25,14 @@ namespace G95Driver.CmdTab
         public KeyCommon _MyKey;
         public DispatcherTimer timerDPI1X = new DispatcherTimer();
         /// <summary>
-        /// Typing in TxtDPI restarts timerDPI1X, so the snap in myEventHandler1 runs once, 700 ms
+        /// Typing in TxtDPI restarts timerDPI1X, so the snap in timerDPI1X_Tick runs once, 700 ms
         /// after the last key press.
         /// </summary>
         public MouseSetting()
         {
             InitializeComponent();
             timerDPI1X.Interval = TimeSpan.FromMilliseconds(700);//700毫秒触发一次
-            timerDPI1X.Tick += new EventHandler(myEventHandler1);
+            timerDPI1X.Tick += new EventHandler(timerDPI1X_Tick);
 
             // Lookups below go by each button's Tag, not by list position, so every button here
             // needs a numeric Tag or Convert throws.
@@ -193,7 +193,7 @@ namespace G95Driver.CmdTab
         }
         public void DPISwitchCheck()
         {
-            checkDPI.IsChecked = MainWindow.DPISwitchSetting == 1 ? true : false;
+            checkDPI.IsChecked = MainWindow.DPISwitchSetting == 1;
         }
         private void slider1_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
@@ -210,12 +210,12 @@ namespace G95Driver.CmdTab
             MainWindow.DPISwitchSetting = checkDPI.IsChecked.Value ? 1 : 0;
             G95Driver.Cmd.KBSQLManage.SaveSwitchDPISetting();
         }
-        public void myEventHandler1(object sender, EventArgs e)
+        public void timerDPI1X_Tick(object sender, EventArgs e)
         {
 
             // Stop first so the snap runs once per pause in typing.
             timerDPI1X.Stop();
-            int massage = 0;
+            int dpi = 0;
             // Snaps the typed DPI: empty becomes 200, values are clamped to 200..6200, an exact
             // DPIArray entry is kept, otherwise the largest entry below it is used (200 below the
             // first). Assumes DPIArray is ascending; with neighbouring entries 800 and 1000,
@@ -229,41 +229,41 @@ namespace G95Driver.CmdTab
                 int num = Convert.ToInt32(TxtDPI.Text);
                 if (num < 200)
                 {
-                    massage = 200;
+                    dpi = 200;
                     break;
                 }
                 if (num > 6200)
                 {
-                    massage = 6200;
+                    dpi = 6200;
                     break;
                 }
                 if (DPIControlA.DPIArray[i] == num)
                 {
-                    massage = DPIControlA.DPIArray[i];
+                    dpi = DPIControlA.DPIArray[i];
                     break;
                 }
                 if (num < DPIControlA.DPIArray[i])
                 {
                     if (i > 0)
                     {
-                        massage = DPIControlA.DPIArray[i - 1];
+                        dpi = DPIControlA.DPIArray[i - 1];
                     }
                     else
                     {
-                        massage = 200;
+                        dpi = 200;
                     }
                     break;
                 }
             }
             // Slider position = DPI / 100 - 2, so 200 maps to 0 and 6200 to 60.
-            slider1.Value = massage / 100 - 2;
+            slider1.Value = dpi / 100 - 2;
             if (slider1.Value == 0)
             {
                 TxtDPI.Text = "200";
             }
             else
             {
-                TxtDPI.Text = massage.ToString();
+                TxtDPI.Text = dpi.ToString();
             }
         }
         private void TxtDPI_PreviewKeyDown(object sender, KeyEventArgs e)

@@ -64,7 +64,7 @@ namespace G95Driver.Control
             // Each key press restarts this one-second timer, so typed text is converted only after
             // a second without keys.
             timer.Interval = TimeSpan.FromMilliseconds(1000);
-            timer.Tick += new EventHandler(myEventHandler);
+            timer.Tick += new EventHandler(timer_Tick);
         }
 
         public void SetCheck(bool isCheck)
@@ -77,7 +77,7 @@ namespace G95Driver.Control
         /// </summary>
         public void ConvertNumber()
         {
-            int index = 0, temp = 0;
+            int dpi = 0;
             for (int i = 0;i< DPIControlA.DPIArray.Length;i++)
             {
                 // Empty text counts as 200, and so does text that is no int: a paste with other
@@ -88,17 +88,17 @@ namespace G95Driver.Control
                 // Out-of-range values clamp. Otherwise the first entry above the value stops the
                 // loop and the entry before it is taken, so 1250 becomes 1200.
                 if (value < 200)
-                { temp = 200; break; }
+                { dpi = 200; break; }
                 else if (value > 6200)
-                {temp = 6200;break; }
+                {dpi = 6200;break; }
                 else if (DPIControlA.DPIArray[i] == value)
-                {temp = DPIControlA.DPIArray[i];break;}
+                {dpi = DPIControlA.DPIArray[i];break;}
                 else if (value < DPIControlA.DPIArray[i])
                 {
                     if (i > 0)
-                        temp = DPIControlA.DPIArray[i-1];
+                        dpi = DPIControlA.DPIArray[i-1];
                     else
-                        temp = 200;
+                        dpi = 200;
                     break;
                     }
 
@@ -106,15 +106,15 @@ namespace G95Driver.Control
 
 
 
-            txt.Text = (temp).ToString();
+            txt.Text = dpi.ToString();
             // Position on the 61-step slider: 200 gives 0, 1200 gives 10, 6200 gives 60.
-            index = (temp / 100) - 2;
+            int index = (dpi / 100) - 2;
 
             // Tag must be set, because its text is the level index that listeners switch on.
             if (DPIValue_Event != null)
                 DPIValue_Event(index, this.Tag.ToString());
         }
-        public void myEventHandler(object sender, EventArgs e)
+        public void timer_Tick(object sender, EventArgs e)
         {
             ConvertNumber();
             // Stopping after the conversion makes one pause produce exactly one report.

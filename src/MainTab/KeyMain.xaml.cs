@@ -98,8 +98,7 @@ namespace G95Driver.MainTab
                 }
                 if (keynum >= 1)
                 {
-                    ShowCmd cmdWin = new ShowCmd();
-                    cmdWin = new ShowCmd(btn);
+                    ShowCmd cmdWin = new ShowCmd(btn);
                     // The dialog reports the 0-based key index back through this event, so the
                     // label on that key is redrawn.
                     cmdWin.ShowFunactionEvent += ShowKeyFunctionName;
@@ -304,38 +303,37 @@ namespace G95Driver.MainTab
             // on the same button as ShowKeyFunctionName.
             for (int i = 0; i < macroNameList.Count; i++)
             {
-                string changname;//修改的宏名称
                 int num = Convert.ToInt32(macroNameList[i]) + 1;
                 switch (num)
                 {
                     case 1:
                         // KeyText is kept equal to the macro name because
                         // DeleteMacroSendDefaultToMouse finds a macro's keys by comparing KeyText.
-                        btnLeft.Text = MainWindow.MainProfileEntity.Key_List[0].KeyText = changname = MacroName; 
+                        btnLeft.Text = MainWindow.MainProfileEntity.Key_List[0].KeyText = MacroName; 
                         break;
                     case 2:
-                        btnRight.Text = MainWindow.MainProfileEntity.Key_List[1].KeyText = changname = MacroName; 
+                        btnRight.Text = MainWindow.MainProfileEntity.Key_List[1].KeyText = MacroName; 
                         break;
                     case 3:
-                        btnMid.Text = MainWindow.MainProfileEntity.Key_List[2].KeyText = changname = MacroName; 
+                        btnMid.Text = MainWindow.MainProfileEntity.Key_List[2].KeyText = MacroName; 
                         break;
                     case 4:
-                        btnDpi.Text = MainWindow.MainProfileEntity.Key_List[3].KeyText = changname = MacroName; 
+                        btnDpi.Text = MainWindow.MainProfileEntity.Key_List[3].KeyText = MacroName; 
                         break;
                     case 5:
-                        btnDpiIncrease.Text = MainWindow.MainProfileEntity.Key_List[4].KeyText = changname = MacroName; 
+                        btnDpiIncrease.Text = MainWindow.MainProfileEntity.Key_List[4].KeyText = MacroName; 
                         break;
                     case 6:
-                        btnForward.Text = MainWindow.MainProfileEntity.Key_List[5].KeyText = changname = MacroName; 
+                        btnForward.Text = MainWindow.MainProfileEntity.Key_List[5].KeyText = MacroName; 
                         break;
                     case 7:
-                        btnBack.Text = MainWindow.MainProfileEntity.Key_List[6].KeyText = changname = MacroName; 
+                        btnBack.Text = MainWindow.MainProfileEntity.Key_List[6].KeyText = MacroName; 
                         break;
                     case 8:
-                        btnLightMode.Text = MainWindow.MainProfileEntity.Key_List[7].KeyText = changname = MacroName; 
+                        btnLightMode.Text = MainWindow.MainProfileEntity.Key_List[7].KeyText = MacroName; 
                         break;
                     case 9:
-                        btnDPISwitch.Text = MainWindow.MainProfileEntity.Key_List[8].KeyText = changname = MacroName; 
+                        btnDPISwitch.Text = MainWindow.MainProfileEntity.Key_List[8].KeyText = MacroName; 
                         break;
 
                 }

@@ -143,15 +143,7 @@ namespace G95Driver.MainTab
         public void ButtonEnabled()
         {
             // Editing and recording buttons are enabled only while at least one macro exists.
-            bool B = false;
-            if (MyMacroNameList.Items.Count > 0)
-            {
-                B = true;
-            }
-            else
-            {
-                B = false;
-            }
+            bool B = MyMacroNameList.Items.Count > 0;
             btnApplyMacro.IsEnabled = B;
             btnCopyMacro.IsEnabled = B;
             btnMacroDel.IsEnabled = B;
@@ -1145,15 +1137,12 @@ namespace G95Driver.MainTab
                     // Every step is kept, as the apply button keeps them.
                     for (int i = 0; i < MacroLayers.Count; i++)
                     {
-                        LayerItem ent = null;
                         switch (G95Driver.Cmd.DeviceClass.MyMouseDevice._DeviceType)
                         {
                             case G95Driver.Cmd.DeviceClass.DeviceType.NoDecive:
-                                ent = MacroLayers[i];
                                 MacroLayers2.Add(MacroLayers[i]);
                                 break;
                             case G95Driver.Cmd.DeviceClass.DeviceType.MG635U:
-                                ent = MacroLayers[i];
                                 MacroLayers2.Add(MacroLayers[i]);
                                 break;
                             case G95Driver.Cmd.DeviceClass.DeviceType.MG635U_A:
@@ -1225,15 +1214,12 @@ namespace G95Driver.MainTab
 
                 for (int i = 0; i < MacroLayers.Count; i++)
                 {
-                    LayerItem ent = null;
                     switch (G95Driver.Cmd.DeviceClass.MyMouseDevice._DeviceType)
                     {
                         case G95Driver.Cmd.DeviceClass.DeviceType.NoDecive:
-                            ent = MacroLayers[i];
                             MacroLayers2.Add(MacroLayers[i]);
                             break;
                         case G95Driver.Cmd.DeviceClass.DeviceType.MG635U:
-                            ent = MacroLayers[i];
                             MacroLayers2.Add(MacroLayers[i]);
                             break;
                         case G95Driver.Cmd.DeviceClass.DeviceType.MG635U_A:
@@ -1247,7 +1233,7 @@ namespace G95Driver.MainTab
 
                 // New macros are inserted as item data. Macros already stored get their item data
                 // updated.
-                KBSQLManage.MacroManageType macroManageType = KBSQLManage.MacroManageType.MacroNameData;
+                KBSQLManage.MacroManageType macroManageType;
                 if (selectedMacro.IsNewMacro)
                     macroManageType = KBSQLManage.MacroManageType.MacroItemData;
                 else
@@ -1441,8 +1427,7 @@ namespace G95Driver.MainTab
                             MacroLayers.Clear();
                             MyMacroDataList.ItemsSource = MacroNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers;
                             textBoxRP.Text = SelectMacro.RepeateTime.ToString();
-                            ObservableCollection<LayerItem> models = new ObservableCollection<LayerItem>();
-                             models=  MacroNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers;
+                            ObservableCollection<LayerItem> models = MacroNamesList.ToList().Find(var => var.MacroID == m.MacroID).MacroItemData.MacroLayers;
                             foreach (var item in models)
                             {
 
@@ -1451,25 +1436,25 @@ namespace G95Driver.MainTab
                                 // key step with a 300 ms delay counts 6.
                                 switch (item.EventType)
                                 {
-                                    case 2:
+                                    case LayerItem.KeyDown:
                                         MacroLength += 2;
                                         break;
-                                    case 3:
+                                    case LayerItem.KeyUp:
                                         MacroLength += 2;
                                         break;
-                                    case 4:
+                                    case LayerItem.MouseDown:
                                         MacroLength += 2;
                                         break;
-                                    case 5:
+                                    case LayerItem.MouseUp:
                                         MacroLength += 2;
                                         break;
-                                    case 8:
+                                    case LayerItem.MousewheelUp:
                                         MacroLength += 2;
                                         break;
-                                    case 9:
+                                    case LayerItem.MousewheelDown:
                                         MacroLength += 2;
                                         break;
-                                    case 10:
+                                    case LayerItem.MouseMoveWithPoint:
                                         MacroLength += 6;
                                         break;
                                 }
@@ -1498,7 +1483,7 @@ namespace G95Driver.MainTab
             {
                 LayerItem LI = null;
                 LayerItem LIUp = null;
-                int varint = 0;
+                int wheelKey = 0;
                 string str = string.Empty;
                 int EventType = 0;
                 // A positive Delta means the wheel turned away from the user and is recorded as
@@ -1506,13 +1491,13 @@ namespace G95Driver.MainTab
                 if (e.Delta > 0)
                 {
                     EventType = LayerItem.MousewheelUp;
-                    varint = Comconst.Wheel;
+                    wheelKey = Comconst.Wheel;
                     str = "上滚";
                 }
                 else
                 {
                     EventType = LayerItem.MousewheelDown;
-                    varint = Comconst.WheelDown;
+                    wheelKey = Comconst.WheelDown;
                     str = "下滚";
                 }
                 // In insert mode one wheel notch becomes two steps, typed MousewheelDown then
@@ -1523,7 +1508,7 @@ namespace G95Driver.MainTab
                     EventType = LayerItem.MousewheelDown;
                     LI = new LayerItem()
                     {
-                        KeyValue = varint,
+                        KeyValue = wheelKey,
                         Content = str,
                         MyContent = str,
                         EventType = EventType,
@@ -1539,7 +1524,7 @@ namespace G95Driver.MainTab
                     EventType = LayerItem.MousewheelUp;
                     LIUp = new LayerItem()
                     {
-                        KeyValue = varint,
+                        KeyValue = wheelKey,
                         Content = str,
                         MyContent = str,
                         EventType = EventType,
@@ -1557,7 +1542,7 @@ namespace G95Driver.MainTab
                 {
                     LI = new LayerItem()
                     {
-                        KeyValue = varint,
+                        KeyValue = wheelKey,
                         Content = str,
                         MyContent = str,
                         EventType = EventType,
@@ -1798,7 +1783,7 @@ namespace G95Driver.MainTab
                             LI = new LayerItem()
                             {
                                 KeyValue = 10,
-                                Content = macroPoint.PointText.ToString(),
+                                Content = macroPoint.PointText,
                                 MyContent = macroPoint.PointText,
                                 EventType = LayerItem.MouseMoveWithPoint,
                                 Num = (int)progressBarCount.Value + 1,
@@ -1820,7 +1805,7 @@ namespace G95Driver.MainTab
                             LI = new LayerItem()
                             {
                                 KeyValue = 10,
-                                Content = macroPoint.PointText.ToString(),
+                                Content = macroPoint.PointText,
                                 MyContent = macroPoint.PointText,
                                 EventType = LayerItem.MouseMoveWithPoint,
                                 Num = (int)progressBarCount.Value + 1,

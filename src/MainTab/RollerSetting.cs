@@ -51,11 +51,11 @@ namespace G95Driver.MainTab
         {
             // Saved profile values take priority. Without them the current Windows scroll-line
             // count is read in.
-            MouseParameter mrtemp = Cmd.KBSQLManage.FindMouseParameter(MainWindow.IsUsingProfileID);
-            if (mrtemp != null)
+            MouseParameter parameter = Cmd.KBSQLManage.FindMouseParameter(MainWindow.IsUsingProfileID);
+            if (parameter != null)
             {
-                WheelSpeed = Convert.ToInt16(mrtemp.Roller);
-                WheelPage = Convert.ToInt16(mrtemp.RollerPage);
+                WheelSpeed = Convert.ToInt16(parameter.Roller);
+                WheelPage = Convert.ToInt16(parameter.RollerPage);
             }
             else
             {
@@ -65,7 +65,7 @@ namespace G95Driver.MainTab
             MainWindow.MainProfileEntity.MouseParameterEntity.Roller = WheelSpeed;
             // A 1 s timer commits typed text; see txtWheel_KeyUp.
             timer.Interval = TimeSpan.FromMilliseconds(1000);
-            timer.Tick += new EventHandler(myEventHandler);
+            timer.Tick += new EventHandler(timer_Tick);
         }
         public void sliderInitValue()
         {
@@ -79,7 +79,7 @@ namespace G95Driver.MainTab
             }
             // Setting the checkbox fires Checked or Unchecked, which enables or disables the
             // slider and text box.
-            chePage.IsChecked = WheelPage == 0 ? false : true;
+            chePage.IsChecked = WheelPage != 0;
             slider1.Value = WheelSpeed;
         }
 
@@ -94,22 +94,22 @@ namespace G95Driver.MainTab
             // thread.
             this.Dispatcher.Invoke(new Action(delegate
             {
-                int dpivalue = 0;
+                int scrollLines;
                 if (chePage.IsChecked == true)
                 {
                     // -1 is the Windows value for scrolling a whole screen per wheel notch.
-                    dpivalue = -1;
+                    scrollLines = -1;
                 }
                 else
                 {
                     // The slider is snapped to whole numbers from 1 to 100.
-                    dpivalue = Convert.ToInt16(slider1.Value);
+                    scrollLines = Convert.ToInt16(slider1.Value);
                 }
                 WheelSpeed = Convert.ToInt16(slider1.Value);
                 MainWindow.MainProfileEntity.MouseParameterEntity.Roller = WheelSpeed;
                 MainWindow.MainProfileEntity.MouseParameterEntity.RollerPage = chePage.IsChecked == false ? 0 : 1;
-                Common.FileIO.SystemParametersInfo(SPI_SETWHEELSCROLLLINES, dpivalue, ref dpivalue, SPIF_TELLALL);
-                Common.FileIO.SystemParametersInfo(SPI_SETWHEELSCROLLLINES, dpivalue, 0, SPIF_TELLALL);
+                Common.FileIO.SystemParametersInfo(SPI_SETWHEELSCROLLLINES, scrollLines, ref scrollLines, SPIF_TELLALL);
+                Common.FileIO.SystemParametersInfo(SPI_SETWHEELSCROLLLINES, scrollLines, 0, SPIF_TELLALL);
                 Cmd.KBSQLManage.SaveDPIAndRP(MainWindow.MainProfileEntity.MouseParameterEntity, MainWindow.IsUsingProfileName, MainWindow.IsUsingProfileID);
                 Cmd.OutBuffClass.ShowMsg("设置成功。");
             }));
@@ -122,8 +122,7 @@ namespace G95Driver.MainTab
 
         private void txtWheel_KeyUp(object sender, KeyEventArgs e)
         {
-            Key key = e.Key;
-            if ((key == Key.Return))
+            if (e.Key == Key.Return)
             {
                 
                 // The text box's Text binding pushes to the slider on lost focus, so moving focus
@@ -147,7 +146,7 @@ namespace G95Driver.MainTab
             System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"[^0-9]+");
             e.Handled = regex.IsMatch(e.Text);
         }
-        public void myEventHandler(object sender, EventArgs e)
+        public void timer_Tick(object sender, EventArgs e)
         {
             slider1.Focus();
             txtWheel.Focus();
