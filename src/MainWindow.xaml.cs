@@ -33,7 +33,7 @@ namespace G95Driver
         public MyXml Myxml;
         public System.Windows.Forms.NotifyIcon NotifyIcon;
 
-        private DPISwitctFrm dpiFrm;
+        private DPISwitchFrm dpiFrm;
         private readonly DispatcherTimer dpiFrmTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(1500) };
         private bool exiting;
         private bool loadingProfiles;
@@ -284,7 +284,7 @@ namespace G95Driver
                 string dpi = DPIControlA.DPIArray[slider].ToString();
                 if (dpiFrm == null)
                 {
-                    dpiFrm = new DPISwitctFrm(dpi);
+                    dpiFrm = new DPISwitchFrm(dpi);
                     dpiFrm.Show();
                 }
                 else

@@ -35,15 +35,15 @@ namespace G95Driver.CmdTab
         /// <summary>
         /// Shows the stored function as chosen. A disabled button marks the current choice, and
         /// clearing first keeps at most one marked. An id that matches no Tag leaves every button
-        /// enabled, but FunactionID is still stored.
+        /// enabled, but FunctionID is still stored.
         /// </summary>
         public void Bind(int functionid)
         {
-            ShowCmd.FunactionID = functionid;
+            ShowCmd.FunctionID = functionid;
             this.ClearIsEnable();
             // Each listed Tag must be non-null text in Int16 range, or this lookup throws. If Tags
             // repeat, only the first button in list order is marked.
-            IconButton Mtype = this.ListIcon.Find((IconButton var) => System.Convert.ToInt16(var.Tag.ToString()) == ShowCmd.FunactionID);
+            IconButton Mtype = this.ListIcon.Find((IconButton var) => System.Convert.ToInt16(var.Tag.ToString()) == ShowCmd.FunctionID);
             if(Mtype != null)
             {
                 Mtype.IsEnable = false;
@@ -59,7 +59,7 @@ namespace G95Driver.CmdTab
             {
                 Mtemp.IsEnable = false;
                 // A null Tag converts to 0 here.
-                ShowCmd.FunactionID = System.Convert.ToInt32(Mtemp.Tag);
+                ShowCmd.FunctionID = System.Convert.ToInt32(Mtemp.Tag);
             }
         }
         private void bt_Left_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

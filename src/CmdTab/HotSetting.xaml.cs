@@ -37,16 +37,16 @@ namespace G95Driver.CmdTab
         }
 
         /// <summary>
-        /// Writes the same ShowCmd.FunactionID as the other panels, so the last Bind or click on
+        /// Writes the same ShowCmd.FunctionID as the other panels, so the last Bind or click on
         /// any panel wins. An unknown id leaves all buttons enabled.
         /// </summary>
         public void Bind(int functionid)
         {
-            ShowCmd.FunactionID = functionid;
+            ShowCmd.FunctionID = functionid;
             this.ClearIsEnable();
             // Each listed Tag must be non-null text in Int16 range, or Find throws. The click
             // handler parses with Int32 instead.
-            IconButton Mtype = this.ListIcon.Find((IconButton var) => System.Convert.ToInt16(var.Tag.ToString()) == ShowCmd.FunactionID);
+            IconButton Mtype = this.ListIcon.Find((IconButton var) => System.Convert.ToInt16(var.Tag.ToString()) == ShowCmd.FunctionID);
             if (Mtype != null)
             {
                 Mtype.IsEnable = false;
@@ -66,7 +66,7 @@ namespace G95Driver.CmdTab
             if(Mtemp != null) 
             {
                 // A null Tag gives 0.
-                ShowCmd.FunactionID = System.Convert.ToInt32(Mtemp.Tag);
+                ShowCmd.FunctionID = System.Convert.ToInt32(Mtemp.Tag);
                 Mtemp.IsEnable = false;
             }
         }

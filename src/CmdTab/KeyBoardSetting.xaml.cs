@@ -28,8 +28,8 @@ namespace G95Driver.CmdTab
             Byte1 = byte1;
             Byte2 = byte2;
             ShowKey();
-            // FunactionID is shared with the other panels: a reopened shortcut key keeps its own.
-            ShowCmd.FunactionID = 56;
+            // FunctionID is shared with the other panels: a reopened shortcut key keeps its own.
+            ShowCmd.FunctionID = 56;
         }
 
         private void ShowKey()
@@ -54,7 +54,7 @@ namespace G95Driver.CmdTab
                 || key == Key.LeftAlt || key == Key.RightAlt || key == Key.LWin || key == Key.RWin;
             KeyID = modifierOnly ? (byte)0 : keyASCII.ToIndex((byte)KeyInterop.VirtualKeyFromKey(key));
             ShowKey();
-            ShowCmd.FunactionID = 56;
+            ShowCmd.FunctionID = 56;
             ShowCmd.IsSelectFunction = true;
         }
     }

@@ -26,16 +26,16 @@ namespace G95Driver.CmdTab
         }
 
         /// <summary>
-        /// FunactionID is shared with the other panels, so the last Bind or click wins. An id
+        /// FunctionID is shared with the other panels, so the last Bind or click wins. An id
         /// matching no Tag leaves every button enabled.
         /// </summary>
         public void Bind(int functionid)
         {
-            ShowCmd.FunactionID = functionid;
+            ShowCmd.FunctionID = functionid;
             this.ClearIsEnable();
             // Each listed Tag must be non-null text in Int16 range, or this throws. If Tags
             // repeat, only the first in list order is marked.
-            IconButton Mtype = this.ListIcon.Find((IconButton var) => System.Convert.ToInt16(var.Tag.ToString()) == ShowCmd.FunactionID);
+            IconButton Mtype = this.ListIcon.Find((IconButton var) => System.Convert.ToInt16(var.Tag.ToString()) == ShowCmd.FunctionID);
             if (Mtype != null) Mtype.IsEnable = false;
         }
         private void bt_Left_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -48,7 +48,7 @@ namespace G95Driver.CmdTab
             {
                 Mtemp.IsEnable = false;
                 // A null Tag is stored as 0.
-                ShowCmd.FunactionID = System.Convert.ToInt32(Mtemp.Tag);
+                ShowCmd.FunctionID = System.Convert.ToInt32(Mtemp.Tag);
             }
         }
         private void bt_Left_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

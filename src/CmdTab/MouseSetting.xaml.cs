@@ -62,16 +62,16 @@ namespace G95Driver.CmdTab
         public void Bind(KeyCommon MyKey, bool isVisible)
         {
             _MyKey = MyKey;
-            // FunactionID must be set before ShowBar, which reads it to decide whether the DPI
+            // FunctionID must be set before ShowBar, which reads it to decide whether the DPI
             // panel shows.
-            G95Driver.子界面.ShowCmd.FunactionID = MyKey.FunctionID;
+            G95Driver.子界面.ShowCmd.FunctionID = MyKey.FunctionID;
             ShowBar(isVisible);
             ShowDPIBar(MyKey);
             DPISwitchCheck();
             // Re-enable every button first, so only the one matching the bound function ends up
             // disabled; the disabled button marks the current selection.
             ClearIsEnable();
-            IconButton bt = ListIcon.Find(var => Convert.ToInt16(var.Tag.ToString()) == G95Driver.子界面.ShowCmd.FunactionID);
+            IconButton bt = ListIcon.Find(var => Convert.ToInt16(var.Tag.ToString()) == G95Driver.子界面.ShowCmd.FunctionID);
             if (bt != null)
                 bt.IsEnable = false;
         }
@@ -90,7 +90,7 @@ namespace G95Driver.CmdTab
                 // Hidden, unlike Collapsed, keeps the layout space reserved.
                 bt_DPISwift.Visibility = Visibility.Hidden;
             }
-            if (G95Driver.子界面.ShowCmd.FunactionID == 42)
+            if (G95Driver.子界面.ShowCmd.FunctionID == 42)
             {
                 spDPISwitch.Visibility = Visibility.Visible;
             }
@@ -110,7 +110,7 @@ namespace G95Driver.CmdTab
             icon = sender as SYRONOR.IconButton;
             // Re-enable the previously selected button before the clicked one is disabled and
             // becomes the selection.
-            var s = ListIcon.Find(var => Convert.ToInt32(var.Tag) == G95Driver.子界面.ShowCmd.FunactionID);
+            var s = ListIcon.Find(var => Convert.ToInt32(var.Tag) == G95Driver.子界面.ShowCmd.FunctionID);
             if (s != null)
             {
                 s.IsEnable = true;
@@ -127,7 +127,7 @@ namespace G95Driver.CmdTab
             if (icon != null)
             {
                 icon.IsEnable = false;
-                G95Driver.子界面.ShowCmd.FunactionID = Convert.ToInt32(icon.Tag);
+                G95Driver.子界面.ShowCmd.FunctionID = Convert.ToInt32(icon.Tag);
             }
         }
         /// <summary>

@@ -101,7 +101,7 @@ namespace G95Driver.MainTab
                     ShowCmd cmdWin = new ShowCmd(btn);
                     // The dialog reports the 0-based key index back through this event, so the
                     // label on that key is redrawn.
-                    cmdWin.ShowFunactionEvent += ShowKeyFunctionName;
+                    cmdWin.ShowFunctionEvent += ShowKeyFunctionName;
                     // Owner keeps the modal dialog above the main window.
                     cmdWin.Owner = Application.Current.MainWindow;
                     // Bind takes the 1-based key number, not the Key_List index.

@@ -21,7 +21,7 @@ namespace G95Driver.MainTab
 
             // Performs the same refresh as ShowData: rebind the mode view, then reload its colors.
             this.lightMode1.Bind();
-            this.lightMode1.GetSevenColorInProflie();
+            this.lightMode1.GetSevenColorInProfile();
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace G95Driver.MainTab
         public void ShowData()
         {
             this.lightMode1.Bind();
-            this.lightMode1.GetSevenColorInProflie();
+            this.lightMode1.GetSevenColorInProfile();
         }
 
         public void ShowMouseLightData()

@@ -42,7 +42,7 @@ namespace G95Driver.子界面
 
         private System.Windows.Forms.Timer blTimer;
 
-        private System.Windows.Forms.Timer UPDataAgainTimer;
+        private System.Windows.Forms.Timer UpdateAgainTimer;
 
         private bool isUpdateOption;
 
@@ -81,11 +81,11 @@ namespace G95Driver.子界面
             blTimer.Enabled = true;
             blTimer.Stop();
 
-            UPDataAgainTimer = new System.Windows.Forms.Timer();
-            UPDataAgainTimer.Tick += new EventHandler(UpdateAgainTick);
-            UPDataAgainTimer.Interval = 200;
-            UPDataAgainTimer.Enabled = true;
-            IntiIPSFWUpdate();
+            UpdateAgainTimer = new System.Windows.Forms.Timer();
+            UpdateAgainTimer.Tick += new EventHandler(UpdateAgainTick);
+            UpdateAgainTimer.Interval = 200;
+            UpdateAgainTimer.Enabled = true;
+            InitIPSFWUpdate();
 
         }
 
@@ -102,7 +102,7 @@ namespace G95Driver.子界面
         /// <summary>
         /// 初始化参数
         /// </summary>
-        public void IntiIPSFWUpdate()
+        public void InitIPSFWUpdate()
         {
             string iniAPPpath = AppDomain.CurrentDomain.BaseDirectory + "config.ini";
             string str;
@@ -196,7 +196,7 @@ namespace G95Driver.子界面
 
             blTimer.Stop();
             this.txt.Text = MyXml.liCurrentLan[147] + "...";
-            UPDataAgainTimer.Start();
+            UpdateAgainTimer.Start();
             Thread myThread = new Thread(ISPProgram);
             myThread.Start();
         }
@@ -213,7 +213,7 @@ namespace G95Driver.子界面
             ++Timecount;
             if (Timecount >= 500)
             {
-                UPDataAgainTimer.Stop();
+                UpdateAgainTimer.Stop();
                 if (string.IsNullOrEmpty(MTPFilePath))
                 {
                     return;
@@ -236,7 +236,7 @@ namespace G95Driver.子界面
                 // before the worker flashes.
                 if (IsUpdateOK == false && IsUpdateState == false) // 是否正在升级
                 {
-                    IntiIPSFWUpdate();
+                    InitIPSFWUpdate();
                     AutoUpdate();
                 }
             }
@@ -355,7 +355,7 @@ namespace G95Driver.子界面
                             this.btnCancel.IsEnabled = true;
                             this.btnOK.Text = MyXml.liCurrentLan[148];
                             this.IsUpdateOK = true;
-                            this.UPDataAgainTimer.Stop();
+                            this.UpdateAgainTimer.Stop();
                         });
                         break;
                     }

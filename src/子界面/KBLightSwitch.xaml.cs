@@ -26,14 +26,14 @@ namespace G95Driver.子界面
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
 
-            GetProfileLghtData();
+            GetProfileLightData();
         }
-        public void GetProfileLghtData()
+        public void GetProfileLightData()
         {
 
             this.comMode.SelectedIndex = MainWindow.MainProfileEntity.Lightentity.ColorMode;
             this.sliderBright.Value = MainWindow.MainProfileEntity.Lightentity.LightBright;
-            this.sliderSpeed.Value = ChangLightSpeed(MainWindow.MainProfileEntity.Lightentity.LightSpeed);
+            this.sliderSpeed.Value = ChangeLightSpeed(MainWindow.MainProfileEntity.Lightentity.LightSpeed);
 
         }
         /// <summary>
@@ -41,7 +41,7 @@ namespace G95Driver.子界面
         /// slider value is 3 minus the stored value, so a stored 0 shows as 3. Values outside 0–3
         /// give 0.
         /// </summary>
-        public int ChangLightSpeed(int Speed) //speek值和caommand值是相反的，所以需要转换
+        public int ChangeLightSpeed(int Speed) //speek值和caommand值是相反的，所以需要转换
         {
             int value = 0;
             //Command值 0x00快 0X01较快，0X02较慢，0X03慢
@@ -62,7 +62,7 @@ namespace G95Driver.子界面
         {
             //data中0快，1较快，2较慢，3慢
             int speek = 0;
-            // This is the same mapping as ChangLightSpeed, which is its own inverse. For example,
+            // This is the same mapping as ChangeLightSpeed, which is its own inverse. For example,
             // slider 1 gives data 2.
             switch (value)
             {
@@ -76,7 +76,7 @@ namespace G95Driver.子界面
         }
         private void btnReset_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            GetProfileLghtData();
+            GetProfileLightData();
         }
 
         private void btnSave_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -112,7 +112,7 @@ namespace G95Driver.子界面
             SendingDataClass.SetLEDmode();
             KBSQLManage.UpdateLightData(MainWindow.IsUsingProfileID, MainWindow.MainProfileEntity.Lightentity);
             // The controls are reloaded last so they show the defaults just written.
-            GetProfileLghtData();
+            GetProfileLightData();
         }
     }
 }

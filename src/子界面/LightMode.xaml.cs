@@ -84,9 +84,9 @@ namespace G95Driver.子界面
         }
 
         /// <summary>
-        /// Gets the seven color in proflie.
+        /// Gets the seven color in profile.
         /// </summary>
-        public void GetSevenColorInProflie()
+        public void GetSevenColorInProfile()
         {
             // The profile list sets how many slots are filled. MyListBorder must have at least
             // that many entries.
@@ -496,7 +496,7 @@ namespace G95Driver.子界面
                 MainWindow.MainProfileEntity.Lightentity.LEDOnOff = 0;
                 // Slot colours must be restored to the borders before saving, because the save
                 // reads them back from there.
-                GetSevenColorInProflie();
+                GetSevenColorInProfile();
                 this.ControlInit();
                 // Saving rebuilds LightByte from the combos and borders, so bytes 1 to 28 of the
                 // default array are overwritten. The result goes to the device and to the stored
@@ -539,23 +539,23 @@ namespace G95Driver.子界面
         }
 
         /// <summary>
-        /// Sets the 语言 and tmage.
+        /// Sets the 语言 and image.
         /// </summary>
         public void SetLanAndImage()
         {
-            labEeff.Text = MyXml.liCurrentLan[60];
+            labEffect.Text = MyXml.liCurrentLan[60];
             Color1ModeName.Text = MyXml.liCurrentLan[61];
             Color2ModeName.Text = MyXml.liCurrentLan[62];
             Color3ModeName.Text = MyXml.liCurrentLan[63];
             Color4ModeName.Text = MyXml.liCurrentLan[64];
-            labSpeel.Text = MyXml.liCurrentLan[65];
+            labSpeed.Text = MyXml.liCurrentLan[65];
             // The speed items take language entries in descending order, so the first item shows
             // entry 68.
             TextSpeed1.Text = MyXml.liCurrentLan[68];
             TextSpeed2.Text = MyXml.liCurrentLan[67];
             TextSpeed3.Text = MyXml.liCurrentLan[66];
 
-            labloopSpeel.Text = MyXml.liCurrentLan[69];
+            labloopSpeed.Text = MyXml.liCurrentLan[69];
             TextBright1.Text = MyXml.liCurrentLan[70];
             TextBright2.Text = MyXml.liCurrentLan[71];
             TextBright3.Text = MyXml.liCurrentLan[72];

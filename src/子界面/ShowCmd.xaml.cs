@@ -14,13 +14,13 @@ namespace G95Driver.子界面
     public partial class ShowCmd : Window
     {
         public delegate void CloseFromEvent();
-        public delegate void ShowFunactionName(int funactionindex);
+        public delegate void ShowFunctionName(int functionIndex);
 
         /// <summary>
         /// Static, so the last chosen function is shared by every ShowCmd instance, and Bind calls
         /// on the computer and media tabs read it.
         /// </summary>
-        public static int FunactionID;
+        public static int FunctionID;
         /// <summary>
         /// Apply saves only while this is true. Switching tabs and binding a macro key both reset
         /// it to false.
@@ -29,7 +29,7 @@ namespace G95Driver.子界面
 
         public KeyCommon.CommonType SelectCommType;
 
-        public event ShowFunactionName ShowFunactionEvent;
+        public event ShowFunctionName ShowFunctionEvent;
         public event CloseFromEvent CloseFrom_Event;
 
         /// <summary>
@@ -163,12 +163,12 @@ namespace G95Driver.子界面
                     SelectCommType = KeyCommon.CommonType.热键功能;
                     break;
                 case 3:
-                    // These take the shared FunactionID, not the stored function of the key.
-                    ComputerSetting.Bind(FunactionID);
+                    // These take the shared FunctionID, not the stored function of the key.
+                    ComputerSetting.Bind(FunctionID);
                     SelectCommType = KeyCommon.CommonType.电脑功能;
                     break;
                 case 4:
-                    btnMedia.Bind(FunactionID);
+                    btnMedia.Bind(FunctionID);
                     SelectCommType = KeyCommon.CommonType.多媒体;
                     break;
                 case 5:
@@ -315,9 +315,9 @@ namespace G95Driver.子界面
                     SendingDataClass.SendKeyData(SelectKeyMacroindex - 1);
                     G95Driver.Cmd.KBSQLManage.SaveKeyAndMacro(MainWindow.MainProfileEntity.Key_List, MainWindow.MainProfileEntity.MacroRelationByte, MainWindow.IsUsingProfileName, MainWindow.IsUsingProfileID);
                     G95Driver.Cmd.KBSQLManage.SaveDPIAndRP(MainWindow.MainProfileEntity.MouseParameterEntity, MainWindow.IsUsingProfileName, MainWindow.IsUsingProfileID);
-                    if (ShowFunactionEvent != null)
+                    if (ShowFunctionEvent != null)
                     {
-                        ShowFunactionEvent(SelectKeyindex);
+                        ShowFunctionEvent(SelectKeyindex);
                     }
                 }
             }
@@ -332,17 +332,17 @@ namespace G95Driver.子界面
         {
             // The keyboard tab's bytes go into the shared table entry first, so that entry keeps
             // the last keyboard choice.
-            if (FunactionID == 56)
+            if (FunctionID == 56)
             {
-                FunctionClass.FunctionNameListMouse[FunactionID].code[1] = (byte)btnKeyBoard.KeyID;
-                FunctionClass.FunctionNameListMouse[FunactionID].code[2] = (byte)btnKeyBoard.Byte1;
-                FunctionClass.FunctionNameListMouse[FunactionID].code[3] = (byte)btnKeyBoard.Byte2;
-                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[0] = FunctionClass.FunctionNameListMouse[FunactionID].code[0];
-                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[1] = FunctionClass.FunctionNameListMouse[FunactionID].code[1];
-                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[2] = FunctionClass.FunctionNameListMouse[FunactionID].code[2];
-                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[3] = FunctionClass.FunctionNameListMouse[FunactionID].code[3];
+                FunctionClass.FunctionNameListMouse[FunctionID].code[1] = (byte)btnKeyBoard.KeyID;
+                FunctionClass.FunctionNameListMouse[FunctionID].code[2] = (byte)btnKeyBoard.Byte1;
+                FunctionClass.FunctionNameListMouse[FunctionID].code[3] = (byte)btnKeyBoard.Byte2;
+                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[0] = FunctionClass.FunctionNameListMouse[FunctionID].code[0];
+                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[1] = FunctionClass.FunctionNameListMouse[FunctionID].code[1];
+                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[2] = FunctionClass.FunctionNameListMouse[FunctionID].code[2];
+                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[3] = FunctionClass.FunctionNameListMouse[FunctionID].code[3];
             }
-            else if (FunactionID == 42)
+            else if (FunctionID == 42)
             {
                 // This function takes its bytes from the mouse tab's DPI setting instead of the
                 // table.
@@ -350,10 +350,10 @@ namespace G95Driver.子界面
             }
             else
             {
-                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte = (byte[])FunctionClass.FunctionNameListMouse[FunactionID].code.Clone();
+                MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte = (byte[])FunctionClass.FunctionNameListMouse[FunctionID].code.Clone();
             }
-            MainWindow.MainProfileEntity.Key_List[SelectKeyindex].KeyText = FunctionClass.FunctionNameListMouse[FunactionID].Name;
-            MainWindow.MainProfileEntity.Key_List[SelectKeyindex].FunctionID = FunactionID;
+            MainWindow.MainProfileEntity.Key_List[SelectKeyindex].KeyText = FunctionClass.FunctionNameListMouse[FunctionID].Name;
+            MainWindow.MainProfileEntity.Key_List[SelectKeyindex].FunctionID = FunctionID;
             // Any non-macro function sets the key's macro relation slot to 0.
             MainWindow.MainProfileEntity.MacroRelationByte[SelectKeyMacroindex - 1] = 0;
         }

@@ -6,11 +6,11 @@ namespace G95Driver.子界面 {
     /// <summary>
     /// 鼠标DPI提示窗口
     /// </summary>
-    public partial class DPISwitctFrm {
+    public partial class DPISwitchFrm {
         public DispatcherTimer Hidtimer = new DispatcherTimer();
         public DispatcherTimer Showtimer = new DispatcherTimer();
 
-        public DPISwitctFrm() {
+        public DPISwitchFrm() {
             InitializeComponent();
         }
 
@@ -18,7 +18,7 @@ namespace G95Driver.子界面 {
         /// Only this constructor attaches the fade handlers. With the parameterless one the window
         /// stays at its XAML opacity of 0, and Closefrm never closes it.
         /// </summary>
-        public DPISwitctFrm(string mytxt) {
+        public DPISwitchFrm(string mytxt) {
             InitializeComponent();
             Showtimer.Interval = TimeSpan.FromMilliseconds(60);
             Showtimer.Tick += dispatcherTimer_Tick;
