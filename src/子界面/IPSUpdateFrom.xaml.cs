@@ -97,7 +97,7 @@ namespace G95Driver.子界面
         {
             IsAutoUpdate = true;
             this.ShowTitle = "检测到新版本，V1.0.0 版本，请点击按钮开始升级。";
-            MTPFilePath = System.Windows.Forms.Application.StartupPath.ToString() + @"\FW\G95 V1.0.0.MTP";
+            MTPFilePath = System.Windows.Forms.Application.StartupPath + @"\FW\G95 V1.0.0.MTP";
         }
         /// <summary>
         /// 初始化参数
@@ -106,14 +106,14 @@ namespace G95Driver.子界面
         {
             string iniAPPpath = AppDomain.CurrentDomain.BaseDirectory + "config.ini";
             string str;
-            string[] array = new string[]
+            string[] keys = new string[]
             {
                 "VID",
                 "PID",
                 "UsagePage",
                 "Usage"
             };
-            string[] value = new string[]
+            string[] defaults = new string[]
             {
                 "04D9",
                 "A0F6",
@@ -121,14 +121,14 @@ namespace G95Driver.子界面
                 "22"
             };
             int[] devPara = new int[5];
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < keys.Length; i++)
             {
                 // A missing or empty value falls back to the hex default. Convert.ToUInt16 throws
                 // on text that is not hex or is above FFFF.
-                str = this.ispSetup.ReadIniData("DEVICE", array[i], value[i], iniAPPpath);
+                str = this.ispSetup.ReadIniData("DEVICE", keys[i], defaults[i], iniAPPpath);
                 if (str.Equals(string.Empty))
                 {
-                    devPara[i] = Convert.ToUInt16(value[i], 16);
+                    devPara[i] = Convert.ToUInt16(defaults[i], 16);
                 }
                 else
                 {
@@ -188,7 +188,7 @@ namespace G95Driver.子界面
         private void timeOut(object obj, EventArgs e)
         {
             //如果无法连接
-            if (ispSetup.ConnectToBootloader() == false)
+            if (!ispSetup.ConnectToBootloader())
             {
 
                 return;
@@ -234,7 +234,7 @@ namespace G95Driver.子界面
                 // IsUpdateState is cleared only by the OK button handler, so a finished run keeps
                 // blocking the retry. AutoUpdate loads the file and connects to the bootloader
                 // before the worker flashes.
-                if (IsUpdateOK == false && IsUpdateState == false) // 是否正在升级
+                if (!IsUpdateOK && !IsUpdateState) // 是否正在升级
                 {
                     InitIPSFWUpdate();
                     AutoUpdate();
@@ -412,8 +412,7 @@ namespace G95Driver.子界面
             {
                 IsUpdateState = false;  
                 OpenFileDialog dlg = new OpenFileDialog();
-                string str = System.Windows.Forms.Application.StartupPath.ToString() + "\\FW";
-                dlg.InitialDirectory = str;
+                dlg.InitialDirectory = System.Windows.Forms.Application.StartupPath + "\\FW";
                 dlg.Filter = "(*.MTP) | *.MTP";
 
                 dlg.RestoreDirectory = true;
@@ -438,7 +437,7 @@ namespace G95Driver.子界面
                         }
                         else
                         {
-                            if (ispSetup.ConnectToBootloader() == true) //连接到Bootloader
+                            if (ispSetup.ConnectToBootloader()) //连接到Bootloader
                             {
                                 MTPFilePath = dlg.FileName;
                                 AutoUpdate();
@@ -482,7 +481,7 @@ namespace G95Driver.子界面
                         this.ispSetup.LoadProgramData();
                         string checkSumOfMTP = string.Format("MTP program+option checksum:{0:X4}H", this.ispSetup.GetChecksum(1));
                         //当连接Bootloader模式失败的情况下进行连接HID模式，再进行切换
-                        if (this.ispSetup.ConnectToBootloader() == true)    //无鼠标连接Bootloader
+                        if (this.ispSetup.ConnectToBootloader())    //无鼠标连接Bootloader
                         {
                             this.Dispatcher.Invoke(new Action(() =>
                             {
@@ -527,12 +526,12 @@ namespace G95Driver.子界面
             buffer[6] = 0xBB;
             buffer[7] = 0x99;
             buffer[8] = 0xEE;
-            bool sendFlage = MainWindow.MyHID.SendToDevice64(buffer, 0x2);
+            MainWindow.MyHID.SendToDevice64(buffer, 0x2);
             byte[] readFW = new Byte[9];
             readFW[1] = 0x8f;
             MainWindow.MyHID.SendToDevice64(readFW, 0x2);
             byte[] ReadData = new byte[9];
-            bool isSucessRead = Common.Hid.HidD_GetFeature(MainWindow.MyHID.writeHandle64, ReadData, ReadData.Length);
+            Common.Hid.HidD_GetFeature(MainWindow.MyHID.writeHandle64, ReadData, ReadData.Length);
         }
         /// <summary>
         /// reportType 1 checks output value caps and 2 checks feature value caps; any other value
@@ -542,11 +541,11 @@ namespace G95Driver.子界面
         private bool FindDevice(uint reportType, out string deviceFilePath)
         {
             HIDSetup HIDSetup = new HIDSetup();
-            ArrayList tempArray = HIDSetup.HID_FindDevice();
+            ArrayList paths = HIDSetup.HID_FindDevice();
             deviceFilePath = "";
             for (int i = 0; i < HIDSetup.HIDDevParameter.DeviceCount; i++)
             {
-                HIDSetup.HID_GetDevPara(tempArray[i].ToString());
+                HIDSetup.HID_GetDevPara(paths[i].ToString());
                 if (HIDSetup.HIDDevParameter.vid == this.VID && HIDSetup.HIDDevParameter.pid == this.PID)
                 {
                     ushort valueCaps = 0;
@@ -568,7 +567,7 @@ namespace G95Driver.子界面
                         HIDSetup.HID_GetValueReport(reportType, valueCaps);
                         if (HIDSetup.HIDDevParameter.ValueUsagePage == this.UsagePage && HIDSetup.HIDDevParameter.ValueUsage == this.Usage)
                         {
-                            deviceFilePath = tempArray[i].ToString();
+                            deviceFilePath = paths[i].ToString();
                             this.ReportID = HIDSetup.HIDDevParameter.ValueReportID;
                             this.ReportCount = HIDSetup.HIDDevParameter.ValueReportCount;
 

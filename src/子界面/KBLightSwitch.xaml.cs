@@ -61,18 +61,18 @@ namespace G95Driver.子界面
         public int ChangeLightSpeedBarToData(int value)
         {
             //data中0快，1较快，2较慢，3慢
-            int speek = 0;
+            int speed = 0;
             // This is the same mapping as ChangeLightSpeed, which is its own inverse. For example,
             // slider 1 gives data 2.
             switch (value)
             {
-                case 0: speek = 3; break;
-                case 1: speek = 2; break;
-                case 2: speek = 1; break;
-                case 3: speek = 0; break;
+                case 0: speed = 3; break;
+                case 1: speed = 2; break;
+                case 2: speed = 1; break;
+                case 3: speed = 0; break;
 
             }
-            return speek;
+            return speed;
         }
         private void btnReset_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {

@@ -441,10 +441,10 @@ namespace G95Driver.子界面
             // a Border with a SolidColorBrush background.
             if (this.diyColorControl1.SelectedBorder.IsChecked == true)
             {
-                var dontrol = sender as System.Windows.Controls.Border;
-                this.diyColorControl1.SelectedBorder.Background = dontrol.Background;
+                var border = sender as System.Windows.Controls.Border;
+                this.diyColorControl1.SelectedBorder.Background = border.Background;
 
-                var color = ((SolidColorBrush)dontrol.Background).Color;
+                var color = ((SolidColorBrush)border.Background).Color;
 
                 RGBValue.TrR.slider1.Value = color.R;
                 RGBValue.TrG.slider1.Value = color.G;

@@ -15,7 +15,7 @@ namespace G95Driver.子界面
             InitializeComponent();
             // Bind runs in the constructor, so the radios show the profile value from when the
             // window is created.
-            this.Bind((int)MainWindow.MainProfileEntity.MouseParameterEntity.AngleSnap);
+            this.Bind(MainWindow.MainProfileEntity.MouseParameterEntity.AngleSnap);
         }
         //绑定数据
         public void Bind(int check)
@@ -57,7 +57,7 @@ namespace G95Driver.子界面
         private void btnSave_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // 1 stores angle snapping on and 0 off, the same codes Bind reads.
-            MainWindow.MainProfileEntity.MouseParameterEntity.AngleSnap = (bool)this.btnopen.IsChecked ? (short)1 : (short)0;
+            MainWindow.MainProfileEntity.MouseParameterEntity.AngleSnap = (bool)this.btnopen.IsChecked ? 1 : 0;
             KBSQLManage.SaveDPIAndRP(MainWindow.MainProfileEntity.MouseParameterEntity, MainWindow.IsUsingProfileName, MainWindow.IsUsingProfileID);
             SendingDataClass.SetReportRate();
             OutBuffClass.ShowMsg("设置成功。");

@@ -46,17 +46,17 @@ namespace G95Driver.子界面
         /// </summary>
         public void GetPoint()
         {
-            MouseParameter om = KBSQLManage.FindMouseParameter(MainWindow.IsUsingProfileID);
-            if (om != null)
+            MouseParameter parameter = KBSQLManage.FindMouseParameter(MainWindow.IsUsingProfileID);
+            if (parameter != null)
             {
-                this.slider1.Value = Convert.ToInt16(om.MouseMoveSpeed);
-                this.MousePointaccuracy = Convert.ToInt16(om.MouseSpeedaccuracy);
+                this.slider1.Value = Convert.ToInt16(parameter.MouseMoveSpeed);
+                this.MousePointaccuracy = Convert.ToInt16(parameter.MouseSpeedaccuracy);
             }
             else
             {
                 this.slider1.Value = System.Windows.Forms.SystemInformation.MouseSpeed;
             }
-            this.cheDaccuracy.IsChecked = (MousePointaccuracy == 0) ? false : true;
+            this.cheDaccuracy.IsChecked = MousePointaccuracy != 0;
             MousePoint = Convert.ToInt16(slider1.Value);
             MainWindow.MainProfileEntity.MouseParameterEntity.MouseMoveSpeed = MousePoint;
 
@@ -101,7 +101,7 @@ namespace G95Driver.子界面
         {
             if (slider1.Value == 0)
             {
-                MousePoint = Convert.ToInt16(1);
+                MousePoint = 1;
             }
             else
             {

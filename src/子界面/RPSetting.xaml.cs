@@ -30,7 +30,7 @@ namespace G95Driver.子界面
             this.listimgbtn.Add(this.btn250);
             this.listimgbtn.Add(this.btn500);
             this.listimgbtn.Add(this.btn1000);
-            this.Bind((int)MainWindow.MainProfileEntity.MouseParameterEntity.ReportingRate);
+            this.Bind(MainWindow.MainProfileEntity.MouseParameterEntity.ReportingRate);
         }
 
         //绑定数据

@@ -26,11 +26,11 @@ namespace G95Driver.子界面
         {
             SetLanAndImage();
             this.timer.Interval = TimeSpan.FromMilliseconds(4000);
-            this.timer.Tick += new EventHandler(myEventHandler);
+            this.timer.Tick += new EventHandler(timer_Tick);
             this.timer.Start();
             this.canvas1.Visibility = Visibility.Visible;
         }
-        public void myEventHandler(object sender, EventArgs e)
+        public void timer_Tick(object sender, EventArgs e)
         {
             // Stop first: a DispatcherTimer keeps ticking, so otherwise Close would run again on
             // the closed window.

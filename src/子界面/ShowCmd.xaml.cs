@@ -334,9 +334,9 @@ namespace G95Driver.子界面
             // the last keyboard choice.
             if (FunctionID == 56)
             {
-                FunctionClass.FunctionNameListMouse[FunctionID].code[1] = (byte)btnKeyBoard.KeyID;
-                FunctionClass.FunctionNameListMouse[FunctionID].code[2] = (byte)btnKeyBoard.Byte1;
-                FunctionClass.FunctionNameListMouse[FunctionID].code[3] = (byte)btnKeyBoard.Byte2;
+                FunctionClass.FunctionNameListMouse[FunctionID].code[1] = btnKeyBoard.KeyID;
+                FunctionClass.FunctionNameListMouse[FunctionID].code[2] = btnKeyBoard.Byte1;
+                FunctionClass.FunctionNameListMouse[FunctionID].code[3] = btnKeyBoard.Byte2;
                 MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[0] = FunctionClass.FunctionNameListMouse[FunctionID].code[0];
                 MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[1] = FunctionClass.FunctionNameListMouse[FunctionID].code[1];
                 MainWindow.MainProfileEntity.Key_List[SelectKeyindex].UsingByte[2] = FunctionClass.FunctionNameListMouse[FunctionID].code[2];

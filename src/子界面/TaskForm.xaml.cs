@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Runtime.InteropServices;
@@ -36,9 +35,9 @@ namespace G95Driver.子界面
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern bool GetCursorPos(out POINT pt);
 
-        public double StopTop { get => fz; set => fz = value; }
+        public double StopTop { get => stopTop; set => stopTop = value; }
 
-        private double fz { get; set; }
+        private double stopTop { get; set; }
 
         public System.Windows.Threading.DispatcherTimer Showtimer = new System.Windows.Threading.DispatcherTimer();
 
@@ -167,7 +166,7 @@ namespace G95Driver.子界面
         /// </summary>
         public void IfPoint()
         {
-            POINT lpPoint = new POINT();
+            POINT lpPoint;
             GetCursorPos(out lpPoint);
             //转换为系统坐标
             System.Windows.Point point = new System.Windows.Point();
