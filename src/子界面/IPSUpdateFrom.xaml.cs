@@ -140,7 +140,7 @@ namespace G95Driver.子界面
             // says.
             if (Cmd.DeviceClass.MyMouseDevice._DeviceType == Cmd.DeviceClass.DeviceType.MG635U_A)
             {
-                devPara[1] = 0x2233;
+                devPara[1] = Common.HIDCommonClass.ProductID_MG635U_A;
                 this.PID = devPara[1];
             }
             this.UsagePage = devPara[2];
